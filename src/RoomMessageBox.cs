@@ -1,0 +1,84 @@
+using UnityEngine;
+using UnityEngine.UI;
+using protocol.v2;
+using CALVADOR;
+/// <summary>
+/// Death, Polic and PingAnYe each pick an icon. Any other type hides the icon.
+/// </summary>
+public enum RoomMessageBoxShowType
+{
+    Death,
+    SendPolicePostion,
+    Normal,//普通
+    Polic,
+    PingAnYe,
+}
+public class RoomMessageBox : RoomTipUI
+{
+    Transform headPic;
+    Transform title;
+    Transform text;
+    RoomUI roomUI;
+    RoomMessageBoxShowType type;
+    AtlasCollection atlas;
+    int uid;
+    Transform ExeImage;
+    string titleStr;
+    string content;
+    float destoryTime = 3.0f;
+    void Awake()
+    {
+        atlas = transform.GetOrAdd<AtlasCollection>();
+        headPic = transform.Find("Image/Comp_ImgHeadPic/head");
+        title = transform.Find("Image/Title");
+        text = transform.Find("Image/Text");
+        ExeImage = transform.Find("Image/ExeImage");
+        // The box destroys itself 3 seconds after Awake, however it was opened.
+        Destroy(gameObject, destoryTime);
+    }
+    protected override void InitUI()
+    {
+        base.InitUI();
+        // The head is shown only for a seated uid. The default uid 0 with no seat leaves the head
+        // blank.
+        if (roomUI.uidAndSeatNumDic.ContainsKey(uid))
+        {
+            var number = roomUI.uidAndSeatNumDic[uid];
+            var info = roomUI.remotePlayerInfoList[uid];
+            headPic.GetOrAdd<HeadPicShow_C>().ShowHeadPic(info);
+        }
+        text.SetText(content);
+        title.SetText(titleStr);
+        switch (type)
+        {
+
+            case RoomMessageBoxShowType.Death:
+                atlas.ChangeSprite(ExeImage.GetOrAdd<Image>(), "ticket");
+                break;
+            case RoomMessageBoxShowType.Polic:
+                atlas.ChangeSprite(ExeImage.GetOrAdd<Image>(), "jinghui");
+                break;
+            case RoomMessageBoxShowType.PingAnYe:
+                atlas.ChangeSprite(ExeImage.GetOrAdd<Image>(), "pinganye");
+                break;
+            default:
+                ExeImage.SetActive(false);
+                break;
+        }
+    }
+    /// <summary>
+    /// Pass uid only when the message concerns a player. All fields are copied into the new box in
+    /// the callback.
+    /// </summary>
+    public static void ShowUI(RoomUI room, string title, string content, RoomMessageBoxShowType type, int uid = 0)
+    {
+        GUIManager.Instance.ShowChildUI<RoomMessageBox>("RoomMessageBox", (RoomMessageBox script) =>
+        {
+            script.titleStr = title;
+            script.roomUI = room;
+            script.uid = uid;
+            script.content = content;
+            script.type = type;
+        });
+    }
+}

@@ -1,0 +1,174 @@
+using UnityEngine;
+using UnityEngine.UI;
+using CALVADOR;
+using System;
+
+/// <summary>
+/// 游戏室消息提示框
+/// </summary>
+public class RoomMessageBoxTipUI : RoomTipUI
+{
+    public enum TipType
+    {
+        MsgBox,
+        Prompt,
+    }
+
+    private TipType type;
+
+    private Transform Btn_cancle;
+    private Transform Btn_ok;
+
+    /// <summary>
+    /// Static, so it is shared by every box. It decides whether the current box is visible and
+    /// keeps its value after that box is gone.
+    /// </summary>
+    private static bool isNeedAcitve = true;
+
+    /// <summary>
+    /// 提示结果委托
+    /// 可确认取消
+    /// </summary>
+    public Action<bool> resultAcition;
+
+    /// <summary>
+    /// 显示内容
+    /// </summary>
+    private string contentStr;
+
+    /// <summary>
+    /// 可改变的text
+    /// </summary>
+    private Transform contentTrans;
+
+    private bool islookOrDo;
+
+    private static RoomMessageBoxTipUI messageBox;
+
+    private void Awake()
+    {
+        messageBox = this;
+        Btn_cancle = transform.Find("Btns/Btn_cancle");
+        Btn_ok = transform.Find("Btns/Btn_ok");
+        contentTrans = transform.Find("Image/contentTrans");
+    }
+
+    protected override void InitUI()
+    {
+        base.InitUI();
+        // Applies the shared flag at init. MsgBox and Prompt set it to true beforehand.
+        gameObject.SetActive(IsNeedAcitve);
+    }
+
+    private void SetUI()
+    {
+        contentTrans.SetText(contentStr);
+
+        // A MsgBox shows both buttons. A Prompt hides them, so it cannot be answered here and
+        // closes through RoomTipUI's rules or when another tip replaces it.
+        switch (type)
+        {
+            case TipType.MsgBox:
+                Btn_cancle.SetActive(true);
+                Btn_ok.SetActive(true);
+                break;
+            case TipType.Prompt:
+                Btn_cancle.SetActive(false);
+                Btn_ok.SetActive(false);
+                break;
+        }
+    }
+
+    protected override void OnAddListener()
+    {
+        base.OnAddListener();
+        Btn_cancle.GetOrAdd<Button>().onClick.AddListener(OnBtn_cancle);
+        Btn_ok.GetOrAdd<Button>().onClick.AddListener(OnBtn_ok);
+    }
+
+    protected override void OnRemoveListener()
+    {
+        base.OnRemoveListener();
+        Btn_cancle.GetOrAdd<Button>().onClick.RemoveListener(OnBtn_cancle);
+        Btn_ok.GetOrAdd<Button>().onClick.RemoveListener(OnBtn_ok);
+    }
+
+    public static bool IsNeedAcitve
+    {
+        get
+        {
+            return isNeedAcitve;
+        }
+
+        set
+        {
+            isNeedAcitve = value;
+            // messageBox is the last box that woke. Unity's null check is false once it is
+            // destroyed, so no stale object is touched.
+            if(messageBox!=null)
+            {
+                messageBox.gameObject.SetActive(IsNeedAcitve);
+            }
+        }
+    }
+
+    private void OnBtn_ok()
+    {
+        // Hides rather than destroys, then reports true. The callback runs after the box is
+        // already hidden.
+        IsNeedAcitve = false;
+        if (resultAcition != null)
+        {
+            resultAcition(true);
+        }
+    }
+
+    private void OnBtn_cancle()
+    {
+        IsNeedAcitve = false;
+        if (resultAcition != null)
+        {
+            resultAcition(false);
+        }
+    }
+
+    public static void MsgBox(string content, bool islookOrDo, Action<bool> resultAction, Action<RoomMessageBoxTipUI> onfinsh = null)
+    {
+        // Reset before showing so that a box hidden by an earlier answer becomes visible again.
+        IsNeedAcitve = true;
+        GUIManager.Instance.ShowChildUI<RoomMessageBoxTipUI>("RoomMessageBoxTipUI", script =>
+        {
+            script.contentStr = content;
+            script.resultAcition = resultAction;
+            script.type = TipType.MsgBox;
+            script.islookOrDo = islookOrDo;
+            // Text and buttons are set here because InitUI only applies visibility.
+            script.SetUI();
+
+            if (onfinsh != null)
+            {
+                onfinsh(script);
+            }
+        });
+    }
+    /// <summary>
+    /// Sets no resultAcition, because a Prompt has no buttons to answer with.
+    /// </summary>
+    public static void Prompt(string content,  Action<RoomMessageBoxTipUI> onfinsh = null)
+    {
+        IsNeedAcitve = true;
+        GUIManager.Instance.ShowChildUI<RoomMessageBoxTipUI>("RoomMessageBoxTipUI", script =>
+        {
+            script.contentStr = content;
+            script.type = TipType.Prompt;
+            script.SetUI();
+
+            if (onfinsh != null)
+            {
+                onfinsh(script);
+            }
+        });
+    }
+
+
+}
