@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+namespace protocol.v2;
+
+[ProtoContract]
+public class ExitRoomNotify
+{
+    [ProtoMember(1)] public int roleId;
+    [ProtoMember(2)] public int masterPid;
+}

@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+namespace protocol.v2;
+
+[ProtoContract]
+public class JobDataNotify
+{
+    [ProtoMember(1)] public int job;
+    [ProtoMember(2)] public string objs = "";
+}

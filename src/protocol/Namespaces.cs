@@ -1,0 +1,4 @@
+namespace protocol { }
+namespace protocol.user { }
+namespace protocol.commands { }
+namespace protocol.csharp.userActions { }

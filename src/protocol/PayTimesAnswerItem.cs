@@ -1,0 +1,10 @@
+using ProtoBuf;
+
+namespace protocol.v2;
+
+[ProtoContract]
+public class PayTimesAnswerItem
+{
+    [ProtoMember(1)] public int id;
+    [ProtoMember(2)] public int times;
+}

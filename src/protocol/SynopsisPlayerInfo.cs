@@ -1,0 +1,12 @@
+using ProtoBuf;
+
+namespace protocol.v2;
+
+[ProtoContract]
+public class SynopsisPlayerInfo
+{
+    [ProtoMember(1)] public int uid;
+    [ProtoMember(2)] public string name = "";
+    [ProtoMember(3)] public string portrait = "";
+    [ProtoMember(4)] public int level;
+}

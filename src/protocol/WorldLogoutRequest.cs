@@ -1,0 +1,8 @@
+using ProtoBuf;
+
+namespace protocol.v2;
+
+[ProtoContract]
+public class WorldLogoutRequest
+{
+}
