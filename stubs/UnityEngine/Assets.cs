@@ -1,5 +1,4 @@
-// Stand-in for Unity's media and rendering types: assets (AudioClip, Sprite, Texture, TextAsset) and the components
-// that would play or draw them (AudioSource, Canvas, Renderer, Animator, StateMachineBehaviour). No audio, no drawing.
+// Stand-in for Unity's assets (AudioClip, Sprite, Texture, TextAsset), attributes, and the components that would play or draw them: no audio, no drawing.
 using System.Text;
 
 namespace UnityEngine

@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine.Transform and RectTransform: the hierarchy. Find and GetChild create the blank
-// children a prefab would hold.
+// Stand-in for UnityEngine.Transform and RectTransform: the hierarchy; Find and GetChild create the blank children a prefab would hold.
 using System;
 using System.Collections;
 using System.Collections.Generic;
