@@ -277,13 +277,16 @@ namespace UnityEngine
                         go.transform.parentT.children.Remove(go.transform);
                     roots.Remove(go);
                 }
-                else if (obj is MonoBehaviour b)
+                else if (obj is Component c)
                 {
-                    Disable(b);
-                    StopCoroutines(co => co.owner == b);
-                    if (b.awoken)
-                        Call(b, "OnDestroy");
-                    b.go.components.Remove(b);
+                    if (c is MonoBehaviour b)
+                    {
+                        Disable(b);
+                        StopCoroutines(co => co.owner == b);
+                        if (b.awoken)
+                            Call(b, "OnDestroy");
+                    }
+                    c.go.components.Remove(c);
                 }
                 obj.destroyed = true;
             }
