@@ -5,4 +5,5 @@ namespace protocol.v2;
 [ProtoContract]
 public class CreateRoleRequest
 {
+    [ProtoMember(1)] public string name = "";
 }
