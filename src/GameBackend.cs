@@ -601,7 +601,7 @@ static public class GameBackend
             {
                 RequestEnterWorld();
             }
-            CALVADOR.IPlatform platform = CALVADOR.PlatformManager.Current;
+            CALVADOR.IPlatform platform = PlatformManager.Current;
             //记录最后选择的区服
             PlayerPrefs.SetString((platform != null ? platform.UserID : string.Empty) + ".selectedSever", GameConfig.loginServerInfo.Id);
         }

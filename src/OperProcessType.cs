@@ -1,5 +1,5 @@
 /// <summary>
-/// Values run from 1 to 24 without gaps, then jump to 50 and 51. Range checks must allow for that
+/// Values run from 1 to 26 without gaps, then jump to 50 and 51. Range checks must allow for that
 /// gap.
 /// </summary>
 public enum OperProcessType
@@ -29,8 +29,10 @@ public enum OperProcessType
     PolicJueDingFaYanShunXun = 22,
     StartGame = 23,
     ChangeCheriff = 24,
+    AmpleAbstain = 25,
+    FangZhuMain = 26,
     /// <summary>
-    /// 50 and 51 sit apart from the 1 to 24 sequence.
+    /// 50 and 51 sit apart from the 1 to 26 sequence.
     /// </summary>
     CheriffPower = 50,
     ShowJob = 51,

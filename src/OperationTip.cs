@@ -123,7 +123,7 @@ public class OperationTip : MonoBehaviour
     /// </summary>
     private bool IsTestConditionEnable(OperProcessType enableCondition, protocol.v2.ExecGameNotify obj)
     {
-        if (enableCondition == OperProcessType.Processtype_None || obj.data.operProcess == (int)enableCondition)
+        if (enableCondition == OperProcessType.None || obj.data.operProcess == (int)enableCondition)
         {
             if (EnableReturn())
             {
@@ -139,7 +139,7 @@ public class OperationTip : MonoBehaviour
 
     private bool IsTestConditonDisable(OperProcessType disableCondition, protocol.v2.ExecGameNotify obj)
     {
-        if (disableCondition == OperProcessType.Processtype_None || obj.data.operProcess == (int)disableCondition)
+        if (disableCondition == OperProcessType.None || obj.data.operProcess == (int)disableCondition)
         {
             if (DisableReturn())
             {

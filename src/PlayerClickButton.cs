@@ -724,6 +724,7 @@ public class PlayerClickButton : MonoBehaviour
     {
         Jingzhang,ShangJing,None,TuiSHui
     }
+    public enum DeathState { Alive, Dead }
     #endregion
 
     #region 发言倒计时

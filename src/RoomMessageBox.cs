@@ -2,17 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using protocol.v2;
 using CALVADOR;
-/// <summary>
-/// Death, Polic and PingAnYe each pick an icon. Any other type hides the icon.
-/// </summary>
-public enum RoomMessageBoxShowType
-{
-    Death,
-    SendPolicePostion,
-    Normal,//普通
-    Polic,
-    PingAnYe,
-}
 public class RoomMessageBox : RoomTipUI
 {
     Transform headPic;

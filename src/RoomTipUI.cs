@@ -15,7 +15,7 @@ public class RoomTipUI : UIBase
 
     /// <summary>
     /// 关闭的条件(包含任意操作)
-    /// 设置(OperProcessType.Processtype_None) 包含任意操作
+    /// 设置(OperProcessType.None) 包含任意操作
     /// </summary>
     private OperProcessType closeOperProcess;
 
@@ -68,9 +68,9 @@ public class RoomTipUI : UIBase
 
     private void OnExecGameNotifyEvent(protocol.v2.ExecGameNotify obj)
     {
-        // Processtype_None closes the tip on every notify. Any other value closes it only when
+        // None closes the tip on every notify. Any other value closes it only when
         // operProcess matches.
-        if (CloseOperProcess == OperProcessType.Processtype_None || obj.data.operProcess == (int)CloseOperProcess)
+        if (CloseOperProcess == OperProcessType.None || obj.data.operProcess == (int)CloseOperProcess)
         {
             Object.Destroy(gameObject);
         }

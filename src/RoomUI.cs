@@ -962,14 +962,14 @@ public class RoomUI : UIBase
                 }
             }
         }
-        else if (obj.type == PlayerExecType.ZhengQuanJiNeng.GetHashCode())
+        else if (obj.type == PlayerExecType.DangXuanJingZhang.GetHashCode())
         {
             // For the election result, every badge is reset first. A uid of 0 means nobody was
             // elected.
             Btn_tuiShui.SetActive(false);
             foreach (var item in playerClickButtonList)
             {
-                item.Value.SetPoliceImage(PlayerClickButton.PolicType.RandowState.GetHashCode());
+                item.Value.SetPoliceImage(PlayerClickButton.PolicType.None.GetHashCode());
             }
 
             if (obj.uid != 0)
@@ -977,7 +977,7 @@ public class RoomUI : UIBase
                 PlayerClickButton button2 = GetPlayerInfoBox(obj.uid);
                 if (null != button2)
                 {
-                    button2.SetPoliceImage(PlayerClickButton.PolicType.AssignTypeShangJing.GetHashCode());
+                    button2.SetPoliceImage(PlayerClickButton.PolicType.Jingzhang.GetHashCode());
                 }
                 AddMessage(string.Format("{0}号当选为警长", uidAndSeatNumDic[obj.uid]));
                 ExecNotifyUI.ShowUI(this, remotePlayerInfoList[obj.uid], uidAndSeatNumDic[obj.uid], obj);
@@ -988,7 +988,7 @@ public class RoomUI : UIBase
                 ExecNotifyUI.ShowUI(this, null, 0, obj);
             }
         }
-        else if (obj.type == PlayerExecType.BaiChi.GetHashCode())
+        else if (obj.type == PlayerExecType.BaiChiShenFenXianShi.GetHashCode())
         {
             AddMessage(string.Format(L10N.Localize("{0}号白痴被翻牌"), uidAndSeatNumDic[obj.oper]));
             ExecNotifyUI.ShowUI(this, remotePlayerInfoList[obj.uid], uidAndSeatNumDic[obj.uid], obj);
@@ -1021,13 +1021,13 @@ public class RoomUI : UIBase
                 PlayerClickButton button1 = GetPlayerInfoBox(obj.oper);
                 if (null != button1)
                 {
-                    button1.SetPoliceImage(PlayerClickButton.PolicType.RandowState.GetHashCode());
+                    button1.SetPoliceImage(PlayerClickButton.PolicType.None.GetHashCode());
                 }
 
                 PlayerClickButton button2 = GetPlayerInfoBox(obj.uid);
                 if (null != button2)
                 {
-                    button2.SetPoliceImage(PlayerClickButton.PolicType.AssignTypeShangJing.GetHashCode());
+                    button2.SetPoliceImage(PlayerClickButton.PolicType.Jingzhang.GetHashCode());
                 }
             }
 
@@ -1045,7 +1045,7 @@ public class RoomUI : UIBase
                 ExecNotifyUI.ShowUI(this, remotePlayerInfoList[obj.oper], uidAndSeatNumDic[obj.oper], obj);
             }
         }
-        else if (obj.type == PlayerExecType.ZiBao.GetHashCode())
+        else if (obj.type == PlayerExecType.RenLang.GetHashCode())
         {
             GameAudioPlayer.PlayZiBao();
             Btn_recognizeWerewolf.SetActive(false);
@@ -1061,7 +1061,7 @@ public class RoomUI : UIBase
             GetPlayerInfoBox(obj.uid).SetDeathState(PlayerClickButton.DeathState.Dead.GetHashCode());
             GetPlayerInfoBox(obj.uid).SetJob(Job.WEREWOLF);
         }
-        else if (obj.type == PlayerExecType.StartSpeak.GetHashCode())
+        else if (obj.type == PlayerExecType.FreeSpeechStart.GetHashCode())
         {
             // At night only werewolves see who is speaking, matching the voice channel they keep.
             if (mDayornight == 1)
@@ -1076,7 +1076,7 @@ public class RoomUI : UIBase
                 GetPlayerInfoBox(obj.uid).BeginSpeak(true);
             }
         }
-        else if (obj.type == PlayerExecType.EndSpeak.GetHashCode())
+        else if (obj.type == PlayerExecType.FreeSpeechEnd.GetHashCode())
         {
             GetPlayerInfoBox(obj.uid).BeginSpeak(false);
         }
@@ -1088,7 +1088,7 @@ public class RoomUI : UIBase
         // included, falls through to the per-type handling.
         if (obj.state == 1)
         {
-            if (obj.type == PlayerExecType.QiangShenFen.GetHashCode())
+            if (obj.type == PlayerExecType.SelectJob.GetHashCode())
             {
                 MessageBox.Prompt(L10N.Localize("已经被其他玩家抢到！"));
             }
@@ -1239,14 +1239,14 @@ public class RoomUI : UIBase
         if (obj.dayornight == 1) AMGVoice.GetInstance().AMGMicDown();
         SetDayOrNight(obj.dayornight, obj.day);
         // The vote sound keeps playing into the PK vote phases and is closed on any other phase.
-        if (obj.operProcess != OperProcessType.FangZhuPk.GetHashCode()
+        if (obj.operProcess != OperProcessType.FangZhuPkTouPiao.GetHashCode()
             && obj.operProcess != OperProcessType.JingZhangPkTouPiao.GetHashCode())
         {
             GameAudioPlayer.CloseTouPiao();
         }
 
         // Setting mInGame changes how leaving players and app pause are handled.
-        if (obj.operProcess == OperProcessType.BeginGame.GetHashCode())
+        if (obj.operProcess == OperProcessType.StartGame.GetHashCode())
         {
             InviteAndShare.SetActive(false);
             SetContentLabel(L10N.Localize("开始游戏"));
@@ -1259,7 +1259,7 @@ public class RoomUI : UIBase
             EndAllSpeak();
 
         }
-        else if (obj.operProcess == OperProcessType.RobJob.GetHashCode())
+        else if (obj.operProcess == OperProcessType.RobberyJob.GetHashCode())
         {
             QiangShenFenUI.mCountDownTime = obj.countdown;
             SetContentLabel(L10N.Localize("抢身份环节"));
@@ -1267,12 +1267,12 @@ public class RoomUI : UIBase
             SetContentLabel(L10N.Localize("确认身份"));
 
         }
-        else if (obj.operProcess == OperProcessType.RobJobStop.GetHashCode())
+        else if (obj.operProcess == OperProcessType.ShowJob.GetHashCode())
         {
             mRobJob.OnClose();
             SetContentLabel(L10N.Localize("确认身份"));
         }
-        else if (obj.operProcess == OperProcessType.Daybreak.GetHashCode())
+        else if (obj.operProcess == OperProcessType.SEERAndWolf.GetHashCode())
         {
             OnButtonClickEvent = null;
             // In six-player games the seer and the werewolves skip the waiting panel at daybreak.
@@ -1286,7 +1286,7 @@ public class RoomUI : UIBase
             }
 
         }
-        else if (obj.operProcess == OperProcessType.SeerOper.GetHashCode())
+        else if (obj.operProcess == OperProcessType.YuYanJiaZhiXingDongZuo.GetHashCode())
         {
             if (myJob == Job.SEER && !IsSelfDied)
             {
@@ -1311,7 +1311,7 @@ public class RoomUI : UIBase
             }
 
         }
-        else if (obj.operProcess == OperProcessType.WerewolfOper.GetHashCode())
+        else if (obj.operProcess == OperProcessType.LangRenZhiXingDongZuo.GetHashCode())
         {
             if (myJob == Job.WEREWOLF)
             {
@@ -1331,7 +1331,7 @@ public class RoomUI : UIBase
             }
 
         }
-        else if (obj.operProcess == OperProcessType.JinZhangDirection.GetHashCode())
+        else if (obj.operProcess == OperProcessType.CheriffPower.GetHashCode())
         {
             SetContentLabel(L10N.Localize("警长点击玩家头像,选择发言顺序"));
             if (DataPool.Instance.LocalUID == DataPool.Instance.CheriffUID)
@@ -1376,7 +1376,7 @@ public class RoomUI : UIBase
                 };
             }
         }
-        else if (obj.operProcess == OperProcessType.WitchOper.GetHashCode())
+        else if (obj.operProcess == OperProcessType.NvWuZhiXingDongZuo.GetHashCode())
         {
             if (myJob == Job.SORCERESS && !IsSelfDied)
             {
@@ -1444,10 +1444,10 @@ public class RoomUI : UIBase
             SetContentLabel(L10N.Localize("竞选警长"));
 
         }
-        else if (obj.operProcess == OperProcessType.ShangJingStart.GetHashCode())
+        else if (obj.operProcess == OperProcessType.JingZhangFaYan.GetHashCode())
         {
         }
-        else if (obj.operProcess == OperProcessType.ShangJingTouPiao.GetHashCode() || obj.operProcess == OperProcessType.JingZhangPkTouPiao.GetHashCode())
+        else if (obj.operProcess == OperProcessType.JingZhangTouPiao.GetHashCode() || obj.operProcess == OperProcessType.JingZhangPkTouPiao.GetHashCode())
         {
             touPiao = GameAudioPlayer.PlayVote();
             GameAudioPlayer.PlayJingZhangTouPiaoSound();
@@ -1653,15 +1653,15 @@ public class RoomUI : UIBase
         else if (obj.operProcess == OperProcessType.AmpleAbstain.GetHashCode())
         {
         }
-        else if (obj.operProcess == OperProcessType.FangzhuBefore.GetHashCode())
+        else if (obj.operProcess == OperProcessType.FangZhuFaYan.GetHashCode())
         {
             ShowRecognizeWerewolf();
         }
-        else if (obj.operProcess == OperProcessType.FangZhu.GetHashCode() || obj.operProcess == OperProcessType.FangZhuPk.GetHashCode())
+        else if (obj.operProcess == OperProcessType.FangZhuTouPiao.GetHashCode() || obj.operProcess == OperProcessType.FangZhuPkTouPiao.GetHashCode())
         {
             EndAllSpeak();
             touPiao = GameAudioPlayer.PlayVote();
-            if (obj.operProcess == OperProcessType.FangZhu.GetHashCode())
+            if (obj.operProcess == OperProcessType.FangZhuTouPiao.GetHashCode())
             {
                 SetSpeakButton(false);
                 AddMessage(L10N.Localize("放逐投票"));
@@ -1670,7 +1670,7 @@ public class RoomUI : UIBase
                 SetContentLabel(L10N.Localize("放逐投票"));
                 GameAudioPlayer.PlayFangZhuTiaoPiao();
             }
-            if (obj.operProcess == OperProcessType.FangZhuPk.GetHashCode())
+            if (obj.operProcess == OperProcessType.FangZhuPkTouPiao.GetHashCode())
             {
                 SetContentLabel(L10N.Localize("放逐Pk投票"));
                 AddMessage(L10N.Localize("放逐Pk投票"));
@@ -1976,7 +1976,7 @@ public class RoomUI : UIBase
 
             if (mRoomInfo.gameInfo.standUid != 0)
             {
-                GetPlayerInfoBox(mRoomInfo.gameInfo.standUid).SetPoliceImage(PlayerClickButton.PolicType.AssignTypeShangJing.GetHashCode());
+                GetPlayerInfoBox(mRoomInfo.gameInfo.standUid).SetPoliceImage(PlayerClickButton.PolicType.Jingzhang.GetHashCode());
                 DataPool.Instance.CheriffUID = mRoomInfo.gameInfo.standUid;
             }
 
@@ -2270,7 +2270,7 @@ public class RoomUI : UIBase
     {
         // Abstain is offered in the sheriff vote only to seated, live players who did not stand,
         // and in exile votes to any live player. A revealed idiot never gets it.
-        if (OperProcessType.ShangJingTouPiao.GetHashCode() == operProcess)
+        if (OperProcessType.JingZhangTouPiao.GetHashCode() == operProcess)
         {
             if (!IsSelfShangJing)
             {
@@ -2281,7 +2281,7 @@ public class RoomUI : UIBase
             }
         }
 
-        if (OperProcessType.FangZhuPk.GetHashCode() == operProcess || OperProcessType.FangZhu.GetHashCode() == operProcess)
+        if (OperProcessType.FangZhuPkTouPiao.GetHashCode() == operProcess || OperProcessType.FangZhuTouPiao.GetHashCode() == operProcess)
         {
             Btn_Abstained.SetActive(!IsSelfDied && !mode.isSelfShowBaiChi);
         }
@@ -2647,7 +2647,7 @@ public class RoomUI : UIBase
             uiText.text = string.Format(text, seconds);
             if (seconds <= 5)
             {
-                GameAudioPlayer.PlayCountDown();
+                GameAudioPlayer.PlayCountDown(1f);
             }
             yield return new WaitForSeconds(1f);
         }

@@ -1,0 +1,9 @@
+/// <summary>
+/// 发言类型 (PlayerSpeakNotify.type): the number of the OperProcessType step the speech belongs to
+/// </summary>
+public enum SpeakType
+{
+    ShangJingPkFaYan = 10,
+    DiscussIYan = 13,
+    FangZhuPkFaYan = 16,
+}
