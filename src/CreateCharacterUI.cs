@@ -44,7 +44,6 @@ public class CreateCharacterUI : UIBase
     void OnCreateRole(CreateRoleAnswer answer)
     {
         GameBackend.RequestEnterWorld();
-        Destroy(gameObject);
     }
 
     protected override void OnAddListener()
