@@ -1,0 +1,32 @@
+using System;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using protocol.v2;
+
+/// <summary>
+/// A click on this object opens the profile of the player given to AddLisenter, then raises
+/// PointerClicked.
+/// </summary>
+public class ClickAndLookInformation : MonoBehaviour, IPointerClickHandler
+{
+    public event Action<PointerEventData> PointerClicked;
+    FriendData friendData;
+
+    /// <summary>
+    /// Clears the click subscribers, so callers subscribe after it.
+    /// </summary>
+    public void AddLisenter(FriendData friendData)
+    {
+        PointerClicked = null;
+        this.friendData = friendData;
+    }
+
+    public void OnPointerClick(PointerEventData eventData)
+    {
+        StrangerInformation.ShowUI(friendData.uid);
+        if (PointerClicked != null)
+        {
+            PointerClicked(eventData);
+        }
+    }
+}
