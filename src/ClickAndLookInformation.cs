@@ -7,7 +7,7 @@ using protocol.v2;
 /// A click on this object opens the profile of the player given to AddLisenter, then raises
 /// PointerClicked.
 /// </summary>
-public class ClickAndLookInformation : MonoBehaviour, IPointerClickHandler
+public class ClickAndLookInformation : MonoBehaviour
 {
     public event Action<PointerEventData> PointerClicked;
     FriendData friendData;
@@ -17,11 +17,12 @@ public class ClickAndLookInformation : MonoBehaviour, IPointerClickHandler
     /// </summary>
     public void AddLisenter(FriendData friendData)
     {
-        PointerClicked = null;
         this.friendData = friendData;
+        PointerClicked = null;
+        transform.GetOrAdd<uEventListener>().Reset().PointerClicked += OnClick;
     }
 
-    public void OnPointerClick(PointerEventData eventData)
+    void OnClick(PointerEventData eventData)
     {
         StrangerInformation.ShowUI(friendData.uid);
         if (PointerClicked != null)

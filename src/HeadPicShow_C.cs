@@ -69,7 +69,9 @@ public class HeadPicShow_C : MonoBehaviour
             bool success = string.IsNullOrEmpty(www.error);
             if (success && url == this.url)
             {
-                uiImage.sprite = Resources.Load<Sprite>(url);
+                Sprite photo = Resources.Load<Sprite>(url);
+                photo.name = url;
+                uiImage.sprite = photo;
             }
             onLoaded?.Invoke(success);
         }
