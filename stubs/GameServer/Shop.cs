@@ -21,7 +21,7 @@ public partial class GameServer
         On<PackageRequest>(CommandID.PACKAGE_REQUEST, (s, r) =>
         {
             PackageAnswer answer = new PackageAnswer();
-            answer.pkg.AddRange(s.role.bag.Select(i => Copy(i, 0, 0)));
+            answer.pkg.AddRange(s.role.bag.Select(i => Copy(i, PackageChangeType.GAIN, 0)));
             Send(s, CommandID.PACKAGE_ANSWER, answer);
         });
         On<ItemUseInfRequest>(CommandID.ITEM_USE_INF_REQUEST, (s, r) =>
