@@ -43,7 +43,7 @@ public class ChatMode : MonoBehaviour
         {
             if (DataPool.Instance.localPlayer == null)
                 return;
-            service = new ChatService(GameConfig.chatServer.IP, GameConfig.chatServer.Port);
+            service = new ChatService();
         }
         int current = GameMode.currentMode is RoomMode ? RoomMode.roomID : 0;
         if (current != room)

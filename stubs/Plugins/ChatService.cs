@@ -1,9 +1,11 @@
 // Stands in for the chat (instant messaging) service: a TCP client of the chat relay, one JSON line a message.
 using System.Collections.Concurrent;
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using UnityEngine;
 
 namespace ChatModule
 {
@@ -13,14 +15,17 @@ namespace ChatModule
         ConcurrentQueue<string> received = new ConcurrentQueue<string>();
 
         /// <summary>
-        /// Offline when the relay cannot be reached: nothing is sent or received.
+        /// Connects to the relay that the chatServer key (ip:port) of GameConfig360.txt names. Offline
+        /// when the relay cannot be reached: nothing is sent or received.
         /// </summary>
-        public ChatService(string host, int port)
+        public ChatService()
         {
+            string[] address = File.ReadAllLines(Path.Combine(Application.streamingAssetsPath, "GameConfig360.txt"))
+                .First(l => l.StartsWith("chatServer=")).Substring("chatServer=".Length).Trim().Split(':');
             TcpClient client;
             try
             {
-                client = new TcpClient(host, port);
+                client = new TcpClient(address[0], int.Parse(address[1]));
             }
             catch (SocketException)
             {
