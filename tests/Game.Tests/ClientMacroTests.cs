@@ -6,7 +6,6 @@ using System.Net.Sockets;
 using protocol.v2;
 using Xunit;
 
-[Collection("Game")]
 public class ClientMacroTests
 {
     [Fact]

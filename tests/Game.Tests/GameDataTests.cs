@@ -6,7 +6,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-[Collection("Game")]
 public class GameDataTests
 {
     [Fact]
