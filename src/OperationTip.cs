@@ -12,7 +12,7 @@ using System;
 public class OperationTip : MonoBehaviour
 {
     /// <summary>
-    /// Values are compared with the notify's operProcess. Processtype_None matches any notify.
+    /// Values are compared with the notify's operProcess. None matches any notify.
     /// </summary>
     private List<OperProcessType> disableConditions = new List<OperProcessType>();
     private List<OperProcessType> enaleConditions = new List<OperProcessType>();
