@@ -28,8 +28,6 @@ namespace CALVADOR
             }
         }
 
-        public Camera UICamera;
-
         Transform top;
         GameObject mainUI;
         List<GameObject> stack = new List<GameObject>();
