@@ -25,9 +25,8 @@ public class AthleticUI : UIBase
         Comp_GamePlay = transform.Find("Comp_GamePlay");
         Comp_Item = transform.Find("Comp_Item");
         Comp_Main = transform.Find("Comp_Main");
-        // The atlas comes from the parent, so this panel must sit under an object carrying
-        // AtlasCollection.
-        atlas = transform.parent.GetComponent<AtlasCollection>();
+        // The atlas comes from the parent.
+        atlas = transform.parent.GetOrAdd<AtlasCollection>();
     }
     protected override void InitUI()
     {

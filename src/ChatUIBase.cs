@@ -30,7 +30,7 @@ public class ChatUIBase : UIBase
 
     private void Awake()
     {
-        atlasCollection = transform.GetComponent<AtlasCollection>();
+        atlasCollection = transform.GetOrAdd<AtlasCollection>();
     }
 
     /// <summary>
@@ -233,7 +233,7 @@ public class ChatUIBase : UIBase
             item.Find("Lbl_name").SetText("<color=#00F9FC>" + chatInfo.chatExpand.Name + "（我）</color>");
         }
 
-        layoutTrans.GetComponent<TuWenHunPai>().InputText(chatInfo.messageBody, chatInfo.chatExpand.chatImageClickInfo);
+        layoutTrans.GetOrAdd<TuWenHunPai>().InputText(chatInfo.messageBody, chatInfo.chatExpand.chatImageClickInfo);
 
         // Height is set one frame later, after the text layout has sized itself. 65 is added for
         // the rest of the item, e.g. text height 40 gives 105.

@@ -65,7 +65,7 @@ public class LotteryUI : UIBase
         _trans = this.transform;
         _trans.localScale = Vector3.one;
         _allItems = new List<IdvenItem>();
-        _atlas = GetComponent<AtlasCollection>();
+        _atlas = transform.GetOrAdd<AtlasCollection>();
 
         // Order matters: the wheel slots and the prop lookup must exist before InitAllControl and
         // before any answer reaches InitAllRewardItem.

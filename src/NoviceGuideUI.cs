@@ -36,7 +36,7 @@ public class NoviceGuideUI : UIBase
         config = ConfigManager.NewGuideConfig;
         AthleticUI = transform.Find("AthleticUI");
         // The atlas is read from this object itself, not from the parent as AthleticUI does.
-        atlas = GetComponent<AtlasCollection>();
+        atlas = transform.GetOrAdd<AtlasCollection>();
         TermUI = transform.Find("TermUI");
         // TermUI gets its component here so it is present before its button first activates it.
         TermUI.GetOrAdd<TermUI>();

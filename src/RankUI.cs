@@ -44,7 +44,7 @@ public class RankUI : UIBase
         Comp_Item = transform.Find("Img_Bg/Comp_Itemw");
         listView = transform.Find("Img_Bg/Comp_Scroll/ListView").GetOrAdd<ListView>();
         Btn_Close = transform.Find("Img_Bg/Btn_Close");
-        atlas = GetComponent<AtlasCollection>();
+        atlas = transform.GetOrAdd<AtlasCollection>();
     }
 
     protected override void InitUI()

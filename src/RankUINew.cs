@@ -39,7 +39,7 @@ public class RankUINew : UIBase
         }
         listView = transform.Find("Comp_Scroll/ListView").GetOrAdd<ListView>();
         Btn_Close = transform.Find("CloseBtn");
-        atlas = GetComponent<AtlasCollection>();
+        atlas = transform.GetOrAdd<AtlasCollection>();
         atlasRawInage = GetComponent<RawImageAtlas>();
 
     }

@@ -145,7 +145,7 @@ public class RoomUI : UIBase
         chatSendUI = Comp_chat.GetOrAdd<ChatSendUI>();
         chatSendUI.SetData(this);
 
-        atlasCollection = GetComponent<AtlasCollection>();
+        atlasCollection = transform.GetOrAdd<AtlasCollection>();
 
         Btn_settting = transform.Find("Setting");
 
