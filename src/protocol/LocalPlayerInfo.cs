@@ -29,4 +29,5 @@ public class LocalPlayerInfo
     [ProtoMember(22)] public int sorceressWinTimes;
     [ProtoMember(23)] public int wereWolfFailTimes;
     [ProtoMember(24)] public int wereWolfWinTimes;
+    [ProtoMember(25)] public string pictures = "";
 }

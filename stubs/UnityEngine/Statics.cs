@@ -11,6 +11,11 @@ namespace UnityEngine
             Console.Error.WriteLine(message ?? "Null");
         }
 
+        public static void LogWarning(object message)
+        {
+            Console.Error.WriteLine("Warning: " + (message ?? "Null"));
+        }
+
         public static void LogError(object message)
         {
             Console.Error.WriteLine("Error: " + (message ?? "Null"));
