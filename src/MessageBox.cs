@@ -51,23 +51,9 @@ public class MessageBox : UIBase
             script.transform.Find("Btn_OK/Text").SetText("确定");
             script.transform.Find("Btn_Cancel/Text").SetText("取消");
             script.transform.Find("Btn_Cancel").SetActive(withCancel);
+            script.transform.Find("Btn_OK").GetOrAdd<Button>().onClick.AddListener(() => script.Close(true));
+            script.transform.Find("Btn_Cancel").GetOrAdd<Button>().onClick.AddListener(() => script.Close(false));
         });
-    }
-
-    protected override void OnAddListener()
-    {
-        transform.Find("Btn_OK").GetOrAdd<Button>().onClick.AddListener(OnOK);
-        transform.Find("Btn_Cancel").GetOrAdd<Button>().onClick.AddListener(OnCancel);
-    }
-
-    void OnOK()
-    {
-        Close(true);
-    }
-
-    void OnCancel()
-    {
-        Close(false);
     }
 
     void Close(bool isOk)

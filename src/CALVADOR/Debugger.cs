@@ -11,7 +11,7 @@ namespace CALVADOR
 
         public static void LogWarning(string message)
         {
-            Debug.LogWarning(message);
+            Debug.Log(message);
         }
     }
 }
