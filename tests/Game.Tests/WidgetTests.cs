@@ -65,10 +65,11 @@ public class WidgetTests
             type = (int)RankeType.Level,
             rankItems = new List<RankItem> { new RankItem { uid = 1, portrait = "male" }, new RankItem { uid = 2, portrait = "p1.png" }, new RankItem { uid = 3, portrait = "none.png" } }
         });
-        host.Do("wait 0.2");
+        string photo = "0(Clone)#1/head: [image] " + GameConfig.photoDownloadBaseUrl + "p1.png";
         string screen = host.Do("screen");
+        for (int i = 0; i < 100 && !screen.Contains(photo); i++) screen = host.Do("screen");
         Assert.Contains("0(Clone)/head: [image] headman", screen);
-        Assert.Contains("0(Clone)#1/head: [image] " + GameConfig.photoDownloadBaseUrl + "p1.png", screen);
+        Assert.Contains(photo, screen);
         Assert.DoesNotContain("0(Clone)#2/head:", screen);
     }
 }
