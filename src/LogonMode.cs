@@ -9,7 +9,8 @@ public class LogonMode : GameMode
     
     /// <summary>
     /// Static re-entry guard for ReAuthenticate. ResetAuth clears it 2 seconds after it is set, so
-    /// repeat calls within that window are ignored.
+    /// repeat calls within that window are ignored; OnDisable clears it when this mode goes away
+    /// before that, since ResetAuth then stops with it.
     /// </summary>
     private static bool IsReAuthenticating = false;
     /// <summary>
@@ -45,6 +46,7 @@ public class LogonMode : GameMode
         GameBackend.recommandServerRecieved -= OnConnectWorldServer;
         GameBackend.welcomeEvent -= OnWelcomNotify;
         GameBackend.CreateNewCharacterEvent -= OnCreateNewCharacter;
+        IsReAuthenticating = false;
     }
 
     private void OnCreateNewCharacter()
