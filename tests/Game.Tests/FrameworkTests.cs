@@ -36,13 +36,12 @@ public class FrameworkTests
         using NetworkStream stream = Connect();
         var invite = new InviteJoinTeamNotify { player = new SynopsisPlayerInfo { name = "乙" }, teamId = 3107 };
         Send(stream, CommandID.INVITE_JOIN_TEAM_NOTIFY, invite);
-        host.Do("wait 0.2");
-        Assert.Contains("UIRoot/Top/MessageBox/Lbl_msg: <color=#D1FF00>乙</color>邀请你进入房间，是否进入？", host.Do("screen"));
+        Assert.Contains("UIRoot/Top/MessageBox/Lbl_msg: <color=#D1FF00>乙</color>邀请你进入房间，是否进入？", Until(s => s.Contains("MessageBox")));
         host.Do("click UIRoot/Top/MessageBox/Btn_Cancel");
         Assert.Equal(1, Read<HandleInviteJoinTeamRequest>(stream, CommandID.HANDLE_INVITE_JOIN_TEAM_REQUEST).ender);
         Assert.DoesNotContain("MessageBox", host.Do("screen"));
         Send(stream, CommandID.INVITE_JOIN_TEAM_NOTIFY, invite);
-        host.Do("wait 0.2");
+        Until(s => s.Contains("MessageBox"));
         host.Do("click UIRoot/Top/MessageBox/Btn_OK");
         HandleInviteJoinTeamRequest accept = Read<HandleInviteJoinTeamRequest>(stream, CommandID.HANDLE_INVITE_JOIN_TEAM_REQUEST);
         Assert.Equal((0, 3107, 7), (accept.ender, accept.teamId, accept.iUid));
@@ -55,16 +54,26 @@ public class FrameworkTests
     {
         using NetworkStream stream = Connect();
         Send(stream, CommandID.ENTER_ALGORITHM_NOTIFY, new EnterAlgorithmNotify { isShowExit = 1 });
-        host.Do("wait 0.2");
+        Until(s => s.Contains("MatchLoadingUI"));
         Assert.Equal("not shown: UIRoot/Top/MatchLoadingUI/Btn_Exit", host.Do("click UIRoot/Top/MatchLoadingUI/Btn_Exit"));
         Send(stream, CommandID.ENTER_ALGORITHM_NOTIFY, new EnterAlgorithmNotify { isShowExit = 0 });
-        host.Do("wait 0.2");
+        Until(s => s.Contains("MatchLoadingUI/Btn_Exit"));
         host.Do("click UIRoot/Top/MatchLoadingUI/Btn_Exit");
         Read<ExitAlgorithmRequest>(stream, CommandID.EXIT_ALGORITHM_REQUEST);
         Send(stream, CommandID.EXIT_ALGORITHM_NOTIFY, new ExitAlgorithmNotify());
-        host.Do("wait 0.2");
-        Assert.DoesNotContain("MatchLoadingUI", host.Do("screen"));
+        Assert.DoesNotContain("MatchLoadingUI", Until(s => !s.Contains("MatchLoadingUI")));
         NetworkLayer.Instance.Close();
+    }
+
+    // The screen once it shows what is awaited, or after about 5 seconds of frames.
+    string Until(Func<string, bool> seen)
+    {
+        string screen = host.Do("screen");
+        for (int i = 0; i < 300 && !seen(screen); i++)
+        {
+            screen = host.Do("screen");
+        }
+        return screen;
     }
 
     NetworkStream Connect()
@@ -76,7 +85,6 @@ public class FrameworkTests
         NetworkStream stream = server.AcceptTcpClient().GetStream();
         stream.ReadTimeout = 5000;
         server.Stop();
-        host.Do("wait 0.1");
         return stream;
     }
 
