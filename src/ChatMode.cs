@@ -16,22 +16,42 @@ public class ChatMode : MonoBehaviour
     public static List<ChatInformation> regimentChatInfoList = new List<ChatInformation>();
     public static List<ChatInformation> WorldTrumpetChatInfoList = new List<ChatInformation>();
 
-    public static Action<ChatInformation> OnWorldMessageNotifyEvent;
+    static Action<ChatInformation> onWorldMessageNotify;
+    static ChatMode mode;
 
-    public static ChatMode currentMode { get; private set; }
+    /// <summary>
+    /// Subscribing starts the chat (a room's seats subscribe), so it listens from then on.
+    /// </summary>
+    public static event Action<ChatInformation> OnWorldMessageNotifyEvent
+    {
+        add
+        {
+            Listen();
+            onWorldMessageNotify += value;
+        }
+        remove
+        {
+            onWorldMessageNotify -= value;
+        }
+    }
+
+    public static ChatMode currentMode
+    {
+        get { return Listen(); }
+    }
 
     ChatService service;
     int room = -1;
 
-    /// <summary>
-    /// Created on the first use of the chat (a room's seats subscribe to the event), so it listens
-    /// from then on.
-    /// </summary>
-    static ChatMode()
+    static ChatMode Listen()
     {
-        GameObject host = new GameObject("ChatMode");
-        DontDestroyOnLoad(host);
-        currentMode = host.AddComponent<ChatMode>();
+        if (mode == null)
+        {
+            GameObject host = new GameObject("ChatMode");
+            DontDestroyOnLoad(host);
+            mode = host.AddComponent<ChatMode>();
+        }
+        return mode;
     }
 
     /// <summary>
@@ -126,7 +146,7 @@ public class ChatMode : MonoBehaviour
                 WorldTrumpetChatInfoList.Add(info);
                 break;
         }
-        if (OnWorldMessageNotifyEvent != null)
-            OnWorldMessageNotifyEvent(info);
+        if (onWorldMessageNotify != null)
+            onWorldMessageNotify(info);
     }
 }

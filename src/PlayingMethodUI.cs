@@ -4,7 +4,8 @@ using CALVADOR;
 using SimpleJSON;
 
 /// <summary>
-/// The rules of a 6, 9 or 12 player table, from the guide texts shipped with the game.
+/// The rules of a 6, 9 or 12 player table, from the guide texts shipped with the game (keyed by the
+/// seat count, which is the value of each CreateTeamType name for that table).
 /// </summary>
 public class PlayingMethodUI : UIBase
 {
@@ -21,7 +22,7 @@ public class PlayingMethodUI : UIBase
     protected override void InitUI()
     {
         base.InitUI();
-        Txt_Content.SetText(JSON.Parse(Resources.Load<TextAsset>("GuideText").text)[type.ToString()]);
+        Txt_Content.SetText(JSON.Parse(Resources.Load<TextAsset>("GuideText").text)[((int)type).ToString()]);
         Btn_Close.Find("Text").SetText("关闭");
     }
 
