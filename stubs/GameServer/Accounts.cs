@@ -21,7 +21,6 @@ public partial class GameServer
         public LocalPlayerInfo info;
         public Session session;
         public string setting = "{}";
-        public string pictures = "[]";
         public List<PackageItemChangeData> bag = new List<PackageItemChangeData>();
         public Dictionary<int, long> used = new Dictionary<int, long>();
         public Dictionary<int, int> payTimes = new Dictionary<int, int>();

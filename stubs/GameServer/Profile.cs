@@ -17,7 +17,7 @@ public partial class GameServer
         });
         On<ChangePicturesRequest>(CommandID.CHANGE_PICTURES_REQUET, (s, r) =>
         {
-            s.role.pictures = r.picture ?? "[]";
+            s.role.info.pictures = r.picture ?? "";
             Send(s, CommandID.CHANGE_PICTURES_ANSWER, new ChangePicturesAnswer { state = 0 });
         });
         On<GetFriendDataRequest>(CommandID.GET_FRIEND_DATA_REQUEST, (s, r) =>
@@ -71,7 +71,7 @@ public partial class GameServer
         LocalPlayerInfo p = role.info;
         return new FriendInfoData
         {
-            friends = FriendData(role), age = p.age, pictures = role.pictures, totalTimes = p.totalTimes, totalWinTimes = p.totalWinTimes,
+            friends = FriendData(role), age = p.age, pictures = role.info.pictures, totalTimes = p.totalTimes, totalWinTimes = p.totalWinTimes,
             civilianFailTimes = p.civilianFailTimes, civilianWinTimes = p.civilianWinTimes, hunterFailTimes = p.hunterFailTimes,
             hunterWinTimes = p.hunterWinTimes, idiotFailTimes = p.idiotFailTimes, idiotWinTimes = p.idiotWinTimes,
             seerFailTimes = p.seerFailTimes, seerWinTimes = p.seerWinTimes, sorceressFailTimes = p.sorceressFailTimes,

@@ -60,6 +60,7 @@ public partial class GameServer
             server.Accept(listener, i == 0 ? "" : Worlds[i - 1]);
         }
         server.StartCdn();
+        new ChatRelay().Start(port + Worlds.Length + 2);
         return server;
     }
 

@@ -59,9 +59,17 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Selectable : MonoBehaviour
+    public class Selectable : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     {
         public bool interactable { get; set; } = true;
+
+        public virtual void OnPointerDown(PointerEventData eventData)
+        {
+        }
+
+        public virtual void OnPointerUp(PointerEventData eventData)
+        {
+        }
 
         internal bool Usable
         {
