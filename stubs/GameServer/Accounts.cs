@@ -26,6 +26,10 @@ public partial class GameServer
         public Dictionary<int, long> used = new Dictionary<int, long>();
         public Dictionary<int, int> payTimes = new Dictionary<int, int>();
         public HashSet<string> batches = new HashSet<string>();
+        /// <summary>
+        /// Friends' uids, and the uids whose friend requests wait for this role's answer.
+        /// </summary>
+        public List<int> friends = new List<int>(), applies = new List<int>();
         public int checkIns;
         public DateTime checkInDay, freeDrawDay, shareDay;
         public int shareDraws;

@@ -1,4 +1,4 @@
-// Stands in for the game's servers: starts them and reads the console (`send TARGET COMMAND_ID JSON`, `quit`).
+// Stands in for the game's servers: starts them and reads the console (`send TARGET COMMAND_ID JSON`, `rooms`, `quit`).
 using System;
 
 static class Program
@@ -12,7 +12,8 @@ static class Program
             port = int.Parse(args[i + 1]);
         }
         GameServer server = GameServer.Start(port);
-        Console.WriteLine("login 127.0.0.1:{0}, world 10 :{1}, world 11 :{2}, cdn http://127.0.0.1:{3}/", port, port + 1, port + 2, port + 3);
+        new ChatRelay().Start(port + 4);
+        Console.WriteLine("login 127.0.0.1:{0}, world 10 :{1}, world 11 :{2}, cdn http://127.0.0.1:{3}/, chat :{4}", port, port + 1, port + 2, port + 3, port + 4);
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
         {

@@ -30,10 +30,6 @@ public partial class GameServer
     public static readonly string Root = FindRoot(AppContext.BaseDirectory);
 
     public readonly int port;
-    /// <summary>
-    /// The uids in a room, for the console's `send room:ID`; the room part of the server sets it.
-    /// </summary>
-    public Func<int, IEnumerable<int>> roomMembers = id => Enumerable.Empty<int>();
     readonly List<TcpListener> listeners = new List<TcpListener>();
     readonly List<Session> sessions = new List<Session>();
     readonly Dictionary<CommandID, Type> requests = new Dictionary<CommandID, Type>();
@@ -47,6 +43,10 @@ public partial class GameServer
         InitHall();
         InitShop();
         InitProfile();
+        InitFriends();
+        InitTeams();
+        InitRooms();
+        InitRound();
     }
 
     public static GameServer Start(int port)
@@ -201,16 +201,24 @@ public partial class GameServer
     }
 
     /// <summary>
-    /// A console line: `send TARGET COMMAND_ID JSON`, TARGET a uid or room:ID, COMMAND_ID a CommandID name or number.
+    /// A console line: `send TARGET COMMAND_ID JSON`, TARGET a uid or room:ID, COMMAND_ID a CommandID name or number;
+    /// `rooms`.
     /// </summary>
     public string Execute(string line)
     {
         Match m = Regex.Match(line.Trim(), @"^send\s+(\S+)\s+(\S+)\s*(.*)$");
         CommandID id;
         Type type;
+        if (line.Trim() == "rooms")
+        {
+            lock (this)
+            {
+                return Describe();
+            }
+        }
         if (!m.Success)
         {
-            return "usage: send TARGET COMMAND_ID JSON | quit";
+            return "usage: send TARGET COMMAND_ID JSON | rooms | quit";
         }
         if (!Enum.TryParse(m.Groups[2].Value, out id) || !Messages.TryGetValue(id, out type))
         {
@@ -234,7 +242,18 @@ public partial class GameServer
         }
         lock (this)
         {
-            return "sent to " + (room ? roomMembers(n) : new[] { n }).Count(uid => Notify(uid, id, msg));
+            Room r;
+            if (!room)
+            {
+                return "sent to " + (Notify(n, id, msg) ? 1 : 0);
+            }
+            if (!rooms.TryGetValue(n, out r))
+            {
+                return "no room " + n;
+            }
+            List<int> to = Members(r).ToList();
+            Observe(r, msg);
+            return "sent to " + to.Count(uid => Notify(uid, id, msg));
         }
     }
 
