@@ -78,29 +78,26 @@ public class NetworkLayer : MonoBehaviour
         TcpClient client = mClient = new TcpClient();
         new Thread(() =>
         {
-            bool ok = true;
+            NetworkStream stream = null;
             try
             {
                 client.Connect(ip, port);
+                stream = client.GetStream();
             }
             catch (Exception)
             {
-                ok = false;
             }
             Post(generation, () =>
             {
-                if (ok)
-                {
-                    mStream = client.GetStream();
-                }
+                mStream = stream;
                 if (callback != null)
                 {
-                    callback(ok);
+                    callback(stream != null);
                 }
             });
-            if (ok)
+            if (stream != null)
             {
-                Receive(client.GetStream(), generation);
+                Receive(stream, generation);
             }
         }) { IsBackground = true }.Start();
     }
