@@ -12,7 +12,6 @@ static class Program
             port = int.Parse(args[i + 1]);
         }
         GameServer server = GameServer.Start(port);
-        new ChatRelay().Start(port + 4);
         Console.WriteLine("login 127.0.0.1:{0}, world 10 :{1}, world 11 :{2}, cdn http://127.0.0.1:{3}/, chat :{4}", port, port + 1, port + 2, port + 3, port + 4);
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
