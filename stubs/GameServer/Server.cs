@@ -27,7 +27,7 @@ public partial class GameServer
     }
 
     public static readonly string[] Worlds = { "10", "11" };
-    public static readonly string Root = FindRoot(AppContext.BaseDirectory);
+    public static string Root = FindRoot(AppContext.BaseDirectory);
 
     public readonly int port;
     readonly List<TcpListener> listeners = new List<TcpListener>();
