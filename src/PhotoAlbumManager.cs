@@ -74,12 +74,14 @@ public static class PhotoAlbumManager
 
     /// <summary>
     /// The head is sent as the photo's name: portraits are read as GameConfig.photoDownloadBaseUrl + name.
+    /// The answer carries no head and the screens redraw from localPlayer, so the portrait is kept here.
     /// </summary>
     static Action<string> ChangeHead(Action<string> callback)
     {
         return (string url) =>
         {
-            GameBackend.RequestChangeHeadUrl(url.Substring(GameConfig.photoDownloadBaseUrl.Length));
+            DataPool.Instance.localPlayer.portrait = url.Substring(GameConfig.photoDownloadBaseUrl.Length);
+            GameBackend.RequestChangeHeadUrl(DataPool.Instance.localPlayer.portrait);
             callback(url);
         };
     }
