@@ -7,20 +7,36 @@ using UnityEngine;
 public class VisitorPlatfrom : CALVADOR.IPlatform
 {
     private bool _isLogin;
+    private readonly string idKey, channel, ssoType;
+
+    public VisitorPlatfrom() : this("VisitorID", "Visitor", "VISITOR")
+    {
+    }
+
+    /// <summary>
+    /// The platforms that sign in under a local id differ only in its key, their channel and their ssoType.
+    /// </summary>
+    protected VisitorPlatfrom(string idKey, string channel, string ssoType)
+    {
+        this.idKey = idKey;
+        this.channel = channel;
+        this.ssoType = ssoType;
+    }
+
     public string UserName { get { return UserID; } }
     public string UserID
     {
         get
         {
             // Made on the first read and kept from then on.
-            if (string.IsNullOrEmpty(PlayerPrefs.GetString("VisitorID")))
+            if (string.IsNullOrEmpty(PlayerPrefs.GetString(idKey)))
             {
-                PlayerPrefs.SetString("VisitorID", Guid.NewGuid().ToString("N"));
+                PlayerPrefs.SetString(idKey, Guid.NewGuid().ToString("N"));
             }
-            return PlayerPrefs.GetString("VisitorID");
+            return PlayerPrefs.GetString(idKey);
         }
     }
-    public string ChannelID { get { return "Visitor"; } }
+    public string ChannelID { get { return channel; } }
     public string NickName { get { return string.Empty; } }
     public bool IsLogin { get { return _isLogin; } }
     public string Token { get { return UserID; } }
@@ -47,7 +63,7 @@ public class VisitorPlatfrom : CALVADOR.IPlatform
 
     public void GameServerValidation()
     {
-        GameBackend.RequestLogin(UserID, Token, "VISITOR");
+        GameBackend.RequestLogin(UserID, Token, ssoType);
     }
 
     public void Exit()
