@@ -34,19 +34,7 @@ public partial class GameServer
     void InitRooms()
     {
         On<CreateRoomRequest>(CommandID.CREATE_ROOM_REQUEST, CreateRoom);
-        On<EnterRoomRequest>(CommandID.ENTER_ROOM_REQUEST, (s, r) =>
-        {
-            Room room;
-            int state = rooms.TryGetValue(r.roomId, out room) ? CanEnter(s.role, room) : 1;
-            if (state == 0)
-            {
-                EnterRoom(s.role, room);
-            }
-            else
-            {
-                Send(s, CommandID.ENTER_ROOM_ANSWER, new EnterRoomAnswer { state = state });
-            }
-        });
+        On<EnterRoomRequest>(CommandID.ENTER_ROOM_REQUEST, (s, r) => TryEnter(s.role, rooms.GetValueOrDefault(r.roomId)));
         On(CommandID.GET_ROOM_INFO_REQUEST, s =>
         {
             Room room;
@@ -126,6 +114,22 @@ public partial class GameServer
     static int CanEnter(Role role, Room room)
     {
         return room.seats.ContainsKey(role.uid) ? 0 : room.game != null ? 2 : room.seats.Count >= room.size ? 3 : 0;
+    }
+
+    /// <summary>
+    /// ENTER_ROOM_ANSWER with state 1 for no room, else as CanEnter says.
+    /// </summary>
+    void TryEnter(Role role, Room room)
+    {
+        int state = room == null ? 1 : CanEnter(role, room);
+        if (state == 0)
+        {
+            EnterRoom(role, room);
+        }
+        else
+        {
+            Notify(role.uid, CommandID.ENTER_ROOM_ANSWER, new EnterRoomAnswer { state = state });
+        }
     }
 
     /// <summary>

@@ -119,13 +119,12 @@ public partial class GameServer
     void JoinTeam(Session s, int id)
     {
         Team team;
-        Room room;
         JoinTeamAnswer answer = new JoinTeamAnswer { state = 1, teamId = id };
         if (!teams.TryGetValue(id, out team))
         {
-            if (rooms.TryGetValue(id, out room))
+            if (rooms.ContainsKey(id))
             {
-                EnterRoom(s.role, room);
+                TryEnter(s.role, rooms[id]);
                 return;
             }
         }
