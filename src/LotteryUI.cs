@@ -83,27 +83,27 @@ public class LotteryUI : UIBase
     // 初始化 控件
     public void InitAllControl()
     {
-        _oneBtn = _trans.Find("startOne").GetComponent<Button>();
-        _tenBtn = _trans.Find("startTen").GetComponent<Button>();
-        _roleBtn = _trans.Find("roleBtn").GetComponent<Button>();
-        _erweima = _trans.Find("erweima").GetComponent<Button>();
-        _closeBtn = _trans.Find("closeBtn").GetComponent<Button>();
-        _freeCount = _trans.Find("freeCount/count").GetComponent<Text>();
+        _oneBtn = _trans.Find("startOne").GetOrAdd<Button>();
+        _tenBtn = _trans.Find("startTen").GetOrAdd<Button>();
+        _roleBtn = _trans.Find("roleBtn").GetOrAdd<Button>();
+        _erweima = _trans.Find("erweima").GetOrAdd<Button>();
+        _closeBtn = _trans.Find("closeBtn").GetOrAdd<Button>();
+        _freeCount = _trans.Find("freeCount/count").GetOrAdd<Text>();
         _time = _trans.Find("time").GetComponent<Text>();
-        textBtnOne = _trans.Find("startOne/freeText").GetComponent<Text>();
+        textBtnOne = _trans.Find("startOne/freeText").GetOrAdd<Text>();
         textBtnOne.gameObject.SetActive(false);                                      //  初始  文字是隐藏的
-        imageDiamon_5zuan = _trans.Find("startOne/diamon").GetComponent<Image>();
+        imageDiamon_5zuan = _trans.Find("startOne/diamon").GetOrAdd<Image>();
         imageDiamon_5zuan.gameObject.SetActive(false);
 
         _tanChuang = _trans.Find("tanChuang");
         tweenScle = GetComponent<uTweenScale>();
 
-        _again = _tanChuang.Find("again").GetComponent<Button>();
-        _exitTanchuang = _tanChuang.Find("sure").GetComponent<Button>();
+        _again = _tanChuang.Find("again").GetOrAdd<Button>();
+        _exitTanchuang = _tanChuang.Find("sure").GetOrAdd<Button>();
 
-        tenReward = _tanChuang.Find("tenReward").GetComponent<Image>();
+        tenReward = _tanChuang.Find("tenReward").GetOrAdd<Image>();
 
-        bg = _tanChuang.Find("bg").GetComponent<Image>();
+        bg = _tanChuang.Find("bg").GetOrAdd<Image>();
         rewardsImages = new Dictionary<int, IdvenItem>();
         // tenReward needs at least ten children, or GetChild throws. Keys 0 to 9 are the result
         // positions.
@@ -122,25 +122,25 @@ public class LotteryUI : UIBase
         // Must follow the loop above, since it walks rewardsImages.
         InitRewardPopup();                                                                   //初始化奖励弹窗里的东西
         lay = _tanChuang.Find("tenReward").GetComponent<GridLayoutGroup>();
-        tishi = this.transform.Find("tanChuang").transform.Find("tishi").GetComponent<Text>();
+        tishi = this.transform.Find("tanChuang").transform.Find("tishi").GetOrAdd<Text>();
         _tanChuang.gameObject.SetActive(false);
 
 
-        erweimaImage = _trans.Find("Image_ErWeiMa").GetComponent<Image>();
+        erweimaImage = _trans.Find("Image_ErWeiMa").GetOrAdd<Image>();
         erweimaTween = _trans.Find("Image_ErWeiMa").GetComponent<uTweenScale>();
-        _shareBtn = _trans.Find("Image_ErWeiMa/shareBtn").GetComponent<Button>();
-        shareBtn_name = _shareBtn.transform.Find("Text").GetComponent<Text>();
-        yaoqingma = _trans.Find("Image_ErWeiMa/yaoqingma").GetComponent<Text>();
+        _shareBtn = _trans.Find("Image_ErWeiMa/shareBtn").GetOrAdd<Button>();
+        shareBtn_name = _shareBtn.transform.Find("Text").GetOrAdd<Text>();
+        yaoqingma = _trans.Find("Image_ErWeiMa/yaoqingma").GetOrAdd<Text>();
         erweimaImage.gameObject.SetActive(false);
         
 
 
-        imageRole= _trans.Find("roleData").GetComponent<Image>();
-        closeRoleBtn = _trans.Find("roleData/closeRoleBtn").GetComponent<Button>();
+        imageRole= _trans.Find("roleData").GetOrAdd<Image>();
+        closeRoleBtn = _trans.Find("roleData/closeRoleBtn").GetOrAdd<Button>();
 
-        image_shiwu = _trans.Find("ShiWuReward").GetComponent<Image>();                                   // 实物提醒
-        shiwuDes = _trans.Find("ShiWuReward/Text").GetComponent<Text>();
-        btn_GetShiwu = _trans.Find("ShiWuReward/GetShiWuBtn").GetComponent<Button>();
+        image_shiwu = _trans.Find("ShiWuReward").GetOrAdd<Image>();                                   // 实物提醒
+        shiwuDes = _trans.Find("ShiWuReward/Text").GetOrAdd<Text>();
+        btn_GetShiwu = _trans.Find("ShiWuReward/GetShiWuBtn").GetOrAdd<Button>();
         image_shiwu.gameObject.SetActive(false);
 
 
@@ -155,7 +155,7 @@ public class LotteryUI : UIBase
             idvenItem._imageLine.gameObject.SetActive(false);
             idvenItem._priceBg.gameObject.SetActive(false);
             idvenItem._rewardCorn.SetNativeSize();
-            idvenItem.transform.GetComponent<Image>().enabled=false;
+            idvenItem.transform.GetOrAdd<Image>().enabled=false;
         }
     }
    
@@ -516,7 +516,7 @@ public class LotteryUI : UIBase
             if(!isTen)
             {
                 bg.enabled = true;
-            _again.transform.FindChild("Text").GetComponent<Text>().text = "再抽1次5钻";
+            _again.transform.FindChild("Text").GetOrAdd<Text>().text = "再抽1次5钻";
             }
             for (int i = 0; i < 10; i++)
             {
@@ -547,7 +547,7 @@ public class LotteryUI : UIBase
             if (isTen)
             {
                 bg.enabled = false;
-            _again.transform.FindChild("Text").GetComponent<Text>().text = "再抽10次50钻";
+            _again.transform.FindChild("Text").GetOrAdd<Text>().text = "再抽10次50钻";
             }
             for (int i = 0; i < 10; i++)
             {

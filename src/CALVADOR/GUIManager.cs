@@ -63,11 +63,24 @@ namespace CALVADOR
 
         public void ShowChildUI<T>(string prefab, Action<T> onCreated = null) where T : UIBase
         {
-            T script = Create<T>(prefab, Current());
+            T script = Open<T>(prefab, Current()) ?? Create<T>(prefab, Current());
             if (onCreated != null)
             {
                 onCreated(script);
             }
+        }
+
+        // A child screen already open is shown again, not opened a second time.
+        T Open<T>(string prefab, Transform parent) where T : UIBase
+        {
+            foreach (Transform child in parent)
+            {
+                if (child.name == prefab && child.GetComponent<T>() != null)
+                {
+                    return child.GetComponent<T>();
+                }
+            }
+            return null;
         }
 
         public void LoadChildUI<T>(string prefab, Action<T> onLoaded) where T : UIBase

@@ -1,5 +1,6 @@
 // Stands in for ShareSDK (WeChat share): writes what would be shared to <persistentDataPath>/share and reports done.
 using System;
+using System.Collections;
 using System.IO;
 using UnityEngine;
 
@@ -31,8 +32,15 @@ public static class ShareManager
         return path;
     }
 
+    // The share app reports back on a later frame, after the game's call has returned.
     static void Done()
     {
+        CoroutineManager.Add(Report());
+    }
+
+    static IEnumerator Report()
+    {
+        yield return null;
         if (shareEnd != null)
             shareEnd(true);
     }
