@@ -23,9 +23,9 @@ public class BuyEntity : UIBase
         Title = transform.Find("Title");
         But_OK = transform.Find("But_OK");
         Prize = transform.Find("Prize");
-        Input_Name = Prize.Find("Input_Name");
-        Input_QQ = Prize.Find("Input_QQ");
-        Input_Mobile = Prize.Find("Input_Mobile");
+        Input_Name = Prize.Find("Input_Name").GetOrAdd<InputField>().transform;
+        Input_QQ = Prize.Find("Input_QQ").GetOrAdd<InputField>().transform;
+        Input_Mobile = Prize.Find("Input_Mobile").GetOrAdd<InputField>().transform;
         But_Close = transform.Find("But_Close");
         Text_Award = transform.Find("Text_Award");
     }

@@ -32,10 +32,10 @@ public class BuyHint : UIBase
         Btn_Add = transform.Find("Ima_Btn/Btn_Add");
         Btn_Prune = transform.Find("Ima_Btn/Btn_Prune");
         Text_Title = transform.Find("Ima_BeiJing/Text_Title");
-        Ima_Prop = transform.Find("Ima_daojubeijing/Ima_daoju/Ima_Prop");
+        Ima_Prop = transform.Find("Ima_daojubeijing/Ima_daoju/Ima_Prop").GetOrAdd<Image>().transform;
         Text_TimeLimit = transform.Find("Ima_daojubeijing/Text_TimeLimit");
         Text_Num = transform.Find("Ima_Num/Input_Num/Text_Num");
-        Input_Num = transform.Find("Ima_Num/Input_Num");
+        Input_Num = transform.Find("Ima_Num/Input_Num").GetOrAdd<InputField>().transform;
         Btn_Close = transform.Find("Btn_Close");
         Text_Name = transform.Find("Texts/Text_Name/Text");
         Text_Introduce = transform.Find("Texts/Text_Introduce/Text");

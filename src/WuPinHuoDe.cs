@@ -57,7 +57,7 @@ public class WuPinHuoDe : UIBase
 
     void OnEnable()
     {
-        Text_tishi.gameObject.GetComponent<Text>().text = Ima_WPname+"X"+ Ima_WPshuliang.ToString();
+        Text_tishi.gameObject.GetOrAdd<Text>().text = Ima_WPname+"X"+ Ima_WPshuliang.ToString();
 
         // Destroys itself after 1.5 seconds. A tap destroys it sooner.
         Destroy(this.gameObject,1.5f);
