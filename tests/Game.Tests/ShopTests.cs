@@ -77,6 +77,7 @@ public class ShopTests : IDisposable
         play.Click(Shop + "/CloseBtn");
         play.Click("UIRoot/MainUI/Comp_topUI/Img_diamond/Btn_AddDiamond");
         Assert.DoesNotContain(Pack + "/Background/Panel", play.WaitFor(Pack + "/Btn_Buy"));
+        play.Do("wait 1.5");
         play.server.MarkPaid(DataPool.Instance.LocalUID, 1);
         play.WaitFor("WuPinHuoDe/Text: 钻石X60");
         play.WaitFor("Lbl_diamondNum: 180");
