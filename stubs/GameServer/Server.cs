@@ -27,7 +27,8 @@ public partial class GameServer
     }
 
     public static readonly string[] Worlds = { "10", "11" };
-    public static string Root = FindRoot(AppContext.BaseDirectory);
+    // The checkout whose files the CDN serves: found from the current directory, then from the program's own folder.
+    public static string Root = FindRoot(Directory.GetCurrentDirectory()) ?? FindRoot(AppContext.BaseDirectory);
 
     public readonly int port;
     readonly List<TcpListener> listeners = new List<TcpListener>();
@@ -76,7 +77,7 @@ public partial class GameServer
 
     static string FindRoot(string dir)
     {
-        while (!File.Exists(Path.Combine(dir, "Game.csproj")))
+        while (dir != null && !File.Exists(Path.Combine(dir, "Game.csproj")))
         {
             dir = Path.GetDirectoryName(dir.TrimEnd('/', '\\'));
         }
