@@ -77,10 +77,10 @@ public class PlayerClickButton : MonoBehaviour
         Img_trumpet = transform.Find("Img_trumpet");
         Lbl_chatContent = transform.Find("Comp_chatContent/Lbl_chatContent");
         Comp_exitPolice = transform.Find("Comp_exitPolice");
-        Img_job = transform.Find("Comp_job/Img_job").GetComponent<Image>();
-        Img_guessJob = transform.Find("Comp_guessJob/Img_guessJob").GetComponent<Image>();
+        Img_job = transform.Find("Comp_job/Img_job").GetOrAdd<Image>();
+        Img_guessJob = transform.Find("Comp_guessJob/Img_guessJob").GetOrAdd<Image>();
         transform.GetOrAdd<uEventListener>().PointerClicked += OnItemClick;
-        Ima_RoomHouse = transform.Find("Ima_RoomHouse").GetComponent<Image>();
+        Ima_RoomHouse = transform.Find("Ima_RoomHouse").GetOrAdd<Image>();
         Ima_blue = transform.Find("Sex_manAndwoman/Ima_blue");
         Ima_pink = transform.Find("Sex_manAndwoman/Ima_pink");
         Ima_yellow = transform.Find("Sex_manAndwoman/Ima_yellow");
@@ -387,7 +387,7 @@ public class PlayerClickButton : MonoBehaviour
             else
                 Lbl_name.SetText(DataPool.Instance.localPlayer.name);
 
-            Comp_ImgHeadPic.GetComponent<Image>().enabled = false;
+            Comp_ImgHeadPic.GetOrAdd<Image>().enabled = false;
         }
 
         // A nonzero process means a game is running: hide ready and show the job frame. Otherwise

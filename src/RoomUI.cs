@@ -254,8 +254,8 @@ public class RoomUI : UIBase
 
     private void OnTouXianglistView(float _LeftlistView, float _RightlistView)
     {
-        Comp_gridLeft.GetComponent<UnityEngine.UI.GridLayoutGroup>().spacing = new Vector2(26, _LeftlistView);
-        Comp_gridRight.GetComponent<UnityEngine.UI.GridLayoutGroup>().spacing = new Vector2(26, _RightlistView);
+        Comp_gridLeft.GetOrAdd<UnityEngine.UI.GridLayoutGroup>().spacing = new Vector2(26, _LeftlistView);
+        Comp_gridRight.GetOrAdd<UnityEngine.UI.GridLayoutGroup>().spacing = new Vector2(26, _RightlistView);
     }
 
     protected override void OnAddListener()

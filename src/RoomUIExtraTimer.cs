@@ -35,7 +35,7 @@ public class RoomUIExtraTimer : MonoBehaviour
             Prop_data data = BagDataManager.Instance.findConfigItemById(item.configItemId);
             if (data.name.Equals("加时卡"))
             {
-                transform.GetComponent<Image>().enabled = false;
+                transform.GetOrAdd<Image>().enabled = false;
                 Ima_zuanshi.SetActive(false);
                 Ima_JiaShiKa.SetActive(true);
                 isTime = true;
@@ -66,7 +66,7 @@ public class RoomUIExtraTimer : MonoBehaviour
         Text_CardCount.SetText(string.Format("X " + L10N.Localize(cardCount.ToString())));
         if (cardCount == 0)
         {
-            transform.GetComponent<Image>().enabled = true;
+            transform.GetOrAdd<Image>().enabled = true;
             Ima_zuanshi.SetActive(true);
             Ima_JiaShiKa.SetActive(false);
             isTime = false;

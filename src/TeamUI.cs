@@ -308,28 +308,28 @@ public class TeamUI : UIBase
     {
         if (DataPool.Instance.PlayerMode == CreateTeamType.SixPlayer)
         {
-            Text_RoomName.gameObject.GetComponent<Text>().text = "6人屠城局";
-            Text_renshu.gameObject.GetComponent<Text>().text = "X " + 2.ToString();
-            Text_langshu.gameObject.GetComponent<Text>().text = "X " + 2.ToString();
+            Text_RoomName.gameObject.GetOrAdd<Text>().text = "6人屠城局";
+            Text_renshu.gameObject.GetOrAdd<Text>().text = "X " + 2.ToString();
+            Text_langshu.gameObject.GetOrAdd<Text>().text = "X " + 2.ToString();
             
             Ima_baichi.gameObject.SetActive(false);
             Ima_nvwu.gameObject.SetActive(false);
         }
         if (DataPool.Instance.PlayerMode == CreateTeamType.NinePlayer)
         {
-            Text_RoomName.gameObject.GetComponent<Text>().text = "9人屠城局";
+            Text_RoomName.gameObject.GetOrAdd<Text>().text = "9人屠城局";
 
-            Text_renshu.gameObject.GetComponent<Text>().text = "X " + 3.ToString();
-            Text_langshu.gameObject.GetComponent<Text>().text = "X " + 3.ToString();
+            Text_renshu.gameObject.GetOrAdd<Text>().text = "X " + 3.ToString();
+            Text_langshu.gameObject.GetOrAdd<Text>().text = "X " + 3.ToString();
 
             Ima_baichi.gameObject.SetActive(false);
         }
         if (DataPool.Instance.PlayerMode == CreateTeamType.TwelvePlayer)
         {
-            Text_RoomName.gameObject.GetComponent<Text>().text = "12人屠边局";
+            Text_RoomName.gameObject.GetOrAdd<Text>().text = "12人屠边局";
 
-            Text_renshu.gameObject.GetComponent<Text>().text = "X " + 4.ToString();
-            Text_langshu.gameObject.GetComponent<Text>().text = "X " + 4.ToString();
+            Text_renshu.gameObject.GetOrAdd<Text>().text = "X " + 4.ToString();
+            Text_langshu.gameObject.GetOrAdd<Text>().text = "X " + 4.ToString();
         }
     }
     /// <summary>
