@@ -223,8 +223,9 @@ public partial class GameServer
         {
             lock (this)
             {
-                List<Role> players = uids.Where(uid => matching.GetValueOrDefault(uid) == match && roles[uid].session != null).Select(uid => roles[uid]).ToList();
-                uids.ForEach(uid => matching.Remove(uid));
+                List<int> left = uids.Where(uid => matching.GetValueOrDefault(uid) == match).ToList();
+                left.ForEach(uid => matching.Remove(uid));
+                List<Role> players = left.Where(uid => roles[uid].session != null).Select(uid => roles[uid]).ToList();
                 if (players.Count == 0)
                 {
                     return;
