@@ -54,7 +54,7 @@ public class CreateRoomUI : UIBase
 
     void Awake()
     {
-        Comp_InputRoomName = transform.Find("Comp_InputRoomName").GetComponent<InputField>();
+        Comp_InputRoomName = transform.Find("Comp_InputRoomName").GetOrAdd<InputField>();
 
         Toggle_notPublic = transform.Find("Comp_notPublic/Toggle_notPublic");
 
