@@ -49,9 +49,11 @@ public sealed class Play : IDisposable
     }
 
     // The game as Launcher starts it once the config names this server; again on the same saved data after a quit.
+    // A new process has no server list yet (the world servers' ports are this server's).
     public void Open()
     {
         host = new Host(data);
+        DataPool.Instance.ServerList = null;
         GameConfig.Init("loginServer=1,127.0.0.1," + server.port + ",0\nphotoDownloadBaseUrl=http://127.0.0.1:" + (server.port + 3) + "/photos/");
         Bootstrap.StartGame();
         host.Do("wait 0");
