@@ -29,7 +29,7 @@ public class ChatSendUI : UIBase
         Btn_paiMai = transform.Find("Btn_paiMai");
         Btn_endSpeak = transform.Find("Btn_endSpeak");
         Btn_send = transform.Find("Btn_send");
-        Input_chatData = transform.Find("Input_chatData").GetComponent<InputField>();
+        Input_chatData = transform.Find("Input_chatData").GetOrAdd<InputField>();
     }
 
     protected override void InitUI()

@@ -150,6 +150,7 @@ public class RoomUI : UIBase
         Btn_settting = transform.Find("Setting");
 
         SettingUI = transform.Find("SettingUI");
+        SettingUI.SetActive(false);
         var messageHistory = transform.Find("MessageHistory").GetOrAdd<MessageHistory>();
 
         mode = GameMode.currentMode as RoomMode;
