@@ -34,6 +34,7 @@ public class ChatSendUI : UIBase
 
     protected override void InitUI()
     {
+        ShowSpeakButton(false);
     }
 
     protected override void OnAddListener()
