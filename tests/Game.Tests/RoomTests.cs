@@ -74,6 +74,7 @@ public class RoomTests : IDisposable
         Assert.Contains(Seat(1) + "/Comp_name/Lbl_name: 房主", screen);
         Assert.Contains("欢迎房主进入" + room + "号房间\\n6人局为屠城模式", screen);
         Assert.Contains("Btn_ready: [button] 开始", screen);
+        Assert.DoesNotContain("Btn_endSpeak", screen);
         Other guest = Seat("客人");
         Assert.Contains(Seat(1) + "/Comp_name/Lbl_name: 房主", guest.WaitFor(Seat(2) + "/Comp_name/Lbl_name: 客人"));
         Assert.Contains("Btn_ready: [button] 准备", guest.Do("screen"));
