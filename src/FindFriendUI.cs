@@ -19,7 +19,7 @@ public class FindFriendUI : UIBase
         view = transform.Find("listView/Comp_grid").GetOrAdd<ListView>();
         item = transform.Find("Item");
         findBtn = transform.Find("FindFriend");
-        inputName = transform.Find("InputField");
+        inputName = transform.Find("InputField").GetOrAdd<InputField>().transform;
         closeBtn = transform.Find("CloseBtn");
     }
 
