@@ -31,7 +31,7 @@ public class InformFriendUI :UIBase
         Text_PlayerName.SetText(mName);
         But_Close = transform.Find("But_Close");
         But_OK = transform.Find("Btn_Lists/But_OK");
-        Input_Reason = transform.Find("Input_Reason");
+        Input_Reason = transform.Find("Input_Reason").GetOrAdd<InputField>().GetOrAdd<Image>().transform;
         Tog_reason1 = transform.Find("InformFriend/Tog_reason1");
         Tog_reason2 = transform.Find("InformFriend/Tog_reason2");
         Tog_reason3 = transform.Find("InformFriend/Tog_reason3");
