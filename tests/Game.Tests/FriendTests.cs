@@ -10,6 +10,8 @@ public class FriendTests : IDisposable
 {
     const string Main = "UIRoot/MainUI/", Team = "UIRoot/TeamUI/", Box = "UIRoot/Top/MessageBox/";
     const string List = "FriendUI/listView/Comp_grid/0(Clone)", Member = Team + "Comp_Center/listView/Comp_grid/";
+    const string Room = "UIRoot/RoomUI/", Seat = Room + "listView/Comp_gridLeft/Comp_itemLeft(Clone)", Popup = Room + "NotesIdentity2UI/";
+    const string Report = Room + "InformFriendUI/", Result = Room + "SettlementUI/", Row = "/Comp_playerList/Comp_playerItem(Clone)/";
     readonly Play play = new Play();
 
     public void Dispose()
@@ -63,6 +65,23 @@ public class FriendTests : IDisposable
         other.Do("type UIRoot/MainUI/Comp_topUI/Btn_JoinRoom/Comp_InputRoomID " + play.server.TeamOf(DataPool.Instance.LocalUID));
         other.Do("click UIRoot/MainUI/Comp_topUI/Btn_JoinRoom/Btn_Join");
         WaitFor(Member + "1: [button] 乙");
+    }
+
+    // Both players match into one table: this one in seat 1, the other in seat 2.
+    void Match(Other other)
+    {
+        play.Click(Main + "Comp_Center/Btn_GreenHand");
+        other.Do("click UIRoot/MainUI/Comp_Center/Btn_GreenHand");
+        WaitFor(Seat + "#1/Comp_name/Lbl_name: 乙");
+    }
+
+    // The round ends with this player on the winning side and the other on the losing one.
+    void EndGame()
+    {
+        int room = play.server.RoomOf(DataPool.Instance.LocalUID);
+        play.server.Execute("send room:" + room + " END_GAME_NOTIFY {\"win\":0,\"winPlayers\":[" + DataPool.Instance.LocalUID
+            + "],\"players\":[{\"uid\":" + DataPool.Instance.LocalUID + ",\"job\":2},{\"uid\":" + Uid("乙") + ",\"job\":1,\"deadReason\":3}]}");
+        WaitFor(Result + "werewolfCamp" + Row + "Lbl_Name: 乙");
     }
 
     [Fact]
@@ -132,6 +151,52 @@ public class FriendTests : IDisposable
         play.Click(Main + List + "/HeadPic/HeadPicShow_C");
         play.Click(Main + "RoleInformationUI/Buttons/DeleteFriendBtn");
         Until(() => !play.Do("screen").Contains("Name: 乙"));
+    }
+
+    // From a seat's popup, then refused there for a friend; at the end of the round refused for one's own row and,
+    // by the server, for a friend.
+    [Fact]
+    public void AddingFromTheTableAndTheResults()
+    {
+        play.Guest("甲");
+        Other b = play.Join("乙");
+        Match(b);
+        play.Click(Seat + "#1");
+        play.Click(Popup + "Comp_Window/Buttons/Btn_AddFriend");
+        WaitFor("请求添加好友发送成功");
+        b.WaitFor(Box + "Btn_OK");
+        b.Do("click " + Box + "Btn_OK");
+        WaitFor("您与<color=#D1FF00>乙</color>已成为好友");
+        play.Click(Popup + "Comp_Window/Buttons/Btn_AddFriend");
+        WaitFor("对方已经是你好友，不需要重复添加");
+        EndGame();
+        play.Click(Result + "goodPersonCamp" + Row + "But_addFriend");
+        WaitFor("无法将自己添加为好友");
+        play.Click(Result + "werewolfCamp" + Row + "But_addFriend");
+        WaitFor("请求添加好友发送失败");
+    }
+
+    // From a seat's popup with a reason of one's own; once a room, so refused again from the results, which also
+    // refuse one's own row.
+    [Fact]
+    public void ReportingAPlayerOncePerRoom()
+    {
+        play.Guest("甲");
+        Other b = play.Join("乙");
+        Match(b);
+        play.Click(Seat + "#1");
+        play.Click(Popup + "But_Lists/But_Inform");
+        play.Click(Report + "InformFriend/Tog_reason6");
+        play.Do("type " + Report + "Input_Reason 挂机");
+        play.Click(Report + "Btn_Lists/But_OK");
+        WaitFor("您已举报玩家乙,\\n我们会在收到举报后的3个工作日内进行核实");
+        play.Click(Report + "But_Close");
+        EndGame();
+        play.Click(Result + "goodPersonCamp" + Row + "But_Inform");
+        WaitFor("无法举报自己");
+        play.Click(Result + "werewolfCamp" + Row + "But_Inform");
+        play.Click(Report + "Btn_Lists/But_OK");
+        WaitFor("您已举报该玩家");
     }
 
     [Fact]
