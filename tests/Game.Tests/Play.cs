@@ -49,9 +49,11 @@ public sealed class Play : IDisposable
     }
 
     // The game as Launcher starts it once the config names this server; again on the same saved data after a quit.
+    // A new process would hold none of the last run's data (the cached server list names another server's ports).
     public void Open()
     {
         host = new Host(data);
+        DataPool.Instance.Clear();
         GameConfig.Init("loginServer=1,127.0.0.1," + server.port + ",0\nphotoDownloadBaseUrl=http://127.0.0.1:" + (server.port + 3) + "/photos/");
         Bootstrap.StartGame();
         host.Do("wait 0");
