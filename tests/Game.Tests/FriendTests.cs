@@ -1,4 +1,3 @@
-extern alias server;
 using System;
 using System.Linq;
 using UnityEngine;
