@@ -202,4 +202,30 @@ public class MatchTests : IDisposable
         JoinByNumber(play.Do, play.server.RoomOf(play.server.roles.Values.Single(r => r.info.name == "乙").uid));
         WaitFor("Comp_itemLeft(Clone)#1/Comp_name/Lbl_name: 甲");
     }
+
+    // A drop during a game keeps the seat. Logging in again on the emptier world switches back to the table's.
+    [Fact]
+    public void GameIsResumedAfterLoggingInAgain()
+    {
+        const string ready = "UIRoot/RoomUI/Comp_waitingbuttonUI/Btn_ready";
+        play.Guest("甲");
+        play.Click(Main + "Comp_Center/Btn_MasterHand/Btn_6renju");
+        play.Click(Main + "GreenhandUI/Ima_One/But_SkipOne");
+        WaitFor("MasterNumText: 房间号：");
+        int room = play.server.RoomOf(Uid);
+        foreach (var other in Enumerable.Range(2, 5).Select(n => play.Join("客" + n)).ToList())
+        {
+            JoinByNumber(other.Do, room);
+            other.WaitFor("房间号：" + room);
+            other.Do("click " + ready);
+        }
+        WaitFor("房主请在20秒内开始游戏！");
+        play.Click(ready);
+        WaitFor("ConfirmJobUI/Text: 你的身份是");
+        play.server.Drop(Uid);
+        WaitFor("网络已断开，点击确认重新登录.");
+        play.Click("UIRoot/Top/GameError/Btn_OK");
+        Assert.Contains("MasterNumText: 房间号：" + room, WaitFor("Comp_itemLeft(Clone)/Comp_job/Img_job: [image]"));
+        Assert.Equal("10", play.server.roles[Uid].sid);
+    }
 }
