@@ -71,6 +71,7 @@ public class PlayerClickButton : MonoBehaviour
         Ima_hei = transform.Find("Comp_ImgHeadPic/Ima_hei");
         Comp_IsSelf = transform.Find("Comp_IsSelf");
         Img_death = transform.Find("Img_death");
+        Img_death.SetActive(false);
         Comp_policeBadge = transform.Find("Comp_policeBadge");
         Comp_shangJing = transform.Find("Comp_shangJing");
         Comp_wolfKillNumber = transform.Find("Comp_wolfKillNumber");
@@ -746,7 +747,7 @@ public class PlayerClickButton : MonoBehaviour
     public void OnEndSpeak()
     {
         Ima_Spreak.SetActive(false);
-        Ima_Spreak.GetComponent<Image>().fillAmount = 1.0f;
+        Ima_Spreak.GetOrAdd<Image>().fillAmount = 1.0f;
     }
     public void OnCountdown(int _time)
     {
@@ -765,7 +766,7 @@ public class PlayerClickButton : MonoBehaviour
             // The count drops 0.12 per 0.1 s wait. With SpeakTime 60 and 30 left, the fill is 0.5;
             // a 60 count runs out in about 50 s. fillAmount clamps the final negative value to 0.
             SpeakEndTime -= 0.12f;
-            Ima_Spreak.GetComponent<Image>().fillAmount = SpeakEndTime / SpeakTime;
+            Ima_Spreak.GetOrAdd<Image>().fillAmount = SpeakEndTime / SpeakTime;
             yield return new WaitForSeconds(0.1f);
         }
     }

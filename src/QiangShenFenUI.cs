@@ -267,7 +267,6 @@ public class QiangShenFenUI : UIBase {
         // Counts down from the static mCountDownTime, which must be set before the screen is
         // shown.
         StartCoroutine(CountDownTime());
-        InitUI();
     }
 
 

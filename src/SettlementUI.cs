@@ -121,7 +121,7 @@ public class SettlementUI : RoomTipUI
             }
 
             // The small job icon's sprite name is the job sprite name prefixed with "xiao".
-            roomUI.atlasCollection.ChangeSprite(player.transform.Find("Img_job").GetComponent<Image>(), "xiao" + GameData.Instance.GetJobSprite((Job)mplayer.job));
+            roomUI.atlasCollection.ChangeSprite(player.transform.Find("Img_job").GetOrAdd<Image>(), "xiao" + GameData.Instance.GetJobSprite((Job)mplayer.job));
             // If the uid has no seat entry, the row keeps the template's seat text.
             if(roomUI.uidAndSeatNumDic.ContainsKey(mplayer.uid))
                 (player.transform.Find("Lbl_num")).SetText(string.Format("{0}", roomUI.uidAndSeatNumDic[mplayer.uid]));
@@ -145,7 +145,7 @@ public class SettlementUI : RoomTipUI
             else
             {
                 player.transform.Find("Img_deadReason").SetActive(true);
-                roomUI.atlasCollection.ChangeSprite(player.transform.Find("Img_deadReason/Img_deadReason").GetComponent<Image>(), GameData.Instance.GetDeadReasonSprite((DeadReason)mplayer.deadReason));
+                roomUI.atlasCollection.ChangeSprite(player.transform.Find("Img_deadReason/Img_deadReason").GetOrAdd<Image>(), GameData.Instance.GetDeadReasonSprite((DeadReason)mplayer.deadReason));
             }
             player.SetActive(true);
 

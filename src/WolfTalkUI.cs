@@ -92,7 +92,8 @@ public class WolfTalkUI : RoomTipUI
         Btn_pressAndSpeak.GetOrAdd<uEventListener>().PointerDown += OnBtn_pressAndSpeakPointDown;
         Btn_pressAndSpeak.GetOrAdd<uEventListener>().PointerUp += OnBtn_pressAndSpeakPointUp;
 
-        // Every child of Com_TargetNumbers is treated as a seat button.
+        // Every child of Com_TargetNumbers is treated as a seat button: the prefab's, one a seat.
+        Com_TargetNumbers.GetChild(roomUI.mRoomInfo.baseInfo.roomType - 1);
         foreach (Transform child in Com_TargetNumbers)
         {
             child.GetOrAdd<uEventListener>().PointerClicked += OnClickNumbers;
