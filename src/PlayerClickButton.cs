@@ -73,6 +73,7 @@ public class PlayerClickButton : MonoBehaviour
         Img_death = transform.Find("Img_death");
         Img_death.SetActive(false);
         Comp_policeBadge = transform.Find("Comp_policeBadge");
+        Comp_policeBadge.SetActive(false);
         Comp_shangJing = transform.Find("Comp_shangJing");
         Comp_wolfKillNumber = transform.Find("Comp_wolfKillNumber");
         Img_trumpet = transform.Find("Img_trumpet");

@@ -100,6 +100,7 @@ public class RoomUI : UIBase
     {
         ExtraTimer = transform.Find("ExtraTimer");
         mExtraTimer = ExtraTimer.GetOrAdd<RoomUIExtraTimer>();
+        ExtraTimer.SetActive(false);
 
         Comp_gridRight = transform.Find("listView/Comp_gridRight");
         itemPrefabRight = transform.Find("Comp_itemRight");
@@ -139,6 +140,7 @@ public class RoomUI : UIBase
 
         Text_jiaose = transform.Find("Text_jiaose");
         Btn_EndSpeak = transform.Find("Comp_inTheGameButton/Btn_EndSpeak");
+        Btn_EndSpeak.SetActive(false);
         Lbl_chatTips = transform.Find("Lbl_chatTips");
 
         Comp_chat = transform.Find("Comp_chat");

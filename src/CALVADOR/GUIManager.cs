@@ -70,12 +70,13 @@ namespace CALVADOR
             }
         }
 
-        // A child screen already open is shown again, not opened a second time.
+        // A child screen already open is shown again, not opened a second time. Room tips are new each time: the
+        // new one fills itself in InitUI and closes the last (RoomTipUI).
         T Open<T>(string prefab, Transform parent) where T : UIBase
         {
             foreach (Transform child in parent)
             {
-                if (child.name == prefab && child.GetComponent<T>() != null)
+                if (child.name == prefab && child.GetComponent<T>() != null && !(child.GetComponent<T>() is RoomTipUI))
                 {
                     return child.GetComponent<T>();
                 }

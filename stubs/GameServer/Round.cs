@@ -270,8 +270,9 @@ public partial class GameServer
                 game.votes[uid] = r.objs;
                 break;
             case PlayerExecType.YiJiaoJingHui:
+                // Not back to the giver: the notice ends pending actions, and a sheriff hunter's shot follows his pick.
                 game.sheriff = r.objs;
-                to.AddRange(Members(room));
+                to.AddRange(Members(room).Where(x => x != uid));
                 break;
             case PlayerExecType.LieRenDaiRen:
                 game.dead[r.objs] = (int)DeadReason.Gun;

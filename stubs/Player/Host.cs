@@ -100,6 +100,7 @@ public class Host
             return "no object: " + path;
         if (!go.activeInHierarchy)
             return "not shown: " + path;
+        Engine.StartNew();
         Engine.Click(go);
         return "";
     }
@@ -110,6 +111,7 @@ public class Host
         var field = Lookup(words[0])?.GetComponent<InputField>();
         if (field == null)
             return "no input field: " + words[0];
+        Engine.StartNew();
         field.text = words.Length > 1 ? words[1] : "";
         field.onEndEdit.Invoke(field.text);
         return "";

@@ -72,12 +72,7 @@ namespace UnityEngine
             keysDown = keysPending;
             keysPending = new HashSet<string>();
             var all = behaviours.ToArray();
-            foreach (var b in all)
-                if (b.live && !b.started)
-                {
-                    b.started = true;
-                    Send(b, "Start");
-                }
+            StartNew();
             foreach (var b in all)
                 if (b.live && b.started)
                     Send(b, "Update");
@@ -95,6 +90,17 @@ namespace UnityEngine
                     Destroy(t.Key, 0);
                 }
             FlushDestroys();
+        }
+
+        // Unity starts a behaviour before its first frame, so before any input can reach it.
+        internal static void StartNew()
+        {
+            foreach (var b in behaviours.ToArray())
+                if (b.live && !b.started)
+                {
+                    b.started = true;
+                    Send(b, "Start");
+                }
         }
 
         static MethodInfo Message(Type type, string name)
