@@ -105,11 +105,16 @@ public sealed class Play : IDisposable
         return Until(run, "Comp_topUI/Lbl_name: " + name);
     }
 
-    // Another player: the host as its own process, started from a checkout whose config names this server.
+    // Another player: the host as its own process, started from a checkout whose config names this server; several may
+    // join at once.
     public Other Join(string name)
     {
-        var other = new Other(Checkout(), NewFolder());
-        others.Add(other);
+        Other other;
+        lock (others)
+        {
+            other = new Other(Checkout(), NewFolder());
+            others.Add(other);
+        }
         EnterHall(other.Do, name);
         return other;
     }
