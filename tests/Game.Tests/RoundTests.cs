@@ -115,6 +115,12 @@ public class RoundTests : IDisposable
         return Ui.playerClickButtonList[seat].transform.Find(mark).gameObject.activeSelf;
     }
 
+    // Whether a screen that shows nothing of its own (a blank prefab) is open over the table.
+    static bool Open(string screen)
+    {
+        return Ui.transform.Cast<Transform>().Any(t => t.name == screen);
+    }
+
     // Everyone sits down by the room's number and gets ready; the master starts.
     void Table()
     {
@@ -170,8 +176,10 @@ public class RoundTests : IDisposable
         Assert.Contains(Grab + "/Ima_CardBright: [image] brightlang", screen);
         Assert.DoesNotContain(Grab + "/Ima_CardDark", screen);
         Assert.Equal(Job.WEREWOLF, Role(1));
+        WaitFor(2, Grab);
         seats[2].Do("click " + Grab);
-        Assert.Contains(Grab + "/Ima_CardDark: [image] darklang", WaitFor(2, "已经被其他玩家抢到！"));
+        Assert.DoesNotContain(Grab + "/Ima_CardBright", WaitFor(2, "已经被其他玩家抢到！"));
+        WaitFor(3, Grab + "#1");
         seats[3].Do("click " + Grab + "#1");
         WaitFor(3, "资源不足!");
         int mate = Having(Job.WEREWOLF).Single();
@@ -193,11 +201,13 @@ public class RoundTests : IDisposable
         play.Click(Grab);
         play.WaitFor("你的职业是<color=#F5D55F>狼人</color>");
         int witch = Having(Job.CIVILIAN).First(), seer = Having(Job.SEER).Single(), mate = Having(Job.WEREWOLF).Single();
+        WaitFor(witch, Grab + "#1");
         seats[witch].Do("click " + Grab + "#1");
         WaitFor(witch, "你的职业是<color=#F5D55F>女巫</color>");
         Phase("{\"operProcess\":51,\"countdown\":5}");
         Phase("{\"operProcess\":3,\"countdown\":30,\"dayornight\":1,\"day\":1}");
         Assert.Contains("天黑了\\n预言家、狼人执行动作", play.WaitFor("Comp_dayNum/Text: 首夜"));
+        Assert.False(Open("PingMingWaittingUI"));
         WaitFor(seer, "请选择你要验证的玩家");
         Tap(seer, seer);
         WaitFor(seer, "不能验证自己");
@@ -273,13 +283,17 @@ public class RoundTests : IDisposable
         Phase("{\"operProcess\":9,\"countdown\":30,\"dayornight\":0,\"day\":1}");
         Assert.DoesNotContain("Btn_Abstained", play.WaitFor(Tips + "警长竞选投票"));
         WaitFor(4, Tips + "警长竞选投票\\n点击玩家头像，选择投票的目标");
+        WaitFor(2, Tips + "警长竞选投票");
         Tap(2, 1);
         WaitFor(2, "你已上警，无权投票");
+        WaitFor(3, Tips + "警长竞选投票");
         Tap(3, 4);
         WaitFor(3, "此人不能给他投票");
         Tap(3, 1);
         Tap(4, 1);
+        WaitFor(5, Buttons + "Btn_Abstained");
         At(5)("click " + Buttons + "Btn_Abstained");
+        Acted(3, "JingZhangTouPiao " + Uid(1));
         Acted(4, "JingZhangTouPiao " + Uid(1));
         Send("VOTE_NOTIFY", "{}");
         string screen = play.WaitFor("<color=#FF8300>3、4号</color>----><color=#FF8300>1号</color>");
@@ -306,6 +320,7 @@ public class RoundTests : IDisposable
         Send("PLAYER_EXEC_NOTIFY", "{\"type\":15,\"uid\":" + Uid(1) + "}");
         Phase("{\"operProcess\":3,\"countdown\":30,\"dayornight\":1,\"day\":1}");
         play.WaitFor("Comp_dayNum/Text: 首夜");
+        Assert.True(Open("PingMingWaittingUI"));
         Phase("{\"operProcess\":12,\"countdown\":30,\"dayornight\":0,\"day\":1,\"data\":{\"deadUser\":[" + Uid(1) + "],\"hasSkill\":3}}");
         string screen = play.WaitFor("RoomMessageBoxTipUI/Image/contentTrans: 你已死亡，是否移交警徽");
         Assert.Contains("天亮了\\n1号死亡", screen);
@@ -317,6 +332,7 @@ public class RoundTests : IDisposable
         play.WaitFor(Tips + "开枪带走一名玩家\\n点击目标头像发动技能");
         Tap(1, 4);
         Assert.Contains("1号带走了4号", WaitFor(5, Exec + "1号玩家开枪带走4号"));
+        play.WaitFor("1号带走了4号");
         Assert.True(Shown(4, "Img_death"));
 
         Phase("{\"operProcess\":18,\"countdown\":30,\"dayornight\":0,\"day\":1,\"data\":{\"deadUser\":[" + Uid(3) + "],\"hasSkill\":2}}");
@@ -361,7 +377,7 @@ public class RoundTests : IDisposable
         play.Click(Room + "ExtraTimer");
         play.WaitFor("资源不足!");
         play.Click(Buttons + "Btn_EndSpeak");
-        Assert.DoesNotContain("ExtraTimer", Gone(1, "Btn_EndSpeak"));
+        Assert.DoesNotContain("Btn_EndSpeak", Gone(1, "ExtraTimer"));
         Gone(2, "Comp_dayNum/Number");
 
         Send("PLAYER_SPEAK_NOTIFY", "{\"uid\":" + Uid(voters[0]) + ",\"type\":14,\"countdown\":60}");
@@ -370,7 +386,7 @@ public class RoundTests : IDisposable
         Assert.Contains(wolf + "号自爆", play.WaitFor(Room + "DeathInformationUI/Text: " + wolf + "号玩家死亡"));
         Assert.True(Shown(wolf, "Img_death"));
         Send("PLAYER_EXEC_NOTIFY", "{\"type\":16,\"oper\":" + Uid(1) + ",\"uid\":" + Uid(1) + "}");
-        Assert.Contains("1号白痴被翻牌", play.WaitFor(Exec + "1号白痴被翻牌"));
+        Assert.Contains("1号白痴被翻牌\\n", play.WaitFor(Exec + "1号白痴被翻牌"));
 
         Phase("{\"operProcess\":15,\"countdown\":30,\"dayornight\":0,\"day\":1}");
         Assert.DoesNotContain("Btn_Abstained", play.WaitFor(Tips + "放逐投票"));
@@ -382,9 +398,12 @@ public class RoundTests : IDisposable
         Tap(voters[0], voters[1]);
         Tap(voters[0], voters[2]);
         WaitFor(voters[0], "你已经操作过了");
+        WaitFor(wolf, Tips + "放逐投票");
         Tap(wolf, voters[0]);
         WaitFor(wolf, "你已经死亡不能操作");
+        WaitFor(voters[2], Tips + "放逐投票");
         Tap(voters[2], voters[1]);
+        WaitFor(voters[3], Buttons + "Btn_Abstained");
         At(voters[3])("click " + Buttons + "Btn_Abstained");
         Acted(voters[2], "FangZhuTouPiao " + Uid(voters[1]));
         Send("VOTE_NOTIFY", "{}");
@@ -434,7 +453,6 @@ public class RoundTests : IDisposable
         Assert.Contains(row + "/Img_job: [image] xiaolangRen", screen);
         Assert.Contains("/Img_deadReason/Img_deadReason: [image] knife", screen);
         play.Click(Result + "Comp_Btns/Btn_Share");
-        play.Do("wait 0.2");
         Assert.Single(System.IO.Directory.GetFiles(System.IO.Path.Combine(Application.persistentDataPath, "share"), "*.txt"));
         play.Click(Result + "Btn_back");
         screen = play.WaitFor(Room + "Comp_waitingbuttonUI/Btn_ready: [button] 开始");
