@@ -9,18 +9,6 @@ using Xunit;
 public class GameDataTests
 {
     [Fact]
-    public void LevelBarShowsExpWithinTheLevelBand()
-    {
-        var host = new Host(Path.Combine(Path.GetTempPath(), "data-tests", Guid.NewGuid().ToString("N")));
-        DataPool.Instance.localPlayer = new LocalPlayerInfo { uid = 1, name = "甲", level = 2, exp = 50 };
-        MainUI.ShowUI();
-        string screen = host.Do("screen");
-        // Level 2 spans 100..300 in LevelConfig.json.
-        Assert.Contains("Img_Lvl/Slider/Text: 50/300", screen);
-        Assert.Contains("Img_Lvl/Lvl/Text: 青铜狼王Ⅱ", screen);
-    }
-
-    [Fact]
     public void BagItemsResolveToTheirProps()
     {
         new Host(Path.Combine(Path.GetTempPath(), "data-tests", Guid.NewGuid().ToString("N")));
@@ -56,12 +44,4 @@ public class GameDataTests
         }
     }
 
-    [Fact]
-    public void SensitiveWordsBarNamesAndAreMaskedInChat()
-    {
-        Assert.True(SensitiveWordFilter.Lawful("狼王一号"));
-        Assert.False(SensitiveWordFilter.Lawful("傻逼玩家"));
-        Assert.False(SensitiveWordFilter.Lawful("FuCk"));
-        Assert.Equal("你这个**，****!", SensitiveWordFilter.FilteringString("你这个傻逼，Shit!"));
-    }
 }

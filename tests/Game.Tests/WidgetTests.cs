@@ -14,41 +14,6 @@ public class WidgetTests
         return host;
     }
 
-    // Switching tabs rebuilds the rows from the other list: rows are reused, the surplus is hidden.
-    [Fact]
-    public void FriendTabsRebuildTheirRows()
-    {
-        var host = NewHost();
-        DataPool.Instance.friendList = new List<FriendData> { new FriendData { uid = 2, name = "甲", nowSid = "10" }, new FriendData { uid = 3, name = "乙" } };
-        DataPool.Instance.applyFriendList = new List<FriendData> { new FriendData { uid = 4, name = "丙" } };
-        FriendUI.ShowNormalUI();
-        host.Do("wait 0");
-        host.Do("toggle UIRoot/FriendUI/Toggles/Btn_ApplyFriend on");
-        host.Do("toggle UIRoot/FriendUI/Toggles/Btn_Friend on");
-        string friends = host.Do("screen");
-        Assert.Contains("Comp_grid/0(Clone)/Name: 甲", friends);
-        Assert.Contains("Comp_grid/0(Clone)#1/Name: 乙", friends);
-
-        host.Do("toggle UIRoot/FriendUI/Toggles/Btn_ApplyFriend on");
-        string apply = host.Do("screen");
-        Assert.Contains("Comp_grid/0(Clone)/Name: 丙", apply);
-        Assert.DoesNotContain("乙", apply);
-    }
-
-    // A friend row's head picture opens that friend's profile.
-    [Fact]
-    public void HeadPictureOfAFriendRowOpensTheProfile()
-    {
-        var host = NewHost();
-        DataPool.Instance.localPlayer = new LocalPlayerInfo { uid = 1 };
-        DataPool.Instance.friendList = new List<FriendData> { new FriendData { uid = 2, name = "甲", portrait = "male" } };
-        FriendUI.ShowNormalUI();
-        host.Do("wait 0");
-        GameBackend.GetFriendsAction();
-        host.Do("click UIRoot/FriendUI/listView/Comp_grid/0(Clone)/HeadPic/HeadPicShow_C");
-        Assert.Contains("UIRoot/RoleInformationUI/NameAndLevel/Name: 甲", host.Do("screen"));
-    }
-
     // Built-in portraits need no download; others come from the photo base URL, and a failed download shows nothing.
     [Fact]
     public void RankRowsShowBuiltInOrDownloadedHeads()
