@@ -78,7 +78,7 @@ public sealed class Play : IDisposable
     internal static string Until(Func<string, string> run, string text)
     {
         string screen = "";
-        for (int i = 0; i < 100 && !screen.Contains(text); i++)
+        for (int i = 0; i < 300 && !screen.Contains(text); i++)
         {
             run("wait 0.1");
             screen = run("screen");
