@@ -397,6 +397,7 @@ public class RoomUI : UIBase
         Btn_Abstained.GetOrAdd<uEventListener>().PointerClicked -= OnBtn_AbstainedClick;
         Btn_EndSpeak.GetOrAdd<uEventListener>().PointerClicked -= OnBtn_EndSpeakClick;
         Btn_settting.GetOrAdd<uEventListener>().PointerClicked -= OnBtn_setttingClick;
+        GameBackend.getRoomInfoAnswerEvent -= OnGetRoomInfoAnswerEvent;
 
         if (!isUiInit)
         {
@@ -417,7 +418,6 @@ public class RoomUI : UIBase
         GameBackend.playerEndSpeakNotifyEvent -= OnPlayerEndSpeakNotifyEvent;
         GameBackend.changeProcessTimeNofifyEvent -= OnChangeProcessTimeNofifyEvent;
         GameBackend.ReadyGameCDNotifyEvent -= OnReadyGameCDNotifyEvent;
-        GameBackend.getRoomInfoAnswerEvent -= OnGetRoomInfoAnswerEvent;
         GameBackend.endGameNotifyEvent -= OnEndGameNotifyEvent;
         CleanAllRoomAudio();
     }

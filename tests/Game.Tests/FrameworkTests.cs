@@ -23,4 +23,18 @@ public class FrameworkTests
         Assert.Single(screen.Split('\n'), line => line.StartsWith("UIRoot/MainUI/Comp_topUI/Lbl_name: 甲"));
         Assert.Single(GameBackend.atriChange.GetInvocationList());
     }
+
+    // A room screen closed before its room info arrives stops waiting for it, so the next room's table still builds.
+    [Fact]
+    public void RoomScreenClosedBeforeItsInfoStopsListening()
+    {
+        DataPool.Instance.localPlayer = new LocalPlayerInfo { uid = 1, name = "甲" };
+        GameBackend.RegisterAllMessage(NetworkLayer.Instance);
+        GameMode.ChangeGameMode<RoomMode>();
+        host.Do("wait 0.1");
+        Assert.Contains(GameBackend.getRoomInfoAnswerEvent.GetInvocationList(), d => d.Target is RoomUI);
+        MainUI.ShowUI();
+        host.Do("wait 0");
+        Assert.DoesNotContain(GameBackend.getRoomInfoAnswerEvent.GetInvocationList(), d => d.Target is RoomUI);
+    }
 }
