@@ -187,8 +187,8 @@ public class BagDataManager
         {
     
 
-            // use_time is compared below as epoch milliseconds.
-            usedItem.Add(items.item_id, items.use_time);
+            // use_time is compared below as epoch milliseconds. Each world login sends the list again.
+            usedItem[items.item_id] = items.use_time;
            
         }
     }

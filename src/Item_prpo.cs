@@ -27,8 +27,9 @@ public class Item_prpo : UIBase
     private Prop_data mProp;
     /// <summary>
     /// The sprite is read once here, and that same sprite is later passed to the purchase prompt.
+    /// Called from PropShop, as the entry may be filled under a hidden tab, before its Awake.
     /// </summary>
-    private void Awake()
+    private void FindGameObj()
     {
         Text_price = transform.Find("Comp_jewel/Image/Text");
         Text_Name = transform.Find("Text_Name");
@@ -44,6 +45,7 @@ public class Item_prpo : UIBase
     }
     public void PropShop(Prop_data data,BuyHint _mBuy)
     {
+        FindGameObj();
         mProp = data;
         mBuy = _mBuy;
         type = data.type;

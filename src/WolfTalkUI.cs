@@ -148,9 +148,9 @@ public class WolfTalkUI : RoomTipUI
         clickNumbers = delegate (int number)
         {
             GameBackend.PlayerExecRequest(PlayerExecType.WolfTalkShengTui, number);
-            // The local history line names LocalUID as the speaker and the tapped number as the
-            // target.
-            MessageHistory.AddHistory(string.Format(L10N.Localize("{0}号建议生推{1}号"), DataPool.Instance.LocalUID, number));
+            // The local history line names the local player's seat as the speaker and the tapped
+            // number as the target.
+            MessageHistory.AddHistory(string.Format(L10N.Localize("{0}号建议生推{1}号"), roomUI.uidAndSeatNumDic[DataPool.Instance.LocalUID], number));
         };
     }
 
@@ -159,7 +159,7 @@ public class WolfTalkUI : RoomTipUI
         clickNumbers = delegate (int number)
         {
             GameBackend.PlayerExecRequest(PlayerExecType.WolfTalkShangJing, number);
-            MessageHistory.AddHistory(string.Format(L10N.Localize("{0}号建议{1}号上警"), DataPool.Instance.LocalUID, number));
+            MessageHistory.AddHistory(string.Format(L10N.Localize("{0}号建议{1}号上警"), roomUI.uidAndSeatNumDic[DataPool.Instance.LocalUID], number));
         };
     }
 
@@ -168,7 +168,7 @@ public class WolfTalkUI : RoomTipUI
         clickNumbers = delegate (int number)
         {
             GameBackend.PlayerExecRequest(PlayerExecType.WolfTalkKnife, number);
-            MessageHistory.AddHistory(string.Format(L10N.Localize("{0}号建议指刀{1}号"), DataPool.Instance.LocalUID, number));
+            MessageHistory.AddHistory(string.Format(L10N.Localize("{0}号建议指刀{1}号"), roomUI.uidAndSeatNumDic[DataPool.Instance.LocalUID], number));
         };
     }
 
@@ -177,7 +177,7 @@ public class WolfTalkUI : RoomTipUI
         clickNumbers = delegate (int number)
         {
             GameBackend.PlayerExecRequest(PlayerExecType.WolfTalkDisAgree, number);
-            MessageHistory.AddHistory(string.Format(L10N.Localize("{0}号不同意{1}号的意见"), DataPool.Instance.LocalUID, number));
+            MessageHistory.AddHistory(string.Format(L10N.Localize("{0}号不同意{1}号的意见"), roomUI.uidAndSeatNumDic[DataPool.Instance.LocalUID], number));
         };
     }
 
@@ -186,7 +186,7 @@ public class WolfTalkUI : RoomTipUI
         clickNumbers = delegate (int number)
         {
             GameBackend.PlayerExecRequest(PlayerExecType.WolfTalkAgree, number);
-            MessageHistory.AddHistory(string.Format(L10N.Localize("{0}号同意{1}号的意见"), DataPool.Instance.LocalUID, number));
+            MessageHistory.AddHistory(string.Format(L10N.Localize("{0}号同意{1}号的意见"), roomUI.uidAndSeatNumDic[DataPool.Instance.LocalUID], number));
         };
     }
 
@@ -197,26 +197,26 @@ public class WolfTalkUI : RoomTipUI
         {
             case PlayerExecType.WolfTalkAgree:
                {
-                   string.Format(L10N.Localize("{0}号同意{1}号的意见"),obj.oper,obj.uid);
+                   MessageHistory.AddHistory(string.Format(L10N.Localize("{0}号同意{1}号的意见"), roomUI.uidAndSeatNumDic[obj.oper], obj.uid));
                } break;
             case PlayerExecType.WolfTalkDisAgree:
                 {
-                    string.Format(L10N.Localize("{0}号不同意{1}号的意见"), obj.oper, obj.uid);
+                    MessageHistory.AddHistory(string.Format(L10N.Localize("{0}号不同意{1}号的意见"), roomUI.uidAndSeatNumDic[obj.oper], obj.uid));
                 }
                 break;
             case PlayerExecType.WolfTalkKnife:
                 {
-                    string.Format(L10N.Localize("{0}号建议指刀{1}号"), obj.oper, obj.uid);
+                    MessageHistory.AddHistory(string.Format(L10N.Localize("{0}号建议指刀{1}号"), roomUI.uidAndSeatNumDic[obj.oper], obj.uid));
                 }
                 break;
             case PlayerExecType.WolfTalkShangJing:
                 {
-                    string.Format(L10N.Localize("{0}号建议{1}号上警"), obj.oper, obj.uid);
+                    MessageHistory.AddHistory(string.Format(L10N.Localize("{0}号建议{1}号上警"), roomUI.uidAndSeatNumDic[obj.oper], obj.uid));
                 }
                 break;
             case PlayerExecType.WolfTalkShengTui:
                 {
-                    string.Format(L10N.Localize("{0}号建议生推{1}号"), obj.oper, obj.uid);
+                    MessageHistory.AddHistory(string.Format(L10N.Localize("{0}号建议生推{1}号"), roomUI.uidAndSeatNumDic[obj.oper], obj.uid));
                 }
                 break;
         }

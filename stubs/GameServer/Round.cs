@@ -243,12 +243,15 @@ public partial class GameServer
                 game.guarded = r.objs;
                 break;
             case PlayerExecType.LangRenShaRen:
+                to.AddRange(game.jobs.Where(x => x.Value == (int)Job.WEREWOLF).Select(x => x.Key));
+                break;
             case PlayerExecType.WolfTalkAgree:
             case PlayerExecType.WolfTalkKnife:
             case PlayerExecType.WolfTalkShangJing:
             case PlayerExecType.WolfTalkShengTui:
             case PlayerExecType.WolfTalkDisAgree:
-                to.AddRange(game.jobs.Where(x => x.Value == (int)Job.WEREWOLF).Select(x => x.Key));
+                // The talker's own line is written by his client; objs is a seat number.
+                to.AddRange(game.jobs.Where(x => x.Value == (int)Job.WEREWOLF && x.Key != uid).Select(x => x.Key));
                 break;
             case PlayerExecType.NvWuJiuRen:
                 game.antidoteUsed |= r.objs > 0;
@@ -413,7 +416,7 @@ public partial class GameServer
     /// What a message the console sends to a room tells the game, before it goes out: the phase (and the night's or
     /// the vote's dead), the speaker, the sheriff and the idiot, the grab cards, the end. An empty VOTE_NOTIFY or
     /// STAND_NOTIFY gets the collected votes or stands, an END_GAME_NOTIFY without players the dealt roles, a witch
-    /// phase without drug the drugs she has left.
+    /// phase without drug the drugs she has left, and no victim once her antidote is spent.
     /// </summary>
     void Observe(Room room, object msg)
     {
@@ -432,6 +435,10 @@ public partial class GameServer
             if (type == OperProcessType.NvWuZhiXingDongZuo && p.drug == 0)
             {
                 p.drug = (game.antidoteUsed ? 0 : 1) + (game.poisonUsed ? 0 : 2);
+            }
+            if (type == OperProcessType.NvWuZhiXingDongZuo && game.antidoteUsed)
+            {
+                p.objs = null;
             }
             foreach (int uid in SkillPhases.Contains(type) && p.data != null ? p.data.deadUser : new List<int>())
             {

@@ -89,7 +89,7 @@ public class HallTests : IDisposable
         play.Click(Lottery + "Image_ErWeiMa/shareBtn");
         Assert.DoesNotContain("Image_ErWeiMa", play.Do("screen"));
         string shared = Directory.GetFiles(Path.Combine(Application.persistentDataPath, "share"), "*.txt").Single();
-        Assert.Contains("来一起玩王者狼人杀", File.ReadAllText(shared));
+        Assert.Contains("\n来一起玩", File.ReadAllText(shared));
     }
 
     void Redeem(string code)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -221,8 +222,11 @@ public class RoundTests : IDisposable
         Assert.DoesNotContain("想杀", At(seer)("screen"));
         play.Click(Room + "WolfTalkUI/Comp_Image/Com_OperatioBehavior/Btn_Knife");
         play.Click(Room + "WolfTalkUI/Comp_Image/Com_TargetNumbers/" + (seer - 1));
-        play.WaitFor(Uid(1) + "号建议指刀" + seer + "号");
+        string talk = "1号建议指刀" + seer + "号";
+        Assert.Single(Regex.Matches(WaitFor(mate, talk), talk));
         Acted(1, "WolfTalkKnife " + seer);
+        Assert.Single(Regex.Matches(play.Do("screen"), talk));
+        Assert.DoesNotContain(talk, At(seer)("screen"));
         Press(Room + "WolfTalkUI/Btn_pressAndSpeak", true);
         Assert.True(Shown(1, "Img_trumpet"));
         Press(Room + "WolfTalkUI/Btn_pressAndSpeak", false);
@@ -244,7 +248,7 @@ public class RoundTests : IDisposable
         At(witch)("click " + Room + "RoomMessageBoxTipUI/Btns/Btn_ok");
         Acted(witch, "NvWuJiuRen " + Uid(seer));
 
-        Phase("{\"operProcess\":6,\"countdown\":30,\"dayornight\":1,\"day\":3}");
+        Phase("{\"operProcess\":6,\"countdown\":30,\"dayornight\":1,\"day\":3,\"objs\":\"" + Uid(seer) + "\"}");
         WaitFor(witch, "使用毒药请点击玩家头像");
         Tap(witch, 1);
         Acted(witch, "NvWuDuRen " + Uid(1));

@@ -135,6 +135,45 @@ public class ShopTests : IDisposable
         Assert.Contains("保分", play.WaitFor("EXP*2"));
     }
 
+    // Each world login sends the cards in use again: the one used here and one the server remembers from before.
+    [Fact]
+    public void CardsInUseCountAfterLoggingInAgain()
+    {
+        OpenShop(true);
+        Buy(0);
+        Use(0, "双倍经验1天水1天水");
+        play.WaitFor("使用成功");
+        lock (play.server)
+        {
+            play.server.roles[uid].used[102] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+        }
+        play.Open();
+        play.WaitFor("Btn_Visitor");
+        play.Click("UIRoot/SelectionPlatformUI/Btn_Visitor");
+        play.WaitFor("Comp_topUI/Lbl_name: 买家");
+        play.Click("UIRoot/MainUI/Comp_Center/Btn_MasterHand/Btn_9renju");
+        Assert.Contains("保分", play.WaitFor("EXP*2"));
+    }
+
+    // The lottery opens the shop on the diamond packs before the shop has started; its tabs and close still work.
+    [Fact]
+    public void TheShopOpenedFromTheLotteryWorks()
+    {
+        play.Guest("买家");
+        play.WaitFor("QianDaoUI/Ima_Guanbi");
+        play.Click("UIRoot/MainUI/QianDaoUI/Ima_Guanbi");
+        play.WaitFor("LotteryUI/startTen");
+        play.Click("UIRoot/MainUI/LotteryUI/startTen");
+        play.WaitFor("钻石不足 请充值");
+        play.Click("UIRoot/Top/MessageBox/Btn_OK");
+        string screen = play.WaitFor(Pack + "/Btn_Buy");
+        Assert.DoesNotContain("Scroll View prop", screen);
+        play.Click(Shop + "/Btn_Lists/Btn_daoju");
+        Assert.DoesNotContain(Pack, play.WaitFor(Prop(0) + "/Text_Name: 双倍经验卡"));
+        play.Click(Shop + "/CloseBtn");
+        Assert.DoesNotContain("BuyDiamondUI", play.Do("screen"));
+    }
+
     [Fact]
     public void APhysicalPrizeIsClaimedOnceWithANameAMobileAndAQQ()
     {
