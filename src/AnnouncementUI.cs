@@ -13,6 +13,7 @@ public class AnnouncementUI : UIBase
     public string url = "www.announcement.example";
     protected override void InitUI()
     {
+        closeButton = transform.Find("CloseBtn").GetOrAdd<Button>();
         StartCoroutine(InitWebview());
     }
 
@@ -72,6 +73,7 @@ public class AnnouncementUI : UIBase
     protected override void OnRemoveListener()
     {
         closeButton.onClick.RemoveListener(OnCloseBtn);
+        Destroy(webViewObject.gameObject);
     }
 
     void OnCloseBtn()

@@ -135,10 +135,11 @@ public class BagDataManager
     {
         Prop_data temp = findConfigItemById(packageItem.configItemId);
         string type = temp.type;
-        // Only these card types are recorded in usedItem, and they are keyed by config item id.
+        // Only these card types are recorded in usedItem, keyed by config item id, with the use
+        // time in epoch milliseconds as UsePropStateData stores it.
         if (type.Equals("双倍经验卡") || type.Equals("经验保护卡"))
         {
-            usedItem.Add(packageItem.configItemId,temp.CdTime);
+            usedItem[packageItem.configItemId] = (long)(DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalMilliseconds;
         }
         if (type.Equals("负分清零卡"))
         {

@@ -164,12 +164,16 @@ public class BuyDiamondUI : UIBase
     }
 
     /// <summary>
-    /// Stores the per-pack purchase counts and builds one entry per recharge config row. Each call
-    /// creates new entries.
+    /// Stores the per-pack purchase counts and builds one entry per recharge config row, in place
+    /// of the entries an earlier call built.
     /// </summary>
     void OnPayCountAnswer(List<PayTimesAnswerItem> _List)
     {
         mPayTimesItemList = _List;
+        foreach (Transform old in Content)
+        {
+            Destroy(old.gameObject);
+        }
         foreach (KeyValuePair<int, RechargeItem_data> item in ConfigManager.RechargeConfig)
         {
             CreatItem(item.Value);

@@ -72,12 +72,10 @@ public class BuyEntity : UIBase
 
     void OnBtnOK()
     {
-        // The first press submits and switches to the confirmation state; the second press closes.
+        // The first press submits and, once the entries pass, switches to the confirmation state;
+        // the second press closes.
         if(Prize.gameObject.activeSelf)
         {
-            Prize.SetActive(false);
-            Title.SetText("获奖提示");
-            But_OK.Find("Text").SetText("确定");
             OnPrize();
         }
         else
@@ -113,6 +111,9 @@ public class BuyEntity : UIBase
                 if(QQ.Length>=5)
                 {
                     GameBackend.OnApplyGetItemRequest(Item_ID, Name, Mobile, QQ);
+                    Prize.SetActive(false);
+                    Title.SetText("获奖提示");
+                    But_OK.Find("Text").SetText("确定");
                     Text_Award.SetActive(true);
                 }
             }

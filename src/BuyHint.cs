@@ -66,18 +66,19 @@ public class BuyHint : UIBase
 
     void BuyPropRequest()
     {
-        // Buying sends the config prop id with the typed quantity, and the text must parse as an
-        // int or int.Parse throws. Using always sends the bag entry's own id with quantity 1.
+        // Buying sends the config prop id with the typed quantity; text that is not an int sends 0.
+        // Using always sends the bag entry's own id with quantity 1.
         if (mId == 0)
         {
-            int _num = int.Parse(Input_Num.GetComponent<InputField>().text);
+            int _num;
+            int.TryParse(Input_Num.GetComponent<InputField>().text, out _num);
             GameBackend.OnBuyItemsRequest(mProp.id, _num);
         }
         else
         {
             GameBackend.OnUsePackageItemRequest(mUseItemId, 1);
         }
-        gameObject.SetActive(false);
+        OnClose();
     }
 
     void OnClose()
@@ -94,7 +95,8 @@ public class BuyHint : UIBase
     {
         // The quantity stays within 1..9999, and NumPrune keeps the lower bound. Example: 9999
         // stays 9999 after an add.
-        int num = int.Parse(Input_Num.GetComponent<InputField>().text);
+        int num;
+        int.TryParse(Input_Num.GetComponent<InputField>().text, out num);
         if (num < 9999)
         {
             num++;
@@ -108,7 +110,8 @@ public class BuyHint : UIBase
 
     void NumPrune()
     {
-        int num = int.Parse(Input_Num.GetComponent<InputField>().text);
+        int num;
+        int.TryParse(Input_Num.GetComponent<InputField>().text, out num);
         if (num > 1)
         {
             num--;

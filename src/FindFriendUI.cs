@@ -30,6 +30,7 @@ public class FindFriendUI : UIBase
         // friends are requested from the server.
         if (DataPool.Instance.friendList.Count > 0)
         {
+            friends = DataPool.Instance.friendList;
             InitList();
         }
         else

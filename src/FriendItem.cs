@@ -108,13 +108,13 @@ public class FriendItem : MonoBehaviour {
 
     /// <summary>
     /// Notices about other players are ignored. For this friend, the item is redrawn from the
-    /// stored friendData, not from obj, and the current selection is kept.
+    /// stored friendData, not from obj, and the current selection and click subscribers are kept.
     /// </summary>
     void OnPlayerOnlineChangeNotify(protocol.v2.FriendData obj)
     {
         if (obj.uid == friendData.uid)
         {
-            InitItem(friendData, isSelectItem);
+            SetItem();
         }
     }
     // Update is called once per frame

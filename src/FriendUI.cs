@@ -159,24 +159,24 @@ public class FriendUI : UIBase
                 if (player != null)
                 {
                     arg1.transform.Find("Btn_Invited").Find("Text").SetText("已邀请");
-                    arg1.transform.Find("Btn_Invited").GetOrAdd<Button>().interactable = true;
+                    arg1.transform.Find("Btn_Invited").GetOrAdd<Button>().interactable = false;
                 }
                 else
                 {
                     arg1.transform.Find("Btn_Invited").Find("Text").SetText("邀请");
-                    arg1.transform.Find("Btn_Invited").GetOrAdd<Button>().interactable = false;
+                    arg1.transform.Find("Btn_Invited").GetOrAdd<Button>().interactable = true;
                 }
             }
             else if (GameMode.gameState == GameState.InTheRoom)
             {
                 arg1.transform.Find("Btn_Invited").Find("Text").SetText("邀请");
-                arg1.transform.Find("Btn_Invited").GetOrAdd<Button>().interactable = false;
+                arg1.transform.Find("Btn_Invited").GetOrAdd<Button>().interactable = true;
             }
         }
         arg1.transform.Find("Btn_Invited").SetActive(isInvitation);
-        // This runs after the state branch above. The button ends up clickable only when the
-        // friend has a nowSid (is online), whatever the branch set.
-        arg1.transform.Find("Btn_Invited").GetOrAdd<Button>().interactable = !string.IsNullOrEmpty(it.nowSid);
+        // This runs after the state branch above. The button stays clickable only when the branch
+        // allowed it and the friend has a nowSid (is online).
+        arg1.transform.Find("Btn_Invited").GetOrAdd<Button>().interactable &= !string.IsNullOrEmpty(it.nowSid);
         arg1.transform.Find("Btn_Invited").GetOrAdd<uEventListener>().parameter = it.uid;
         arg1.transform.Find("Btn_Invited").GetOrAdd<uEventListener>().Reset().PointerClicked += OnBtn_InvitedClick;
     }
@@ -272,7 +272,7 @@ public class FriendUI : UIBase
         {
             return !string.IsNullOrEmpty(it.nowSid);
         });
-        Lvl_OnlineCount.SetText(string.Empty);
+        Lvl_OnlineCount.SetText(list.Count.ToString());
     }
 
     private void OnUpdateList()

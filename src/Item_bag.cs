@@ -188,7 +188,7 @@ public class Item_bag : UIBase
         else
         {
           
-            DueTime = hour.ToString() + "小时" + minute.ToString() + "分钟到期";
+            DueTime = (day * 24 + hour).ToString() + "小时" + minute.ToString() + "分钟到期";
         }
         return DueTime;
     }

@@ -157,7 +157,11 @@ public class MainUI : UIBase
         if (!DataPool.Instance.isIosCheck && DataPool.Instance.localPlayer.level < 2)
         {
             Ima_Lock.SetActive(true);
-        }       
+        }
+        else
+        {
+            Ima_Lock.SetActive(false);
+        }
     }
 
     /// <summary>
@@ -331,15 +335,20 @@ public class MainUI : UIBase
     void OnBtn_JoinTeamClick()
     {
 
-        // Input shorter than 2 characters is rejected. Longer input goes straight to int.Parse,
-        // which throws on non-digits or values beyond int range.
+        // Input shorter than 2 characters is rejected, and so is text that is not a number in int
+        // range.
+        int teamId;
         if (teamIdInput.text.Length<2)
         {
             MessageBox.Prompt(L10N.Localize("房间号过短"));
         }
+        else if (!int.TryParse(teamIdInput.text, out teamId))
+        {
+            MessageBox.Prompt(L10N.Localize("房间号不存在"), 3);
+        }
         else
         {
-            GameBackend.TryJoinTeam(int.Parse(teamIdInput.text));
+            GameBackend.TryJoinTeam(teamId);
         }
 
     }

@@ -84,9 +84,6 @@ public class QianDaoUI : UIBase {
             InitUI(mCheckAnwer.day, 0);
         }
 
-        // day is 1-based: day 3 uses mTianShu[2]. GetChild(0) is the first clone placed in that
-        // slot.
-        mTianShu[mCheckAnwer.day - 1].transform.Find("zhuangtai").GetChild(0).GetOrAdd<Button>().onClick.AddListener(OnQianDao_Btn);
     }
 
     /// <summary>
@@ -104,7 +101,11 @@ public class QianDaoUI : UIBase {
             {
                 Transform a = Instantiate(mZhuangTai[_zhuangtai]);
                 a.parent = mTianShu[i].transform.Find("zhuangtai");
-                a.GetOrAdd<Button>().onClick.AddListener(OnQianDao_Btn);
+                // Only the check-in button sends the check-in; a signed day does nothing.
+                if (_zhuangtai == 1)
+                {
+                    a.GetOrAdd<Button>().onClick.AddListener(OnQianDao_Btn);
+                }
                 a.localPosition = Vector3.zero;
                 a.localScale = Vector3.one;
             }

@@ -73,6 +73,7 @@ public class RankUI : UIBase
         {
             onfinsh?.Invoke(false);
         }
+        www.Dispose();
     }
 
     public static string GetURLHeadPicPath(string name)

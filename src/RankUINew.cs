@@ -47,7 +47,7 @@ public class RankUINew : UIBase
     protected override void InitUI()
     {
         base.InitUI();
-
+        SetList();
     }
 
    

@@ -91,6 +91,9 @@ public class FriendTests : IDisposable
         Befriend("乙");
         play.Click(Main + "Comp_BottonUI/Btn_Friends");
         Assert.Contains(Main + List + "/Btn_Delete: [button]", WaitFor(Main + List + "/Name: 乙"));
+        FindFriendUI.ShowUI();
+        WaitFor("FindFriendUI/listView/Comp_grid/0(Clone)/Name: 乙");
+        play.Click(Main + "FindFriendUI/CloseBtn");
         Until(() => Shown(Main + List + "/LineState/0") && !Shown(Main + List + "/LineState/1"));
         play.server.Drop(Uid("乙"));
         Until(() => Shown(Main + List + "/LineState/1") && !Shown(Main + List + "/LineState/0"));

@@ -39,17 +39,31 @@ public class HallTests : IDisposable
         Assert.Contains("GongGaoUI/Scroll View/Text_Title: 游戏公告：", WaitFor("GongGaoUI/Tog_Hit: [off]"));
         play.Do("toggle " + Main + "GongGaoUI/Tog_Hit on");
         play.Click(Main + "GongGaoUI/Ima_Close");
+
+        // The web announcement closes with its page.
+        AnnouncementUI.ShowUI();
+        WaitFor(Main + "AnnouncementUI/CloseBtn: [button]");
+        play.Click(Main + "AnnouncementUI/CloseBtn");
+        Assert.DoesNotContain("AnnouncementUI", play.Do("screen"));
+        Assert.DoesNotContain(Engine.roots, go => go.name == "WebViewObject");
         Assert.DoesNotContain("GongGaoUI", LogInAgain("QianDaoUI/Ima_Guanbi"));
     }
 
-    // The button sends the check-in twice; the server pays once a day, after which login goes on to the lottery.
+    // The button sends one check-in and the signed day none; the server pays once a day, after which login goes on
+    // to the lottery.
     [Fact]
     public void CheckInPaysTodayOnce()
     {
         play.Guest("小红");
+        int answers = 0;
+        NetworkLayer.Instance.AddHandler<protocol.v2.CheckInAnswer>(protocol.v2.CommandID.CHECK_IN_ANSWER, a => answers++);
         WaitFor("Btn_qiandao(Clone)");
         play.Click(Main + "QianDaoUI/Ima_tianshu/Item(Clone)/zhuangtai/Btn_qiandao(Clone)");
-        Assert.Contains("Lbl_diamondNum: 5", WaitFor("WuPinHuoDe/Text: 钻石X5"));
+        string screen = WaitFor("WuPinHuoDe/Text: 钻石X5");
+        Assert.Contains("Lbl_diamondNum: 5", screen);
+        Assert.DoesNotContain("zhuangtai/Ima_yiqiandao(Clone): [button]", screen);
+        play.Do("wait 0.5");
+        Assert.Equal(1, answers);
         LogInAgain("GongGaoUI/Ima_Close");
         play.Click(Main + "GongGaoUI/Ima_Close");
         Assert.DoesNotContain("QianDaoUI", WaitFor("LotteryUI/freeCount/count: 1"));

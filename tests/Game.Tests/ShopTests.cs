@@ -135,14 +135,28 @@ public class ShopTests : IDisposable
         Assert.Contains("保分", play.WaitFor("EXP*2"));
     }
 
-    // Each world login sends the cards in use again: the one used here and one the server remembers from before.
+    // A card used again once the last one has run out leaves the bag and counts from its use; each world login sends
+    // the cards in use again: the one used here and one the server remembers from before.
     [Fact]
     public void CardsInUseCountAfterLoggingInAgain()
     {
         OpenShop(true);
         Buy(0);
+        Buy(0);
+        play.WaitFor("Lbl_diamondNum: 80");
         Use(0, "双倍经验1天水1天水");
-        play.WaitFor("使用成功");
+        play.WaitFor(Bag(0) + "/Text_Num: X1");
+        lock (play.server)
+        {
+            play.server.roles[uid].used[101] = 0;
+        }
+        Use(0, "双倍经验1天水1天水");
+        for (int i = 0; i < 50 && play.Do("screen").Contains(Bag(0) + "/Text_Num: X1"); i++)
+        {
+            play.Do("wait 0.1");
+        }
+        Assert.DoesNotContain("双倍经验1天水1天水", play.Do("screen"));
+        Assert.InRange(BagDataManager.Instance.usedItem[101], DateTimeOffset.UtcNow.AddMinutes(-1).ToUnixTimeMilliseconds(), DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
         lock (play.server)
         {
             play.server.roles[uid].used[102] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
@@ -186,7 +200,7 @@ public class ShopTests : IDisposable
         string screen = play.WaitFor("请输入QQ号码");
         Assert.Contains("请输入领奖人姓名", screen);
         Assert.Contains("请输入有效手机号码", screen);
-        play.Click(Form + "/But_OK");
+        Assert.Contains(Form + "/Prize/Input_Name: [input]", screen);
 
         // The client's bag holds the prize before the server's does.
         Claim("没有该道具");

@@ -15,6 +15,7 @@ public class WidgetTests
     }
 
     // Built-in portraits need no download; others come from the photo base URL, and a failed download shows nothing.
+    // Opened again, the board shows the rows it has before any new answer.
     [Fact]
     public void RankRowsShowBuiltInOrDownloadedHeads()
     {
@@ -36,5 +37,10 @@ public class WidgetTests
         Assert.Contains("0(Clone)/head: [image] headman", screen);
         Assert.Contains(photo, screen);
         Assert.DoesNotContain("0(Clone)#2/head:", screen);
+
+        CALVADOR.GUIManager.Instance.PopUI();
+        RankUINew.ShowUI();
+        host.Do("wait 0.1");
+        Assert.Contains("0(Clone)/head: [image] headman", host.Do("screen"));
     }
 }
