@@ -17,8 +17,9 @@ public class ChatMsgUI : ChatUIBase
     /// </summary>
     private int chatIndex = 0;//已经加载的聊天消息数目
 
-    private void Awake()
+    protected override void Awake()
     {
+        base.Awake();
         grid = transform.Find("scrollRect/grid");
         chatItem = transform.Find("chatItem");
         Btn_back = transform.Find("Btn_back");

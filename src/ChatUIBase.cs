@@ -28,7 +28,7 @@ public class ChatUIBase : UIBase
 
     public virtual ChatGameTag GetGameTag { get { return ChatGameTag.normal; } }
 
-    private void Awake()
+    protected virtual void Awake()
     {
         atlasCollection = transform.GetOrAdd<AtlasCollection>();
     }

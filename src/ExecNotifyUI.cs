@@ -94,7 +94,7 @@ public class ExecNotifyUI : RoomTipUI
             {
                 exeImage.SetActive(false);
                 DataPool.Instance.CheriffUID = notify.uid;
-                transform.Find("Polic").SetActive(true);
+                transform.Find("Image/Polic").SetActive(true);
                 string t = string.Format(L10N.Localize("{0}号玩家被任命为警长"),number);
                 text.SetText(t);
             }

@@ -34,7 +34,7 @@ public class GrabIdentityUI : UIBase
         // its Job as the listener parameter.
         foreach (var item in jobs)
         {
-            var ins = Object.Instantiate(Identity);
+            var ins = Object.Instantiate(Identity, List_Identitys);
             atlas.ChangeSprite(ins.GetOrAdd<Image>(), GameData.Instance.GetSmallJobSprite(item));
             ins.GetOrAdd<uEventListener>().PointerClicked += GrabIdentityUI_PointerClicked;
             ins.GetOrAdd<uEventListener>().parameter = item;

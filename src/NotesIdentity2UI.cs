@@ -85,6 +85,7 @@ public class NotesIdentity2UI : UIBase {
         OnSex();
 		NameAndLv();
 		WinAndLose();
+        Btn_KickPlayer.SetActive(mKickPlayer);
     }
     void WinAndLose()
     {

@@ -457,6 +457,11 @@ public class PlayerClickButton : MonoBehaviour
         Comp_Offline.SetActive(false);
         Img_trumpet.SetActive(false);
         SetRoomMaster(false);
+        Comp_IsSelf.SetActive(false);
+        Ima_pink.SetActive(false);
+        Ima_yellow.SetActive(false);
+        Ima_blue.SetActive(true);
+        Comp_ImgHeadPic.GetOrAdd<Image>().enabled = true;
     }
 
     public void SetReadyState(int _ready)//0-NotReady,1-Ready
@@ -501,11 +506,11 @@ public class PlayerClickButton : MonoBehaviour
     }
     /// <summary>
     /// realJob is stored even when identities are hidden, so HideRole(false) can restore the role
-    /// later.
+    /// later; the text and image show it only while identities are not hidden.
     /// </summary>
     public void SetJob(Job _job)
     {
-        SetJobText(GetJobText(_job));
+        SetJobText(SettingManager.IsHideIdentity ? string.Empty : GetJobText(_job));
         realJob = _job;
         if (!SettingManager.IsHideIdentity)
             SetJobImage(_job);
@@ -552,7 +557,7 @@ public class PlayerClickButton : MonoBehaviour
             realJob = Job.WEREWOLF;
             if (!SettingManager.IsHideIdentity)
 
-                roomUI.atlasCollection.ChangeSprite(Img_job, GameData.Instance.GetJobSprite(Job.WEREWOLF));
+                roomUI.atlasCollection.ChangeSprite(Img_job, GameData.Instance.GetSmallJobSprite(Job.WEREWOLF));
         }
     }
     #endregion

@@ -152,6 +152,7 @@ public class PollResultsUI : RoomTipUI
                     if(temp)
                     {
                         comp_item = StaticFuntion.CreatePrefabSetZero(Comp_item.gameObject,Comp_grid);
+                        comp_item.SetActive(true);
                         var comp_target = StaticFuntion.CreatePrefabSetZero(Comp_role.gameObject,comp_item.transform.Find("item/Target"));
                         comp_target.transform.Find(("Comp_ImgHeadPic")).SetActive(false);
                         comp_target.transform.Find(("QiPiap")).SetActive(true);
@@ -179,8 +180,11 @@ public class PollResultsUI : RoomTipUI
 
             // Strips any trailing separator, e.g. "2、7、" becomes "2、7".
             message = message.TrimEnd('、');
-            // Logged even when no player qualified, in which case the seat list is empty.
-            MessageHistory.AddHistory(string.Format(L10N.Localize("<color=#FF8300>{0}号</color>弃票"),message));
+            // Logged only when a player qualified, so the seat list is never empty.
+            if (comp_item != null)
+            {
+                MessageHistory.AddHistory(string.Format(L10N.Localize("<color=#FF8300>{0}号</color>弃票"),message));
+            }
         }
     }
 

@@ -398,6 +398,8 @@ public class RoomUI : UIBase
         Btn_EndSpeak.GetOrAdd<uEventListener>().PointerClicked -= OnBtn_EndSpeakClick;
         Btn_settting.GetOrAdd<uEventListener>().PointerClicked -= OnBtn_setttingClick;
         GameBackend.getRoomInfoAnswerEvent -= OnGetRoomInfoAnswerEvent;
+        GameBackend.ExitAlgorithmNotifyAction -= OnExitAlgorithmNotify;
+        GameBackend.EnterAlgorithmNotifyAction -= OnEnterAlgorithmNotify;
 
         if (!isUiInit)
         {
@@ -910,7 +912,7 @@ public class RoomUI : UIBase
                 SetContentLabel(string.Format(L10N.Localize("<color=#FEB300FF>{0}号</color>玩家 请进行竞选警长PK发言"), uidAndSeatNumDic[uid].ToString()));
                 OnSpeak(uid, countdown);
             }
-            if (type == SpeakType.FangZhuPkFaYan.GetHashCode())
+            else if (type == SpeakType.FangZhuPkFaYan.GetHashCode())
             {
                 AddMessage(string.Format(L10N.Localize("<color=#FEB300FF>{0}号</color>玩家放逐PK发言"), uidAndSeatNumDic[uid].ToString()));
                 SetContentLabel(string.Format(L10N.Localize("<color=#FEB300FF>{0}号</color>玩家 请进行放逐PK发言"), uidAndSeatNumDic[uid].ToString()));

@@ -57,10 +57,11 @@ public class VoiceItem : MonoBehaviour
         Transform StaticYuyin = ClickObj.transform.Find("StaticYuyin").SetActive(false);
         Transform AnimatorYuyin = ClickObj.transform.Find("AnimatorYuyin").SetActive(true);
 
-        Transform hongdian = ClickObj.transform.Find("hongdian");
+        // The red dot is on the voice row, two levels above the pressed VoiceButton.
+        Transform hongdian = ClickObj.transform.parent.parent.Find("hongdian");
 
-        // Game audio is muted while the voice plays. DelayOpenVolume restores it to 1 after a
-        // successful playback.
+        // Game audio is muted while the voice plays. DelayOpenVolume restores it to 1 and resets
+        // the icons once playback ends, whether it succeeded or failed.
         AudioListener.volume = 0;
         print("chatInfo.voiceDuration:" + chatInfo.voiceDuration);
         //未读消息清零
@@ -82,8 +83,7 @@ public class VoiceItem : MonoBehaviour
 
         ChatMode.currentMode.PlayAudio(chatInfo, (success) =>
         {
-            if (success)
-                StartCoroutine(DelayOpenVolume(0, StaticYuyin, AnimatorYuyin));
+            StartCoroutine(DelayOpenVolume(0, StaticYuyin, AnimatorYuyin));
         });
 
     }

@@ -66,6 +66,11 @@ public class VoteUI : RoomTipUI
         Btn_Abstained.GetOrAdd<Button>().onClick.RemoveListener(OnBtn_AbstainedClick);
 
         Btn_Vote.GetOrAdd<Button>().onClick.RemoveListener(OnBtn_VoteClick);
+        // A prompt that goes by its timer stops the room's taps from sending sheriff votes too.
+        if (roomUI.OnButtonClickEvent == (System.Action<int>)OnChoesPlayer)
+        {
+            roomUI.OnButtonClickEvent = null;
+        }
     }
 
     public static void ShowUI(RoomUI roomUI, int time, bool isCanVote)

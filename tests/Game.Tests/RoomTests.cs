@@ -125,8 +125,7 @@ public class RoomTests : IDisposable
         Table("房主");
         Other guest = Seat("客人");
         guest.Do("click " + Seat(1));
-        guest.Do("click " + Room + "NotesIdentity2UI/Comp_Window/Buttons/Btn_KickPlayer");
-        guest.WaitFor("你不是房主！");
+        Assert.DoesNotContain("Btn_KickPlayer", guest.WaitFor(Room + "NotesIdentity2UI/Comp_Window/Buttons/Btn_AddFriend"));
         play.WaitFor("2号玩家进入房间");
         play.Click(Seat(2));
         play.Click(Room + "NotesIdentity2UI/Comp_Window/Buttons/Btn_KickPlayer");
@@ -165,13 +164,16 @@ public class RoomTests : IDisposable
         play.Do("toggle " + Setting + "Toggles/Comp_Music/Toggle_BackgroundMusic off");
         Assert.Equal(new[] { 1, 1, 0 }, new[] { "SoundOnOff", "BGSoundOnOff", "HideID" }.Select(PlayerPrefs.GetInt));
         Send("BEGIN_GAME_NOTIFY", "{}");
+        play.Do("toggle " + Setting + "Toggles/Comp_HideIdentity/Toggle_HideIdentity on");
+        Assert.Equal(1, PlayerPrefs.GetInt("HideID"));
         Send("JOB_DATA_NOTIFY", "{\"job\":10}");
-        play.WaitFor(Seat(1) + "/Comp_job/Img_job: [image] xiaopingMing");
+        string screen = play.WaitFor("ConfirmJobUI/Text: 你的身份是");
+        Assert.DoesNotContain(Seat(1) + "/Text: 平", screen);
+        Assert.DoesNotContain("xiaopingMing", screen);
+        play.Do("toggle " + Setting + "Toggles/Comp_HideIdentity/Toggle_HideIdentity off");
+        Assert.Contains(Seat(1) + "/Text: 平", play.WaitFor(Seat(1) + "/Comp_job/Img_job: [image] xiaopingMing"));
         play.Do("toggle " + Setting + "Toggles/Comp_HideIdentity/Toggle_HideIdentity on");
         Assert.DoesNotContain(Seat(1) + "/Text: 平", play.Do("screen"));
-        Assert.Equal(1, PlayerPrefs.GetInt("HideID"));
-        play.Do("toggle " + Setting + "Toggles/Comp_HideIdentity/Toggle_HideIdentity off");
-        Assert.Contains(Seat(1) + "/Text: 平", play.Do("screen"));
         play.Click(Setting + "EmptyClick");
         Assert.DoesNotContain("SettingUI", play.Do("screen"));
     }

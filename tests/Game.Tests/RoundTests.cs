@@ -213,7 +213,7 @@ public class RoundTests : IDisposable
         Tap(seer, seer);
         WaitFor(seer, "不能验证自己");
         Tap(seer, 1);
-        Assert.Contains(Seat(1) + "/Comp_job/Img_job: [image] langRen", WaitFor(seer, Exec + "1号玩家是狼人"));
+        Assert.Contains(Seat(1) + "/Comp_job/Img_job: [image] xiaolangRen", WaitFor(seer, Exec + "1号玩家是狼人"));
 
         Phase("{\"operProcess\":5,\"countdown\":30,\"dayornight\":1,\"day\":1}");
         play.WaitFor("请选择你要杀死的玩家");
@@ -257,7 +257,8 @@ public class RoundTests : IDisposable
         Assert.DoesNotContain("RoomMessageBoxTipUI", WaitFor(witch, "Comp_dayNum/Text: 第四夜"));
     }
 
-    // Candidates stand, one withdraws; the others vote or abstain; the sheriff elected picks who speaks first.
+    // Candidates stand, one withdraws; the others vote or abstain; the PK speech; the sheriff elected picks who speaks
+    // first.
     [Fact]
     public void TheSheriffIsElectedAndPicksTheOrder()
     {
@@ -303,6 +304,9 @@ public class RoundTests : IDisposable
         string screen = play.WaitFor("<color=#FF8300>3、4号</color>----><color=#FF8300>1号</color>");
         Assert.Contains("<color=#FF8300>5、6号</color>弃票", screen);
         Assert.Contains(Room + "PollResultsUI/Btn_back", screen);
+        Phase("{\"operProcess\":10,\"countdown\":30,\"dayornight\":0,\"day\":1}");
+        Send("PLAYER_SPEAK_NOTIFY", "{\"uid\":" + Uid(1) + ",\"type\":10,\"countdown\":30}");
+        play.WaitFor(Tips + "<color=#FEB300FF>1号</color>玩家 请进行竞选警长PK发言");
         Send("PLAYER_EXEC_NOTIFY", "{\"type\":15,\"uid\":" + Uid(1) + "}");
         Assert.Contains("1号当选为警长", play.WaitFor(Exec + "1号玩家被任命为警长"));
         Assert.True(Shown(1, "Comp_policeBadge"));
@@ -434,7 +438,7 @@ public class RoundTests : IDisposable
         play.server.Drop(Uid(1));
         play.WaitFor("网络已断开，点击确认重新登录.");
         play.Click("UIRoot/Top/GameError/Btn_OK");
-        string screen = play.WaitFor(Seat(wolf) + "/Comp_job/Img_job: [image] langRen");
+        string screen = play.WaitFor(Seat(wolf) + "/Comp_job/Img_job: [image] xiaolangRen");
         Assert.Contains(Seat(1) + "/Text: 预", screen);
         Assert.Contains("Comp_dayNum/Text: 第一天", screen);
         Assert.True(Shown(dead, "Img_death") && !Shown(wolf, "Img_death"));
