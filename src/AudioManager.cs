@@ -70,7 +70,7 @@ public class AudioManager : MonoBehaviour {
         //设置音源 去播放 这个指定的音频剪辑 
         source.clip = clip;
         //设置音量
-        source.volume = mAdioVolume;
+        source.volume = volume;
         //设置源为2D音
         source.spatialBlend = 0;
         //设置声音振幅
@@ -78,7 +78,7 @@ public class AudioManager : MonoBehaviour {
         //播放音频
         source.Play();
         //销毁播放器物体
-        Destroy(go, clip.length);
+        Destroy(go, clip.length / pitch);
         return source;
     }
     /// <summary>
@@ -191,7 +191,7 @@ public class AudioManager : MonoBehaviour {
         //设置音源 去播放 这个指定的音频剪辑 
         source.clip = clip;
         //设置音量
-        source.volume = mAdioVolume;
+        source.volume = volume;
         //设置源为2D音
         source.spatialBlend = 0;
         //设置声音振幅
@@ -199,7 +199,7 @@ public class AudioManager : MonoBehaviour {
         //播放音频
         source.Play();
         //销毁播放器物体
-        Destroy(go, clip.length);
+        Destroy(go, clip.length / pitch);
         return source;
     }
 

@@ -8,7 +8,12 @@ public class BackgroundMusicPlayer : MonoBehaviour
 
     void Awake()
     {
-        // The most recently awakened instance becomes the static player.
+        // The first instance stays the static player; one in a scene loaded again goes at once.
+        if (player != null)
+        {
+            Destroy(gameObject);
+            return;
+        }
         player = this;
         audioSource = gameObject.GetComponent<AudioSource>();
         // Survives scene loads.

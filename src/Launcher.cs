@@ -119,6 +119,7 @@ public class Launcher : MonoBehaviour
 				Debug.LogError(string.Format("loading {0} , time out..",request.url));
 				// Retrying restarts the whole remote fetch with a new random query.
 				GameError.OnGameError(LoadRemoteGameConfig, L10N.Localize("\u8bf7\u6c42\u8d85\u65f6\uff0c\u70b9\u51fb\u201c\u786e\u8ba4\u201d\u6309\u94ae\u91cd\u8bd5."));
+				request.Dispose();
 				yield break;
 			}
 		}

@@ -356,8 +356,8 @@ namespace SimpleJSON
         }
         public override string ToString(string aPrefix)
         {
-            // The indented form never adds quotes, even around plain text.
-            return Escape(m_Data);
+            // The indented form quotes a value as the compact form does.
+            return ToString();
         }
 
         public override void Serialize(System.IO.BinaryWriter aWriter)

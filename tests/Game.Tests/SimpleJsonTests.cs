@@ -15,6 +15,7 @@ public class SimpleJsonTests
         Assert.Equal("x", setting["list"][1][1].Value);
         Assert.Equal(-3, setting["sub"]["a"].AsInt);
         Assert.Equal(setting.ToString(), JSON.Parse(setting.ToString()).ToString());
+        Assert.Equal("狼 人", JSON.Parse(JSON.Parse("{\"sub\": {\"name\": \"狼 人\"}}").ToString(""))["sub"]["name"].Value);
 
         // A missing key is null and empty; writing through it creates it, nested ones too.
         Assert.True(setting["none"] == null);
