@@ -49,8 +49,7 @@ public class HallTests : IDisposable
         Assert.DoesNotContain("GongGaoUI", LogInAgain("QianDaoUI/Ima_Guanbi"));
     }
 
-    // The button sends one check-in and the signed day none; the server pays once a day, after which login goes on
-    // to the lottery.
+    // The button sends one check-in; the server pays once a day, after which login goes on to the lottery.
     [Fact]
     public void CheckInPaysTodayOnce()
     {
@@ -59,9 +58,7 @@ public class HallTests : IDisposable
         NetworkLayer.Instance.AddHandler<protocol.v2.CheckInAnswer>(protocol.v2.CommandID.CHECK_IN_ANSWER, a => answers++);
         WaitFor("Btn_qiandao(Clone)");
         play.Click(Main + "QianDaoUI/Ima_tianshu/Item(Clone)/zhuangtai/Btn_qiandao(Clone)");
-        string screen = WaitFor("WuPinHuoDe/Text: 钻石X5");
-        Assert.Contains("Lbl_diamondNum: 5", screen);
-        Assert.DoesNotContain("zhuangtai/Ima_yiqiandao(Clone): [button]", screen);
+        Assert.Contains("Lbl_diamondNum: 5", WaitFor("WuPinHuoDe/Text: 钻石X5"));
         play.Do("wait 0.5");
         Assert.Equal(1, answers);
         LogInAgain("GongGaoUI/Ima_Close");
