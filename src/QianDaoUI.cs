@@ -83,7 +83,6 @@ public class QianDaoUI : UIBase {
         else {
             InitUI(mCheckAnwer.day, 0);
         }
-
     }
 
     /// <summary>
