@@ -64,8 +64,9 @@ public class RoomUI : UIBase
         get
         {
             // Reads the local seat's badge state, so it follows the SetPoliceImage calls made by
-            // stand and withdraw notices.
-            return GetPlayerInfoBox(DataPool.Instance.LocalUID).policeType == PlayerClickButton.PolicType.ShangJing;
+            // stand and withdraw notices. A local player without a seat has not stood.
+            PlayerClickButton button = GetPlayerInfoBox(DataPool.Instance.LocalUID);
+            return null != button && button.policeType == PlayerClickButton.PolicType.ShangJing;
         }
     }
     private Transform SettingUI;
@@ -634,7 +635,10 @@ public class RoomUI : UIBase
         // becomes master outside a game gets the start button.
         if (remotePlayerInfoList.ContainsKey(obj.roleId))
         {
-            AddMessage(string.Format(L10N.Localize("{0}号玩家离开房间"), uidAndSeatNumDic[obj.roleId]));
+            if (uidAndSeatNumDic.ContainsKey(obj.roleId))
+            {
+                AddMessage(string.Format(L10N.Localize("{0}号玩家离开房间"), uidAndSeatNumDic[obj.roleId]));
+            }
             PlayerClickButton button = GetPlayerInfoBox(obj.roleId);
             if (null != button)
             {

@@ -120,9 +120,11 @@ public class WolfTalkUI : RoomTipUI
 
         GameBackend.playerExecNotifyEvent -= OnPlayerExecNotifyEvent;
 
-        // Closing the panel while the button is still held also closes the mic.
+        // Closing the panel while the button is still held also closes the mic, and counts as a
+        // release, so a mic callback still on its way closes it too.
         if (isNeedMicUp) {
             AMGVoice.GetInstance().AMGMicDown();
+            isNeedMicUp = false;
         }
     }
 

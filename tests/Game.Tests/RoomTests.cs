@@ -79,6 +79,11 @@ public class RoomTests : IDisposable
         Assert.Contains(Seat(1) + "/Comp_name/Lbl_name: 房主", guest.WaitFor(Seat(2) + "/Comp_name/Lbl_name: 客人"));
         Assert.Contains("Btn_ready: [button] 准备", guest.Do("screen"));
         Assert.Contains(Seat(2) + "/Comp_name/Lbl_name: 客人", play.WaitFor("2号玩家进入房间"));
+        // One who came in without a seat leaves, and the master the notice names takes over.
+        int guestUid = play.server.roles.Values.First(r => r.info.name == "客人").info.uid;
+        Send("ENTER_ROOM_NOTIFY", "{\"role\":{\"uid\":9,\"name\":\"旁观\"},\"sitMap\":[{\"key\":" + DataPool.Instance.LocalUID + ",\"value\":10},{\"key\":" + guestUid + ",\"value\":20}]}");
+        Send("EXIT_ROOM_NOTIFY", "{\"roleId\":9,\"masterPid\":" + guestUid + "}");
+        guest.WaitFor("Btn_ready: [button] 开始");
         guest.Do("click " + Leave);
         Assert.DoesNotContain(Seat(2) + "/Comp_name", play.WaitFor("2号玩家离开房间"));
     }
