@@ -885,7 +885,8 @@ static public class GameBackend
 		}
 		// The first two characters of the room id are taken as the server id. For example, room
 		// 12345 gives "12". A different server switches GameServerInfo and logs out of the world
-		// instead of sending the enter request.
+		// instead of sending the enter request; the login there reports the room again as
+		// curRoomId, and WorldMode enters it then.
 		string serVerId = strRoomID.Substring(0, 2);
 		if (serVerId == DataPool.Instance.GameServerInfo.serverId)
 		{
@@ -958,6 +959,7 @@ static public class GameBackend
     {
         CreateRoomRequest request = new CreateRoomRequest();
         request.name = name;
+        request.password = password;
         request.isShow = isShow;
         request.roomType = roomType;
         request.speakTime = speakTime;

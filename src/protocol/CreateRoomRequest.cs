@@ -11,4 +11,5 @@ public class CreateRoomRequest
     [ProtoMember(3)] public CreateTeamType roomType;
     [ProtoMember(4)] public int speakTime;
     [ProtoMember(5)] public List<int> jobs = new List<int>();
+    [ProtoMember(6)] public string password = "";
 }
