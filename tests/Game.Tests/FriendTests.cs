@@ -40,15 +40,6 @@ public class FriendTests : IDisposable
         }
     }
 
-    void Until(Func<bool> done)
-    {
-        for (int i = 0; i < 100 && !done(); i++)
-        {
-            play.Do("wait 0.1");
-        }
-        Assert.True(done());
-    }
-
     // Whether the object at PATH, made by the game, is shown: the online dots are blank prefab children.
     static bool Shown(string path)
     {
@@ -94,12 +85,12 @@ public class FriendTests : IDisposable
         FindFriendUI.ShowUI();
         WaitFor("FindFriendUI/listView/Comp_grid/0(Clone)/Name: 乙");
         play.Click(Main + "FindFriendUI/CloseBtn");
-        Until(() => Shown(Main + List + "/LineState/0") && !Shown(Main + List + "/LineState/1"));
+        play.Until(() => Shown(Main + List + "/LineState/0") && !Shown(Main + List + "/LineState/1"));
         play.server.Drop(Uid("乙"));
-        Until(() => Shown(Main + List + "/LineState/1") && !Shown(Main + List + "/LineState/0"));
+        play.Until(() => Shown(Main + List + "/LineState/1") && !Shown(Main + List + "/LineState/0"));
         b.WaitFor("网络已断开，点击确认重新登录.");
         b.Do("click UIRoot/Top/GameError/Btn_OK");
-        Until(() => Shown(Main + List + "/LineState/0"));
+        play.Until(() => Shown(Main + List + "/LineState/0"));
     }
 
     // A request from a stranger's profile: refused from the live dialog, then agreed from the apply tab.
@@ -152,7 +143,7 @@ public class FriendTests : IDisposable
         WaitFor(Main + List + "/Name: 乙");
         play.Click(Main + List + "/HeadPic/HeadPicShow_C");
         play.Click(Main + "RoleInformationUI/Buttons/DeleteFriendBtn");
-        Until(() => !play.Do("screen").Contains("Name: 乙"));
+        play.Until(() => !play.Do("screen").Contains("Name: 乙"));
     }
 
     // From a seat's popup, then refused there for a friend; at the end of the round refused for one's own row and,

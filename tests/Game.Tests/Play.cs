@@ -74,6 +74,16 @@ public sealed class Play : IDisposable
         return Until(host.Do, text);
     }
 
+    // Waits until the condition holds; fails if it never does.
+    public void Until(Func<bool> done)
+    {
+        for (int i = 0; i < 100 && !done(); i++)
+        {
+            host.Do("wait 0.1");
+        }
+        Assert.True(done());
+    }
+
     // Polls the screen until it shows the text; fails with the last screen.
     internal static string Until(Func<string, string> run, string text)
     {

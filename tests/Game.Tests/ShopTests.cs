@@ -151,10 +151,7 @@ public class ShopTests : IDisposable
             play.server.roles[uid].used[101] = 0;
         }
         Use(0, "双倍经验1天水1天水");
-        for (int i = 0; i < 50 && play.Do("screen").Contains(Bag(0) + "/Text_Num: X1"); i++)
-        {
-            play.Do("wait 0.1");
-        }
+        play.Until(() => !play.Do("screen").Contains(Bag(0) + "/Text_Num: X1"));
         Assert.DoesNotContain("双倍经验1天水1天水", play.Do("screen"));
         Assert.InRange(BagDataManager.Instance.usedItem[101], DateTimeOffset.UtcNow.AddMinutes(-1).ToUnixTimeMilliseconds(), DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
         lock (play.server)
