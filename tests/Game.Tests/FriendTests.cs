@@ -61,6 +61,7 @@ public class FriendTests : IDisposable
     void Match(Other other)
     {
         play.Click(Main + "Comp_Center/Btn_GreenHand");
+        WaitFor(Seat + "/Comp_name/Lbl_name: 甲");
         other.Do("click UIRoot/MainUI/Comp_Center/Btn_GreenHand");
         WaitFor(Seat + "#1/Comp_name/Lbl_name: 乙");
     }
