@@ -3,8 +3,6 @@ using System.Collections;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using protocol.v2;
-using ErlandSerialization;
-using protocol.csharp.userActions;
 using CALVADOR;
 
 /// <summary>

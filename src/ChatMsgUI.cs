@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using magic;
 using UnityEngine.EventSystems;
-using protocol;
 using DG.Tweening;
 
 public class ChatMsgUI : ChatUIBase

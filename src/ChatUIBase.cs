@@ -3,9 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using magic;
 using UnityEngine.EventSystems;
-using protocol;
 using DG.Tweening;
 
 public class ChatImageClickInfo

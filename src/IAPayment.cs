@@ -9,7 +9,6 @@ using protocol.v2;
 
 using CALVADOR;
 
-using protocol.user;
 
 public class IAPayment : MonoBehaviour, CALVADOR.IPlatform
 {

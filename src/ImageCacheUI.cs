@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using magic;
 using UnityEngine.EventSystems;
-using protocol;
 using CALVADOR;
 
 public class ImageCacheUI : UIBase

@@ -1,4 +1,3 @@
-using tsf4g_tdr_csharp;
 using System;
 using protocol.v2;
 using DG.Tweening;

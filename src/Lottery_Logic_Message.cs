@@ -1,7 +1,6 @@
 using UnityEngine;
 using CALVADOR;
 using ProtoBuf;
-using protocol.commands;
 using System;
 /// <summary>
 /// Lazy singleton relaying server answers to subscribers. With no subscriber, an answer is dropped.

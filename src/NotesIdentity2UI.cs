@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
-using protocol;
 using protocol.v2;
 using CALVADOR;
-using uCommon.Zip;
 using UnityEngine.EventSystems;
 using System;
 /// <summary>

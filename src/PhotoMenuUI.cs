@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using CALVADOR;
-using CALVADOR.UI;
 
 /// <summary>
 /// Menu for picking a photo source. Each button hands the caller's UserPhoto to the matching

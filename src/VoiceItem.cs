@@ -5,8 +5,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 
 using UnityEngine.EventSystems;
-using magic;
-using protocol;
 /// <summary>
 /// 语音弹幕组件
 /// </summary>

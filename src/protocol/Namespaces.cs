@@ -1,4 +1,0 @@
-namespace protocol { }
-namespace protocol.user { }
-namespace protocol.commands { }
-namespace protocol.csharp.userActions { }
