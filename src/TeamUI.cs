@@ -188,7 +188,7 @@ public class TeamUI : UIBase
             SynopsisPlayerInfo playerinfo = (SynopsisPlayerInfo)item.GetOrAdd<uEventListener>().parameter;
             if (obj.uid == playerinfo.uid)
             {
-                if (obj.type == 25)
+                if (obj.type == (int)PlayerExecType.FreeSpeechStart)
                 {
                     OnSpeakState(item, true);
                 }
