@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 using protocol.v2;
 
 /// <summary>
-/// A click on this object opens the profile of the player given to AddLisenter, then raises
+/// A click on this object opens the profile of the player given to AddListener, then raises
 /// PointerClicked.
 /// </summary>
 public class ClickAndLookInformation : MonoBehaviour
@@ -15,7 +15,7 @@ public class ClickAndLookInformation : MonoBehaviour
     /// <summary>
     /// Clears the click subscribers, so callers subscribe after it.
     /// </summary>
-    public void AddLisenter(FriendData friendData)
+    public void AddListener(FriendData friendData)
     {
         this.friendData = friendData;
         PointerClicked = null;

@@ -50,7 +50,7 @@ public class FriendItem : MonoBehaviour {
 
         headPic.GetOrAdd<HeadPicShow_C>().ShowHeadPic(friendData, null);
 
-        headPic.GetOrAdd<ClickAndLookInformation>().AddLisenter(friendData);
+        headPic.GetOrAdd<ClickAndLookInformation>().AddListener(friendData);
         headPic.GetOrAdd<ClickAndLookInformation>().PointerClicked += OnClick;
 
 
