@@ -363,7 +363,7 @@ static public class GameBackend
 
     public static void OnLottery_draw_answer(LotteryDrawAnswer ans)
     {
-        Lottery_Logic_Message.Instance.SenAnswerToLotteryUI(ans);
+        Lottery_Logic_Message.Instance.SendAnswerToLotteryUI(ans);
     }
 
     static void OnLOTTERY_UI_ANSWER(LotteryUIAnswer _answer)
@@ -378,7 +378,7 @@ static public class GameBackend
             CALVADOR.GUIManager.Instance.ShowChildUI<LotteryUI>("LotteryUI");
         }
 
-        Lottery_Logic_Message.Instance.SenAnswerToLotteryUI(_answer);
+        Lottery_Logic_Message.Instance.SendAnswerToLotteryUI(_answer);
 
     }
 
@@ -394,7 +394,7 @@ static public class GameBackend
 
     public static void OnLottery_share_answer(ShareInviteCodeAnswer ans)
     {
-        Lottery_Logic_Message.Instance.SenAnswerToLotteryUI(ans);
+        Lottery_Logic_Message.Instance.SendAnswerToLotteryUI(ans);
     }
     #endregion
     #region 服务器提醒

@@ -22,7 +22,7 @@ public class Lottery_Logic_Message
         }
     }
 
-    public void SenAnswerToLotteryUI(ProtoBuf.IExtensible ans)
+    public void SendAnswerToLotteryUI(ProtoBuf.IExtensible ans)
     {
         if(answer!=null)
         {
