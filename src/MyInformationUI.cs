@@ -423,7 +423,7 @@ public class MyInformationUI : UIBase
             if (isOk)
             {
                 // Only the request is made here. The album redraw comes through OnChangePictures.
-                PhotoAlbumManager.RequestDeltePhoto(itemData);
+                PhotoAlbumManager.RequestDeletePhoto(itemData);
             }
         });
 

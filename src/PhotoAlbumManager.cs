@@ -39,7 +39,7 @@ public static class PhotoAlbumManager
     /// The photos after the deleted one move up a slot, so the keys stay 0..Count-1 and the add slot
     /// (key Count) never lands on a photo.
     /// </summary>
-    public static void RequestDeltePhoto(UserPhoto photo)
+    public static void RequestDeletePhoto(UserPhoto photo)
     {
         SortedDictionary<int, UserPhoto> photos = DataPool.Instance.myPhotos;
         List<UserPhoto> rest = photos.Values.Where(p => p.index != photo.index).ToList();
