@@ -71,7 +71,7 @@ public class BagDataManager
                     UpdateProp(temp);
                     break;
                 case PackageChangeType.CONSUME:
-                    RemovProp(temp);
+                    RemoveProp(temp);
                     break;
                 case PackageChangeType.EXPIRED:
                     break;
@@ -82,7 +82,7 @@ public class BagDataManager
     }
 
 
-    private void RemovProp(PackageItemChangeData data)
+    private void RemoveProp(PackageItemChangeData data)
     {
         foreach (PackageItemChangeData _data in mBagData)
         {
@@ -100,7 +100,7 @@ public class BagDataManager
         {
             RoomUIExtraTimer.Instance.IntUI();
         }
-        BagRetsetData();
+        BagResetData();
     }
 
     private void UpdateProp(PackageItemChangeData data)
@@ -110,13 +110,13 @@ public class BagDataManager
             if (_data.id == data.id)
             {
                 // The old count is read before the entry is replaced by the server's copy.
-                int oldsu = _data.finalNum;
-                int newsum = data.finalNum;
+                int oldNum = _data.finalNum;
+                int newNum = data.finalNum;
                 mBagData.Remove(_data);
                 mBagData.Add(data);
                 // Item-use side effects run only when the count went down. A gain through MODIFY
                 // skips them.
-                if (newsum < oldsu)
+                if (newNum < oldNum)
                 {
                     UpdateBagAndPlayerData(data);
                 }
@@ -128,7 +128,7 @@ public class BagDataManager
         {
             RoomUIExtraTimer.Instance.IntUI();
         }
-         BagRetsetData(); 
+         BagResetData(); 
     }
 
     private void UpdateBagAndPlayerData(PackageItemChangeData packageItem)
@@ -158,14 +158,14 @@ public class BagDataManager
     {
         mBagData.Add(data);
         mBagData.Sort(new mBagPropData()); 
-        BagRetsetData();
+        BagResetData();
     }
 
-    private void BagRetsetData()
+    private void BagResetData()
     {
         if (isBagUI)
         {
-            BuyDiamondUI.instance.RetsetData();
+            BuyDiamondUI.instance.ResetData();
         }
     }
 

@@ -99,7 +99,7 @@ public class BuyDiamondUI : UIBase
     /// past the sixth are destroyed. Items then fill the slots in order, and a new slot is created
     /// only when items outnumber slots. Leftover slots stay cleared.
     /// </summary>
-    public void RetsetData()
+    public void ResetData()
     {
         foreach (GameObject go in mProp)
         {

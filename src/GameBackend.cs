@@ -1728,7 +1728,7 @@ static public class GameBackend
             MessageBox.Prompt(L10N.Localize("使用成功"), 3);
             if (BagDataManager.isBagUI)
             {
-                BuyDiamondUI.instance.RetsetData();
+                BuyDiamondUI.instance.ResetData();
             }
         }
      }
