@@ -70,7 +70,7 @@ public class BuyDiamondUI : UIBase
         InitDataUI();
         // These two subscriptions are made in Awake rather than OnAddListener, and are removed in
         // OnRemoveListener.
-        LotteryUI.openBackage += OnBagBtn;
+        LotteryUI.openBag += OnBagBtn;
 		LotteryUI.buyZuanShi += OnJewelBtn;
     }
     /// <summary>
@@ -298,7 +298,7 @@ public class BuyDiamondUI : UIBase
         Btn_zuanshi.GetOrAdd<Button>().onClick.RemoveListener(OnJewelBtn);
         Btn_beibao.GetOrAdd<Button>().onClick.RemoveListener(OnBagBtn);
         Btn_daoju.GetOrAdd<Button>().onClick.RemoveListener(OnPropBtn);
-        LotteryUI.openBackage -= OnBagBtn;
+        LotteryUI.openBag -= OnBagBtn;
 		LotteryUI.buyZuanShi -= OnJewelBtn;
     }
 

@@ -38,7 +38,7 @@ public class LotteryUI : UIBase
     private Image tenReward;
     private Dictionary<int, IdvenItem> rewardsImages;
 
-    private uTools.uTweenScale tweenScle;
+    private uTools.uTweenScale tweenScale;
     private GridLayoutGroup lay;
     private Image bg;
     private Image erweimaImage;
@@ -55,7 +55,7 @@ public class LotteryUI : UIBase
     private Text shiwuDes;
     private Button btn_GetShiwu;
     public delegate void EventOpenBack( );
-    public static event EventOpenBack openBackage;
+    public static event EventOpenBack openBag;
     public static EventOpenBack buyZuanShi;
     private Text tishi;
     private int mTest = 1024;
@@ -96,7 +96,7 @@ public class LotteryUI : UIBase
         imageDiamon_5zuan.gameObject.SetActive(false);
 
         _tanChuang = _trans.Find("tanChuang");
-        tweenScle = GetComponent<uTweenScale>();
+        tweenScale = GetComponent<uTweenScale>();
 
         _again = _tanChuang.Find("again").GetOrAdd<Button>();
         _exitTanchuang = _tanChuang.Find("sure").GetOrAdd<Button>();
@@ -109,14 +109,14 @@ public class LotteryUI : UIBase
         // positions.
         for (int i = 0; i < 10; i++)
         {
-            IdvenItem iteam = tenReward.transform.GetChild(i).GetComponent<IdvenItem>();
-            if (iteam == null)
+            IdvenItem item = tenReward.transform.GetChild(i).GetComponent<IdvenItem>();
+            if (item == null)
             {
-                iteam = tenReward.transform.GetChild(i).gameObject.AddComponent<IdvenItem>();
+                item = tenReward.transform.GetChild(i).gameObject.AddComponent<IdvenItem>();
             }
-            rewardsImages.Add(i, iteam);
-            iteam.Init();
-            iteam.gameObject.SetActive(false);
+            rewardsImages.Add(i, item);
+            item.Init();
+            item.gameObject.SetActive(false);
         }
        
         // Must follow the loop above, since it walks rewardsImages.
@@ -226,8 +226,7 @@ public class LotteryUI : UIBase
             if (propData.type == "双倍经验卡" || propData.type == "经验保护卡")                                          //  只有经验卡的时候 名字后会有时间显示
             {
                 // Throws if such a name is shorter than six characters.
-                string str = propData.name.Substring(0, 6);
-                _allItems[tempIndex]._rewardName.text = str;
+                _allItems[tempIndex]._rewardName.text = propData.name.Substring(0, 6);
             }
             else
             {
@@ -326,34 +325,34 @@ public class LotteryUI : UIBase
         _exitTanchuang.onClick.AddListener(onExit);
         _shareBtn.onClick.AddListener(onShare);
         closeRoleBtn.onClick.AddListener(onCloseRule);
-        btn_GetShiwu.onClick.AddListener(onOpenBackage);
+        btn_GetShiwu.onClick.AddListener(onOpenBag);
         base.OnAddListener();
 
         // Static event, so it is removed in OnRemoveListener to stop a destroyed screen staying
         // subscribed.
         ShareManager.shareEnd += onShareEnd;
     }
-    private void onShareEnd(bool iscom)
+    private void onShareEnd(bool success)
     {
         // Marked complete whether or not the share succeeded, so the next tap closes the panel.
         // The share reward is requested only on success.
         isComplete = true;
         shareBtn_name.text = "返回";
         Debug.Log("分享成功");
-        if (iscom)
+        if (success)
         {
             GameBackend.RequestShare();
         }
     }
 
-    void onOpenBackage()
+    void onOpenBag()
     {
         image_shiwu.gameObject.SetActive(false);
         BuyDiamondUI.ShowUI();
         // Static event that may have no subscriber, hence the null check.
-        if(openBackage!=null)                            //  打开背包
+        if(openBag!=null)                            //  打开背包
         {
-            openBackage();
+            openBag();
         }
     }
     protected override void OnRemoveListener()
