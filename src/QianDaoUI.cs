@@ -26,14 +26,14 @@ public class QianDaoUI : UIBase {
     /// <summary>
     /// 签到接口
     /// </summary>
-    private static CurrCheckInInfoAnswer mCheckAnwer;
+    private static CurrCheckInInfoAnswer mCheckAnswer;
     /// <summary>
     /// 是否签到
     /// </summary>
     public static bool mQianDao_boll;
 
     private Transform mItem;               
-    private AtlasCollection mAtals;
+    private AtlasCollection mAtlas;
 
     /// <summary>
     ///  待签到组件
@@ -58,7 +58,7 @@ public class QianDaoUI : UIBase {
         mItem = transform.Find("Item");
         Ima_tianshu = transform.Find("Ima_tianshu");
         Ima_Guanbi = transform.Find("Ima_Guanbi");
-        mAtals = transform.GetOrAdd<AtlasCollection>();
+        mAtlas = transform.GetOrAdd<AtlasCollection>();
 
         Btn_qiandao = transform.Find("Btn_qiandao");
         Ima_yiqiandao = transform.Find("Ima_yiqiandao");
@@ -77,11 +77,11 @@ public class QianDaoUI : UIBase {
     private void UpdateUI() {
         // If the reward is not yet taken, today gets the check-in button; otherwise today shows as
         // signed.
-        if (!mCheckAnwer.gotReward) {
-            InitUI(mCheckAnwer.day, 1);
+        if (!mCheckAnswer.gotReward) {
+            InitUI(mCheckAnswer.day, 1);
         }
         else {
-            InitUI(mCheckAnwer.day, 0);
+            InitUI(mCheckAnswer.day, 0);
         }
     }
 
@@ -98,23 +98,23 @@ public class QianDaoUI : UIBase {
         {
             if (i == _tianshu - 1)
             {
-                Transform a = Instantiate(mZhuangTai[_zhuangtai]);
-                a.parent = mTianShu[i].transform.Find("zhuangtai");
+                Transform state = Instantiate(mZhuangTai[_zhuangtai]);
+                state.parent = mTianShu[i].transform.Find("zhuangtai");
                 // Only the check-in button sends the check-in; a signed day does nothing.
                 if (_zhuangtai == 1)
                 {
-                    a.GetOrAdd<Button>().onClick.AddListener(OnQianDao_Btn);
+                    state.GetOrAdd<Button>().onClick.AddListener(OnQianDao_Btn);
                 }
-                a.localPosition = Vector3.zero;
-                a.localScale = Vector3.one;
+                state.localPosition = Vector3.zero;
+                state.localScale = Vector3.one;
             }
 
             else
             {
-                Transform a = Instantiate(mZhuangTai[0]);
-                a.parent = mTianShu[i].transform.Find("zhuangtai");
-                a.localPosition = Vector3.zero;
-                a.localScale = Vector3.one;
+                Transform state = Instantiate(mZhuangTai[0]);
+                state.parent = mTianShu[i].transform.Find("zhuangtai");
+                state.localPosition = Vector3.zero;
+                state.localScale = Vector3.one;
             }
         }
 
@@ -126,10 +126,10 @@ public class QianDaoUI : UIBase {
             {
                 break;
             }
-            Transform a = Instantiate(mZhuangTai[2]);
-            a.SetParent(mTianShu[i].transform.Find("zhuangtai"));
-            a.localPosition = Vector3.zero;
-            a.localScale = Vector3.one;
+            Transform state = Instantiate(mZhuangTai[2]);
+            state.SetParent(mTianShu[i].transform.Find("zhuangtai"));
+            state.localPosition = Vector3.zero;
+            state.localScale = Vector3.one;
 
         }
     }
@@ -140,14 +140,14 @@ public class QianDaoUI : UIBase {
 
     protected override void OnRemoveListener() {
         Ima_Guanbi.GetOrAdd<uEventListener>().PointerClicked -= OnQiandao_guanbi;
-        mTianShu[mCheckAnwer.day - 1].transform.Find("zhuangtai").GetChild(0).GetOrAdd<Button>().onClick.RemoveListener(OnQianDao_Btn);
+        mTianShu[mCheckAnswer.day - 1].transform.Find("zhuangtai").GetChild(0).GetOrAdd<Button>().onClick.RemoveListener(OnQianDao_Btn);
     }
 
     private void OnQianDaoAnswer() {
         // mTianShu positions follow the enumeration order of QianDaoConfig, which UpdateUI and
         // QianDao_chenggong treat as day order.
         foreach (var item in ConfigManager.QianDaoConfig) {
-            CreatQianDao(item.Value);
+            CreateQianDao(item.Value);
         }
     }
 
@@ -155,13 +155,13 @@ public class QianDaoUI : UIBase {
     /// 创建签到组件
     /// </summary>
     /// <param name="_data"></param>
-    private void CreatQianDao(QianDao_data _data) {
+    private void CreateQianDao(QianDao_data _data) {
 
-        GameObject a = StaticFuntion.CreatePrefabSetZero(mItem.gameObject, Ima_tianshu);                      //创建天数组件
-        NumberSpriteShortcut.SetNumber(a.transform.Find("Ima_daoju/Cont/Num"), _data.ItemCount);
-        NumberSpriteShortcut.SetNumber(a.transform.Find("Ima_tianshu/Num"), _data.id);
+        GameObject dayItem = StaticFuntion.CreatePrefabSetZero(mItem.gameObject, Ima_tianshu);                      //创建天数组件
+        NumberSpriteShortcut.SetNumber(dayItem.transform.Find("Ima_daoju/Cont/Num"), _data.ItemCount);
+        NumberSpriteShortcut.SetNumber(dayItem.transform.Find("Ima_tianshu/Num"), _data.id);
 
-        mTianShu.Add(a);
+        mTianShu.Add(dayItem);
     }
     /// <summary>
     /// 签到按钮
@@ -182,10 +182,10 @@ public class QianDaoUI : UIBase {
     /// <summary>
     /// 签到界面
     /// </summary>
-    /// <param name="_amswer"></param>
-    public static void ShowUI(CurrCheckInInfoAnswer _amswer) {
+    /// <param name="answer"></param>
+    public static void ShowUI(CurrCheckInInfoAnswer answer) {
         // This must be set before ShowChildUI, because Awake reads it through UpdateUI.
-        mCheckAnwer = _amswer;
+        mCheckAnswer = answer;
         CALVADOR.GUIManager.Instance.ShowChildUI<QianDaoUI>("QianDaoUI", null);
     }
 
@@ -195,7 +195,7 @@ public class QianDaoUI : UIBase {
     public static void QianDao_chenggong() {
         // Hides the first clone in today's slot. InitUI then lays out every day again, so each
         // slot gains another clone.
-        mTianShu[mCheckAnwer.day - 1].transform.Find("zhuangtai").GetChild(0).SetActive(false);
-        InitUI(mCheckAnwer.day, 0);
+        mTianShu[mCheckAnswer.day - 1].transform.Find("zhuangtai").GetChild(0).SetActive(false);
+        InitUI(mCheckAnswer.day, 0);
     }
 }
