@@ -18,11 +18,11 @@ public class Item_bag : UIBase
     public PackageItemChangeData item;
     Transform Icon;
 
-    AtlasCollection atals;
+    AtlasCollection atlas;
     PackageItemChangeData packageItemChangeData;
     BuyEntity buyEntity;
     Transform UseRes;
-    public void FindGameObj(BuyHint _buyhint, AtlasCollection _atals, BuyEntity _BuyEntity)
+    public void FindGameObj(BuyHint _buyhint, AtlasCollection _atlas, BuyEntity _BuyEntity)
     {
         Text_Name = transform.Find("Text_Name");
         Text_TimeLimit = transform.Find("Text_TimeLimit");
@@ -30,7 +30,7 @@ public class Item_bag : UIBase
         Icon = transform.Find("Background/Icon");
         UseRes = transform.Find("UseRes");
         mBuy = _buyhint;
-        atals = _atals;
+        atlas = _atlas;
         buyEntity = _BuyEntity;
     }
 
@@ -65,7 +65,7 @@ public class Item_bag : UIBase
         // split on the full-width comma.
         string[] desc = _prop.descript.Split('，');
 
-        atals.ChangeSprite(Icon, _prop.iconName);
+        atlas.ChangeSprite(Icon, _prop.iconName);
 
         Icon.parent.SetActive(true);
 
@@ -137,9 +137,9 @@ public class Item_bag : UIBase
         Text_Name.SetText(string.Empty);
     }
 
-    public void hasApplyGetItem(bool _boll)
+    public void hasApplyGetItem(bool applied)
     {
-        UseRes.SetActive(_boll);
+        UseRes.SetActive(applied);
     }
 
     string DueTime;
