@@ -17,7 +17,7 @@ public class BuyDiamondUI : UIBase
     Transform Item_Prpo;
     Transform ContentPrpo;
     Transform ContentBag;
-    AtlasCollection atals;
+    AtlasCollection atlas;
     List<PayTimesAnswerItem> mPayTimesItemList;
 
     Transform Hint;
@@ -52,7 +52,7 @@ public class BuyDiamondUI : UIBase
         PropContent = transform.Find("Comp_Window/Scroll View prop");
         ContentBag = transform.Find("Comp_Window/Scroll View bag/Viewport/Content");
         BagContent = transform.Find("Comp_Window/Scroll View bag");
-        atals = transform.GetOrAdd<AtlasCollection>();
+        atlas = transform.GetOrAdd<AtlasCollection>();
         mPayTimesItemList = new List<PayTimesAnswerItem>();
 
         Hint = transform.Find("Hint");
@@ -84,9 +84,9 @@ public class BuyDiamondUI : UIBase
         {
             Prop_data _prop = BagDataManager.Instance.findConfigItemById(item.configItemId);
             GameObject go = StaticFuntion.CreatePrefabSetZero(Item_Bag.gameObject, ContentBag);
-            atals.ChangeSprite(go.transform.Find("Background/Icon"), _prop.iconName);
+            atlas.ChangeSprite(go.transform.Find("Background/Icon"), _prop.iconName);
             Item_bag _item = go.GetOrAdd<Item_bag>();
-            _item.FindGameObj(buyHint, atals, buyEntity);
+            _item.FindGameObj(buyHint, atlas, buyEntity);
             _item.UpdateProp(item);
             mProp.Add(go);
             i++;
@@ -119,9 +119,9 @@ public class BuyDiamondUI : UIBase
             else
             {
                 GameObject go = StaticFuntion.CreatePrefabSetZero(Item_Bag.gameObject, ContentBag);
-                atals.ChangeSprite(go.transform.Find("Background/Icon"), _prop.iconName);
+                atlas.ChangeSprite(go.transform.Find("Background/Icon"), _prop.iconName);
                 Item_bag _item = go.GetOrAdd<Item_bag>();
-                _item.FindGameObj(buyHint, atals, buyEntity);
+                _item.FindGameObj(buyHint, atlas, buyEntity);
                 _item.UpdateProp(item);
                 mProp.Add(go);
             }
@@ -153,9 +153,9 @@ public class BuyDiamondUI : UIBase
             for (int i = 0; i < MaxCount; i++)
             {
                 GameObject go = StaticFuntion.CreatePrefabSetZero(Item_Bag.gameObject, ContentBag);
-                atals.ChangeSprite(go.transform.Find("Background/Icon"), null);
+                atlas.ChangeSprite(go.transform.Find("Background/Icon"), null);
                 Item_bag _item = go.GetOrAdd<Item_bag>();
-                _item.FindGameObj(buyHint, atals, buyEntity);
+                _item.FindGameObj(buyHint, atlas, buyEntity);
                 mProp.Add(go);
             }
         }
@@ -174,7 +174,7 @@ public class BuyDiamondUI : UIBase
         }
         foreach (KeyValuePair<int, RechargeItem_data> item in ConfigManager.RechargeConfig)
         {
-            CreatItem(item.Value);
+            CreateItem(item.Value);
         }
     }
 
@@ -208,10 +208,10 @@ public class BuyDiamondUI : UIBase
         OnProp();
     }
 
-    void CreatItem(RechargeItem_data data)
+    void CreateItem(RechargeItem_data data)
     {
         GameObject go = StaticFuntion.CreatePrefabSetZero(Item.gameObject, Content);
-        atals.ChangeSprite(go.transform.Find("Background/Icon"), data.iconName);
+        atlas.ChangeSprite(go.transform.Find("Background/Icon"), data.iconName);
         go.transform.Find("Comp_jewel/Image/Text").SetText(data.jewelNum.ToString());
         // The bonus panel is shown only for packs never bought; otherwise it is hidden.
         if (IsFirstBuy(data.id))
@@ -276,7 +276,7 @@ public class BuyDiamondUI : UIBase
     void PropShop(Prop_data data)
     {
         GameObject go = StaticFuntion.CreatePrefabSetZero(Item_Prpo.gameObject, ContentPrpo);
-        atals.ChangeSprite(go.transform.Find("Background/Icon"), data.iconName);
+        atlas.ChangeSprite(go.transform.Find("Background/Icon"), data.iconName);
         Item_prpo _item_Prop = go.GetOrAdd<Item_prpo>();
         _item_Prop.PropShop(data, buyHint);
     }
