@@ -54,11 +54,11 @@ public class Item_prpo : UIBase
         descript = data.descript;
         price = data.price;
         
-        // The type and the name must be set before UpadteItem runs, because it reads them.
-        UpadteItem();
+        // The type and the name must be set before UpdateItem runs, because it reads them.
+        UpdateItem();
     }
     //修改道具条目信息
-    void UpadteItem()
+    void UpdateItem()
     {
         
         // Only these two types show a time limit. Their name must contain the character '水', and
