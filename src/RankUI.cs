@@ -58,20 +58,20 @@ public class RankUI : UIBase
             listView.InitListView(rankItems, null, 0, SetPrefab);
     }
 
-    private IEnumerator LoadPic(string url, Action<bool> onfinsh)
+    private IEnumerator LoadPic(string url, Action<bool> onFinish)
     {
         var www = new WWW(url);
         yield return www;
         if (string.IsNullOrEmpty(www.error) && www.texture != null)       
         { 
-            onfinsh?.Invoke(true);        
+            onFinish?.Invoke(true);        
             Debug.Log(www.texture.ToString());
 
 
         }
         else
         {
-            onfinsh?.Invoke(false);
+            onFinish?.Invoke(false);
         }
         www.Dispose();
     }
@@ -81,7 +81,7 @@ public class RankUI : UIBase
         return GameConfig.photoDownloadBaseUrl + name;
     }
 
-    private void OnFinsh(bool isCom)
+    private void OnFinish(bool success)
     {
     }
     private void SetPrefab(GameObject go, int index)
@@ -99,7 +99,7 @@ public class RankUI : UIBase
             string url;
 
             url = GetURLHeadPicPath(rankItems[index].portrait);
-            StartCoroutine(LoadPic(url, OnFinsh));
+            StartCoroutine(LoadPic(url, OnFinish));
 
 
         }
@@ -146,7 +146,7 @@ public class RankUI : UIBase
         go.transform.Find("Lbl_Lvl").SetText(string.Format(L10N.Localize("Lv.{0}"), item.level));
         // Dividing by at least 1 makes a player with no games show 0% instead of dividing by zero.
         // The cast truncates, so 2 wins out of 3 games gives 66.
-        int winRate = (int)((float)item.totalWinTimes / (float)Mathf.Max(1, item.totalTimes) * 100);
+        int winRate = (int)((float)item.totalWinTimes / Mathf.Max(1, item.totalTimes) * 100);
         go.transform.Find("Lbl_Win").SetText(string.Format(L10N.Localize("胜{0}负{1}胜率{2}%"), item.totalWinTimes, (item.totalTimes - item.totalWinTimes),winRate));
     }
 

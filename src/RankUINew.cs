@@ -16,7 +16,7 @@ public class RankUINew : UIBase
     private ListView listView;
     private Transform Btn_Close;
     private AtlasCollection atlas;
-    private RawImageAtlas atlasRawInage;
+    private RawImageAtlas atlasRawImage;
     private List<RankItem> rankItems = new List<RankItem>();
     private Toggle _dailyRank;
     private Toggle _allRank;
@@ -40,7 +40,7 @@ public class RankUINew : UIBase
         listView = transform.Find("Comp_Scroll/ListView").GetOrAdd<ListView>();
         Btn_Close = transform.Find("CloseBtn");
         atlas = transform.GetOrAdd<AtlasCollection>();
-        atlasRawInage = GetComponent<RawImageAtlas>();
+        atlasRawImage = GetComponent<RawImageAtlas>();
 
     }
 
@@ -56,7 +56,7 @@ public class RankUINew : UIBase
     /// The texture is written into the given RawImage only on success. The WWW is disposed when the
     /// coroutine leaves the using block.
     /// </summary>
-    private IEnumerator LoadPic(string url,RawImage image,Action<bool> onFinsh)
+    private IEnumerator LoadPic(string url,RawImage image,Action<bool> onFinish)
     {
         using (var www = new WWW(url))
         {
@@ -65,21 +65,21 @@ public class RankUINew : UIBase
             {
                 
                 image.texture = www.texture;
-                // The success path calls onFinsh without a null check, so callers must pass a
+                // The success path calls onFinish without a null check, so callers must pass a
                 // callback.
-                onFinsh(true);
+                onFinish(true);
             }
             else
             {
-                onFinsh?.Invoke(false);
+                onFinish?.Invoke(false);
             }
         }
       
     }
 
-    private void OnFinsh(bool isFinsh)
+    private void OnFinish(bool success)
     {
-        if (isFinsh)
+        if (success)
         {
             Debug.Log("下载成功");
         }
@@ -102,9 +102,9 @@ public class RankUINew : UIBase
         Image wolf = go.transform.Find("wolfHead").GetOrAdd<Image>();
         // The level decides the tier icon, the star count and the title, using the same five-level
         // tiers.
-        var leveIcon=  UtilRankUI.GetIconNameByLev(item.level);
+        var levelIcon=  UtilRankUI.GetIconNameByLev(item.level);
 
-        atlas.ChangeSprite(wolf, leveIcon);
+        atlas.ChangeSprite(wolf, levelIcon);
 
         //设置星星数量
         var starNum = UtilRankUI.GetStarNumByLev(item.level);
@@ -134,7 +134,7 @@ public class RankUINew : UIBase
         Debug.Log(item.portrait== "0");
 
         var headIcon = UtilRankUI.GetIconByHeadName(item.portrait);
-        go.transform.Find("head").GetOrAdd<HeadPicShow_C>().ShowHeadPic(item.uid, item.portrait, (Action<bool>)null, string.Empty);
+        go.transform.Find("head").GetOrAdd<HeadPicShow_C>().ShowHeadPic(item.uid, item.portrait, null, string.Empty);
 
         Text name = tsItem.Find("NameBg/Text").GetOrAdd<Text>();
         name.text = item.name;
@@ -153,7 +153,7 @@ public class RankUINew : UIBase
         Text winRate = tsItem.Find("winRate").GetOrAdd<Text>();
         // The max(1, total) guard keeps a zero-game player at 0%. The result truncates, so 1 win
         // in 3 games gives 33.
-        int winRateNum = (int)((float)item.totalWinTimes / (float)Mathf.Max(1, item.totalTimes) * 100);
+        int winRateNum = (int)((float)item.totalWinTimes / Mathf.Max(1, item.totalTimes) * 100);
         winRate.text ="胜率"+winRateNum+"%";
       
     }
