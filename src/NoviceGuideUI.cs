@@ -60,7 +60,7 @@ public class NoviceGuideUI : UIBase
         
 
         //获得每个角色的坐标
-        Transform cotent = Comp_RoleIntroduction.Find("Scroll View/Img_View/Img_Content");
+        Transform content = Comp_RoleIntroduction.Find("Scroll View/Img_View/Img_Content");
 
 
         //======角色说明===========
@@ -73,7 +73,7 @@ public class NoviceGuideUI : UIBase
             atlas.ChangeSprite(tran.Find("Card").GetOrAdd<Image>(), _introduction.CardImage);
             tran.Find("Text").SetText(_introduction.Content);
             tran.Find("Title/Text_Name").SetText(_introduction.CardName);
-            tran.SetParent(cotent);
+            tran.SetParent(content);
             tran.Rest();
 
         }
@@ -91,19 +91,19 @@ public class NoviceGuideUI : UIBase
         Btn_NewHand.GetOrAdd<Button>().onClick.AddListener(OnBtn_NewHandClick);
         Btn_Masterhand.GetOrAdd<Button>().onClick.AddListener(OnBtn_MasterhandClick);
         Btn_Werewolf.GetOrAdd<Button>().onClick.AddListener(OnBtn_WerewolfClick);
-        Btn_Close.GetOrAdd<Button>().onClick.AddListener(OnBtn_CloceClick);
-        Btn_Six.GetOrAdd<Button>().onClick.AddListener(OnSixModl);
-        Btn_Nine.GetOrAdd<Button>().onClick.AddListener(OnNineModl);
-        Btn_Twelve.GetOrAdd<Button>().onClick.AddListener(OnTwelveModl);
+        Btn_Close.GetOrAdd<Button>().onClick.AddListener(OnBtn_CloseClick);
+        Btn_Six.GetOrAdd<Button>().onClick.AddListener(OnSixMode);
+        Btn_Nine.GetOrAdd<Button>().onClick.AddListener(OnNineMode);
+        Btn_Twelve.GetOrAdd<Button>().onClick.AddListener(OnTwelveMode);
     }
 
-    private void OnBtn_CloceClick()
+    private void OnBtn_CloseClick()
     {
         // Closing destroys the whole screen, so reopening goes through ShowUI again.
         Destroy(gameObject);
     }
 
-    private void OnSixModl()
+    private void OnSixMode()
     {
         
          
@@ -111,12 +111,12 @@ public class NoviceGuideUI : UIBase
         PlayingMethodUI.ShowUI(protocol.v2.CreateTeamType.RoomType_Six);
 
     }
-    private void OnNineModl()
+    private void OnNineMode()
     {
         PlayingMethodUI.ShowUI(protocol.v2.CreateTeamType.RoomType_Nine);
 
     }
-    private void OnTwelveModl()
+    private void OnTwelveMode()
     {
         PlayingMethodUI.ShowUI(protocol.v2.CreateTeamType.RoomType_Twelve);
 
@@ -129,10 +129,10 @@ public class NoviceGuideUI : UIBase
         Btn_NewHand.GetOrAdd<Button>().onClick.RemoveListener(OnBtn_NewHandClick);
         Btn_Masterhand.GetOrAdd<Button>().onClick.RemoveListener(OnBtn_MasterhandClick);
         Btn_Werewolf.GetOrAdd<Button>().onClick.RemoveListener(OnBtn_WerewolfClick);
-        Btn_Close.GetOrAdd<Button>().onClick.RemoveListener(OnBtn_CloceClick);
-        Btn_Six.GetOrAdd<Button>().onClick.RemoveListener(OnSixModl);
-        Btn_Nine.GetOrAdd<Button>().onClick.RemoveListener(OnNineModl);
-        Btn_Twelve.GetOrAdd<Button>().onClick.RemoveListener(OnTwelveModl);
+        Btn_Close.GetOrAdd<Button>().onClick.RemoveListener(OnBtn_CloseClick);
+        Btn_Six.GetOrAdd<Button>().onClick.RemoveListener(OnSixMode);
+        Btn_Nine.GetOrAdd<Button>().onClick.RemoveListener(OnNineMode);
+        Btn_Twelve.GetOrAdd<Button>().onClick.RemoveListener(OnTwelveMode);
     }
 
     /// <summary>
