@@ -34,7 +34,7 @@ public class AthleticUI : UIBase
         //奖惩
         Comp_VictoryOrDefeat.Find("Scroll View/Img_View/Img_Content/Text").SetText(config.victoryOrDefeatContent);
         //获得每个角色的坐标
-        Transform cotent = Comp_RoleIntroduction.Find("Scroll View/Img_View/Img_Content");
+        Transform content = Comp_RoleIntroduction.Find("Scroll View/Img_View/Img_Content");
 
         //玩法详解
         Comp_GamePlay.Find("Scroll View/Img_View/Img_Content/Text").SetText(config.gamePlay);
@@ -50,7 +50,7 @@ public class AthleticUI : UIBase
             atlas.ChangeSprite(tran.Find("Card").GetOrAdd<Image>(), _introduction.CardImage);
             tran.Find("Text").SetText(_introduction.Content);
             tran.Find("Title/Text_Name").SetText(_introduction.CardName);
-            tran.SetParent(cotent);
+            tran.SetParent(content);
             tran.Rest();
             
         }
