@@ -116,7 +116,7 @@ public class PlayerLoginUI : UIBase
     /// <summary>
     /// 登陆到游戏服务器
     /// </summary>
-    private void OnLgoin()
+    private void OnLogin()
     {
 
         // Length counts UTF-16 chars, so the limit of 12 is in characters, not bytes. Both checks
@@ -167,14 +167,14 @@ public class PlayerLoginUI : UIBase
     protected override void OnAddListener()
     {
         base.OnAddListener();
-        LoginBtn.GetOrAdd<Button>().onClick.AddListener(OnLgoin);
+        LoginBtn.GetOrAdd<Button>().onClick.AddListener(OnLogin);
         RegisterButton.GetOrAdd<Button>().onClick.AddListener(OnRegisterBtn);
         Img_Exit.GetOrAdd<uEventListener>().PointerClicked += OnExitBtn;
     }
     protected override void OnRemoveListener()
     {
         base.OnRemoveListener();
-        LoginBtn.GetOrAdd<Button>().onClick.RemoveListener(OnLgoin);
+        LoginBtn.GetOrAdd<Button>().onClick.RemoveListener(OnLogin);
         RegisterButton.GetOrAdd<Button>().onClick.RemoveListener(OnRegisterBtn);
     }
     public static void ShowUI()
