@@ -70,9 +70,9 @@ public class FriendItem : MonoBehaviour {
         
     }
 
-    public void Selected(bool isSelceted)
+    public void Selected(bool isSelected)
     {
-        isSelectItem = isSelceted;
+        isSelectItem = isSelected;
         selected.SetActive(isSelectItem);
     }
 
