@@ -119,7 +119,7 @@ public class FriendUI : UIBase
 
         arg1.transform.Find("Btn_Disagree").SetActive(true);
         arg1.transform.Find("Btn_Disagree").GetOrAdd<uEventListener>().parameter = friendData;
-        arg1.transform.Find("Btn_Disagree").GetOrAdd<uEventListener>().Reset().PointerClicked += OBtn_Disagree;
+        arg1.transform.Find("Btn_Disagree").GetOrAdd<uEventListener>().Reset().PointerClicked += OnBtn_Disagree;
     }
 
     private void SetFriendItem(GameObject arg1, object arg2)
@@ -203,7 +203,7 @@ public class FriendUI : UIBase
         InitApplyList();
     }
 
-    private void OBtn_Disagree(PointerEventData obj)
+    private void OnBtn_Disagree(PointerEventData obj)
     {
         var friendData = (FriendData)obj.pointerPress.GetOrAdd<uEventListener>().parameter;
         DataPool.Instance.TryRemoveApplyFriend(friendData);
