@@ -16,7 +16,7 @@ public class FriendInformationUI : RoleInformationUI
     public FriendInfoData friendInfoData;
 
     //玩家相册字典
-    private SortedDictionary<int, UserPhoto> potoList;
+    private SortedDictionary<int, UserPhoto> photoList;
 
 
     /// <summary>
@@ -119,35 +119,35 @@ public class FriendInformationUI : RoleInformationUI
         base.PhotoAlbumInit();
 
         // Kept in a field because OnLookPic passes the whole gallery to AlbumUI.
-        potoList = PhotoAlbumManager.GetGallery(friendInfoData.pictures);
-        InitPhotoView(potoList);
+        photoList = PhotoAlbumManager.GetGallery(friendInfoData.pictures);
+        InitPhotoView(photoList);
     }
 
-    public void InitPhotoView(SortedDictionary<int, UserPhoto> listPohto)
+    public void InitPhotoView(SortedDictionary<int, UserPhoto> photos)
     {
-        foreach (var iten in listPohto)
+        foreach (var item in photos)
         {
             // A new item is appended under HeadPhotos for each entry. Existing children are not
             // removed.
             GameObject Cmp_ItemNew = StaticFuntion.CreatePrefabSetZero(Cmp_Item.gameObject, HeadPhotos);
-            OnInitPotoViewItem(Cmp_ItemNew, iten.Value);
+            OnInitPhotoViewItem(Cmp_ItemNew, item.Value);
         }
     }
 
-    protected void OnInitPotoViewItem(GameObject Cmp_Item, UserPhoto photo)
+    protected void OnInitPhotoViewItem(GameObject Cmp_Item, UserPhoto photo)
     {
         var add = Cmp_Item.transform.Find("Comp_add");
         var delete = Cmp_Item.transform.Find("Comp_delete");
         var upload = Cmp_Item.transform.Find("Comp_upload");
-        var pohto = Cmp_Item.transform.Find("Comp_photo");
+        var photoView = Cmp_Item.transform.Find("Comp_photo");
         //设置按钮状态
         add.SetActive(false);
         upload.SetActive(false);
         //判断是否是空照片
-        pohto.SetActive(!string.IsNullOrEmpty(photo.URL));
+        photoView.SetActive(!string.IsNullOrEmpty(photo.URL));
         delete.SetActive(false);
         //设置照片
-        pohto.GetOrAdd<HeadPicShow_C>().ShowXiangCe(0, photo.URL, null, string.Empty, 157.65f, 105.1f);
+        photoView.GetOrAdd<HeadPicShow_C>().ShowXiangCe(0, photo.URL, null, string.Empty, 157.65f, 105.1f);
 
         var uEventListener = Cmp_Item.transform.GetOrAdd<uEventListener>();
         uEventListener.Reset();
@@ -165,7 +165,7 @@ public class FriendInformationUI : RoleInformationUI
         if (!string.IsNullOrEmpty(photo.URL))
         {
             // photo.index picks the starting photo inside the gallery.
-            AlbumUI.ShowUI(potoList, photo.index);
+            AlbumUI.ShowUI(photoList, photo.index);
         }
     }
 
@@ -179,8 +179,8 @@ public class FriendInformationUI : RoleInformationUI
         // Max(...,1) avoids division by zero, so zero games shows 0%. Example: 3 wins of 7 gives
         // 0.42857, rounded to 42.86 and truncated by the int cast to "42%".
         var probability = totalWinTimes / (float)Mathf.Max(friendInfoData.totalTimes, 1);
-        var numberThousand = (float)System.Math.Round(probability * 100, 2);
-        string probabilityText = string.Format(L10N.Localize("胜{0} 负{1} 胜率{2}"), totalWinTimes, totalLose, (int)numberThousand + "%");
+        var percent = (float)System.Math.Round(probability * 100, 2);
+        string probabilityText = string.Format(L10N.Localize("胜{0} 负{1} 胜率{2}"), totalWinTimes, totalLose, (int)percent + "%");
         WinningProbability.Find("Text").SetText(probabilityText);
 
         // Index order fixes the row order: seer, sorceress, hunter, civilian, werewolf, idiot. The

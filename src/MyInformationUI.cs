@@ -270,25 +270,25 @@ public class MyInformationUI : UIBase
         InitPhotoView(DataPool.Instance.myPhotos);
     }
 
-    public void InitPhotoView(SortedDictionary<int, UserPhoto> listPohto)
+    public void InitPhotoView(SortedDictionary<int, UserPhoto> photos)
     {
         
         // Rebuilds the whole album from scratch on each call, so repeat calls do not stack items.
         HeadPhotos.DestroyChildren();
         // Holds the same dictionary instance that was passed in. When it comes from
         // DataPool.Instance.myPhotos, edits below also change that pool entry.
-        UserPhotoLst = listPohto;
+        UserPhotoLst = photos;
         foreach (KeyValuePair<int, UserPhoto> v in UserPhotoLst)
         {
             GameObject Cmp_Item = StaticFuntion.CreatePrefabSetZero(this.Cmp_Item.gameObject, HeadPhotos);
-            OnInitPotoViewItem(Cmp_Item, v.Value);
+            OnInitPhotoViewItem(Cmp_Item, v.Value);
         }
         // The add slot takes key Count. Example: 4 photos gives an add slot with index 4, and 6
         // photos gives no add slot.
         if (UserPhotoLst.Count < maxNumber)
         {
             GameObject Cmp_Item = StaticFuntion.CreatePrefabSetZero(this.Cmp_Item.gameObject, HeadPhotos);
-            OnInitPotoViewItem(Cmp_Item, new UserPhoto(UserPhotoLst.Count, PhotoState.Approval, string.Empty));
+            OnInitPhotoViewItem(Cmp_Item, new UserPhoto(UserPhotoLst.Count, PhotoState.Approval, string.Empty));
         }
     }
     /// <summary>
@@ -296,7 +296,7 @@ public class MyInformationUI : UIBase
     /// </summary>
     /// <param name="Cmp_Item"></param>
     /// <param name="arg2"></param>
-    protected void OnInitPotoViewItem(GameObject Cmp_Item, object arg2)
+    protected void OnInitPhotoViewItem(GameObject Cmp_Item, object arg2)
     {
         // All four parts are hidden first so that only the part matching the photo's state is
         // shown.
@@ -361,7 +361,7 @@ public class MyInformationUI : UIBase
     void OnLookPic(PointerEventData obj)
     {
         // pointerPress is the item that got the click. Its parameter was set to a UserPhoto in
-        // OnInitPotoViewItem.
+        // OnInitPhotoViewItem.
         UserPhoto itemData = (UserPhoto)obj.pointerPress.GetOrAdd<uEventListener>().parameter;
         if (!string.IsNullOrEmpty(itemData.URL))
         {

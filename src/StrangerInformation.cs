@@ -11,7 +11,7 @@ public class StrangerInformation : RoleInformationUI
     /// </summary>
     int uid;
     protocol.v2.FriendInfoData friendInfoData;
-    SortedDictionary<int, UserPhoto> potoList = new SortedDictionary<int, UserPhoto>();
+    SortedDictionary<int, UserPhoto> photoList = new SortedDictionary<int, UserPhoto>();
     public override int Uid
     {
         get { return uid; }
@@ -80,11 +80,11 @@ public class StrangerInformation : RoleInformationUI
     protected override void PhotoAlbumInit()
     {
         base.PhotoAlbumInit();
-		potoList = PhotoAlbumManager.GetGallery(friendInfoData.pictures);
+		photoList = PhotoAlbumManager.GetGallery(friendInfoData.pictures);
         // A destroyed Unity object tests false, so no items are built on a destroyed panel.
         if (gameObject)
         {
-            InitPhotoView(potoList);
+            InitPhotoView(photoList);
         }
     }
 
@@ -92,13 +92,13 @@ public class StrangerInformation : RoleInformationUI
     /// Only existing photos get an item. There is no add slot and no delete button on another
     /// player's album.
     /// </summary>
-    public void InitPhotoView(SortedDictionary<int, UserPhoto> listPohto)
+    public void InitPhotoView(SortedDictionary<int, UserPhoto> photos)
     {
-        foreach (KeyValuePair<int, UserPhoto> v in listPohto)
+        foreach (KeyValuePair<int, UserPhoto> v in photos)
         {
             
             GameObject Cmp_Item = StaticFuntion.CreatePrefabSetZero(this.Cmp_Item.gameObject, HeadPhotos);
-            OnInitPotoViewItem(Cmp_Item, v.Value);
+            OnInitPhotoViewItem(Cmp_Item, v.Value);
         }
 
     }
@@ -107,7 +107,7 @@ public class StrangerInformation : RoleInformationUI
     /// </summary>
     /// <param name="Cmp_Item"></param>
     /// <param name="photo"></param>
-    protected void OnInitPotoViewItem( GameObject Cmp_Item,  UserPhoto photo)
+    protected void OnInitPhotoViewItem( GameObject Cmp_Item,  UserPhoto photo)
     {
         Transform Comp_add = Cmp_Item.transform.Find("Comp_add");
         Transform Comp_delete = Cmp_Item.transform.Find("Comp_delete");
@@ -137,7 +137,7 @@ public class StrangerInformation : RoleInformationUI
         UserPhoto itemData = (UserPhoto)obj.pointerPress.GetOrAdd<uEventListener>().parameter;
         if (!string.IsNullOrEmpty(itemData.URL))
         {
-            AlbumUI.ShowUI(potoList, itemData.index);
+            AlbumUI.ShowUI(photoList, itemData.index);
         }
     }
     #endregion
