@@ -23,7 +23,7 @@ public class GreenhandUI : UIBase, IPointerDownHandler, IPointerUpHandler
     float mXCoordDown;
     float mXCoordUp;
     int mNum = 0;
-    Vector3 mVec;
+    Vector3 mPageTwoPosition;
     List<Transform> mIma_Greenhand = new List<Transform>();
     void Awake()
     {
@@ -36,7 +36,7 @@ public class GreenhandUI : UIBase, IPointerDownHandler, IPointerUpHandler
         mIma_Greenhand.Add(Ima_One);
         mIma_Greenhand.Add(Ima_Two);
         mIma_Greenhand.Add(Ima_Three);
-        mVec = Ima_Two.localPosition;
+        mPageTwoPosition = Ima_Two.localPosition;
         But_StartGame = Ima_Three.Find("But_StartGame");
     }
     protected override void OnAddListener()
@@ -112,13 +112,13 @@ public class GreenhandUI : UIBase, IPointerDownHandler, IPointerUpHandler
     /// 滑动切换图片
     /// </summary>
     /// <param name="_Num"></param>
-    /// <param name="_boll"></param>
-    void SlideIma(int _Num, bool _boll)
+    /// <param name="forward"></param>
+    void SlideIma(int _Num, bool forward)
     {
         // Forward moves the previous page to x = -750 and this page to centre. Back moves this
         // page to centre and the next one to +750. Both take 1 second. GreenhandSlide keeps _Num
         // at 1 or more going forward and at Count - 2 or less going back.
-        if (_boll)
+        if (forward)
         {
             mIma_Greenhand[_Num - 1].DOLocalMove(new Vector3(-750, 0, 0), 1);
             mIma_Greenhand[_Num].DOLocalMove(new Vector3(0, 0, 0), 1);
