@@ -129,8 +129,8 @@ public class MainUI : UIBase
             // The slider treats exp as progress within the level span. With minExp 100, maxExp 300
             // and exp 50, the span is 200 and the slider reads 0.25. The label shows exp against
             // maxExp, giving "50/300".
-            float maxexp = levelConfig.maxExp - levelConfig.minExp;
-            Img_Lvl.Find("Slider").GetOrAdd<Slider>().value = DataPool.Instance.localPlayer.exp / maxexp;
+            float expSpan = levelConfig.maxExp - levelConfig.minExp;
+            Img_Lvl.Find("Slider").GetOrAdd<Slider>().value = DataPool.Instance.localPlayer.exp / expSpan;
             Img_Lvl.Find("Slider/Text").SetText(DataPool.Instance.localPlayer.exp.ToString() + "/" + levelConfig.maxExp);
         }
         Lbl_name.SetText(DataPool.Instance.localPlayer.name);
@@ -138,9 +138,9 @@ public class MainUI : UIBase
         // Clamping to 1 keeps a player with no games from dividing by zero, so they show 0%.
         float winAll = Mathf.Max(DataPool.Instance.localPlayer.totalTimes, 1);
         float win = wintime / winAll;
-        float lvl = win * 100;
+        float percent = win * 100;
         // The cast truncates rather than rounds: 2 wins in 3 games gives 66.67, shown as "66%".
-        Lbl_win.SetText(string.Format(L10N.Localize("胜率：{0}%"), (int)lvl));
+        Lbl_win.SetText(string.Format(L10N.Localize("胜率：{0}%"), (int)percent));
         Img_diamond.Find("Lbl_diamondNum").SetText(DataPool.Instance.localPlayer.money.ToString()) ;
 
         SetHeadPic();
