@@ -87,9 +87,9 @@ public class MyInformationUI : UIBase
 
             // Width of the current level's exp band. Example: minExp 100, maxExp 300 gives 200, so
             // exp 150 sets the slider to 0.75 and the text to "150/300".
-            float currentExp = levelMaxAndMinExp.maxExp - levelMaxAndMinExp.minExp;
+            float expSpan = levelMaxAndMinExp.maxExp - levelMaxAndMinExp.minExp;
           
-            Img_Lvl.Find("Slider").GetOrAdd<Slider>().value = (float)DataPool.Instance.localPlayer.exp / currentExp;
+            Img_Lvl.Find("Slider").GetOrAdd<Slider>().value = DataPool.Instance.localPlayer.exp / expSpan;
             Img_Lvl.Find("Slider/Text").SetText(DataPool.Instance.localPlayer.exp.ToString()+"/"+ levelMaxAndMinExp.maxExp);
         }
         SetUI();
