@@ -129,13 +129,11 @@ public class BuyHint : UIBase
         mId = 0;
         mProp = _prop;
         Text_Title.SetText("购买提示");
-        int num = 1;
-        bool _bool = true;
-        Ima_Btn.SetActive(_bool);
-        Ima_Num.SetActive(_bool);
+        Ima_Btn.SetActive(true);
+        Ima_Num.SetActive(true);
         Ima_Prop.GetComponent<Image>().sprite = _ima;
         Ima_Prop.GetComponent<Image>().SetNativeSize();
-        Input_Num.GetComponent<InputField>().text = num.ToString();
+        Input_Num.GetComponent<InputField>().text = "1";
         Text_TimeLimit.SetText(_prop.name);
         Text_Name.SetText(_prop.type);
         Text_Name.parent.SetActive(true);
@@ -167,13 +165,11 @@ public class BuyHint : UIBase
         mProp = BagDataManager.Instance.findConfigItemById(item.configItemId);
         Text_Title.SetText("使用提示");
   
-        int num = 1;
-        bool _bool = false;
-        Ima_Btn.SetActive(_bool);
-        Ima_Num.SetActive(_bool);
+        Ima_Btn.SetActive(false);
+        Ima_Num.SetActive(false);
         Ima_Prop.GetComponent<Image>().sprite = _ima;
         Ima_Prop.GetComponent<Image>().SetNativeSize();
-        Input_Num.GetComponent<InputField>().text = num.ToString();
+        Input_Num.GetComponent<InputField>().text = "1";
         Text_TimeLimit.SetText(mProp.name);
         Text_Name.SetText(mProp.type);
         Text_Name.parent.SetActive(true);
