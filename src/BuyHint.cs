@@ -5,7 +5,7 @@ using protocol.v2;
 
 
 /// <summary>
-/// Shared dialog for buying a prop (mId 0) or using a bag item (mId 1).
+/// Shared dialog for buying a prop (mMode 0) or using a bag item (mMode 1).
 /// </summary>
 public class BuyHint : UIBase
 {
@@ -24,7 +24,7 @@ public class BuyHint : UIBase
     Transform Ima_Num;
     Transform Ima_Btn;
     private int mUseItemId;
-    int mId = 0;
+    int mMode = 0;
     Prop_data mProp;
     void Awake()
     {
@@ -68,7 +68,7 @@ public class BuyHint : UIBase
     {
         // Buying sends the config prop id with the typed quantity; text that is not an int sends 0.
         // Using always sends the bag entry's own id with quantity 1.
-        if (mId == 0)
+        if (mMode == 0)
         {
             int _num;
             int.TryParse(Input_Num.GetComponent<InputField>().text, out _num);
@@ -126,7 +126,7 @@ public class BuyHint : UIBase
 
     public void BuyProp(Sprite _ima, Prop_data _prop)
     {
-        mId = 0;
+        mMode = 0;
         mProp = _prop;
         Text_Title.SetText("购买提示");
         Ima_Btn.SetActive(true);
@@ -158,7 +158,7 @@ public class BuyHint : UIBase
     public void UseProp(Sprite _ima, PackageItemChangeData item)
     {
         // Use mode hides the quantity controls and fixes the quantity at 1.
-        mId = 1;
+        mMode = 1;
         mUseItemId = item.id;
         // mProp is looked up by config id, while mUseItemId keeps the bag entry id that the use
         // request needs.
