@@ -22,7 +22,7 @@ public class PaoMaDengUI : UIBase
     /// </summary>
     static List<string> mHorseRaceLamp = new List<string>();
 
-    Vector3 mVector3; 
+    Vector3 mStartPosition; 
 
     // 创建的父类
     Transform Parent;
@@ -47,7 +47,7 @@ public class PaoMaDengUI : UIBase
         Ima_Horn = Text_content.Find("Ima_Horn");
 
         // Keeps the text's starting position so TextSlide can put it back before the next message.
-        mVector3 = Text_content.localPosition;
+        mStartPosition = Text_content.localPosition;
 
         // The banner is sized to twice the screen width and 50 high, whatever size the parent's
         // layout gives it.
@@ -160,7 +160,7 @@ public class PaoMaDengUI : UIBase
         }
         else
         {
-            Text_content.localPosition = mVector3;
+            Text_content.localPosition = mStartPosition;
 
             TextContent(mHorseRaceLamp[0]);
 
