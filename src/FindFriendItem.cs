@@ -31,9 +31,9 @@ public class FindFriendItem : MonoBehaviour
         fName.SetText(friendData.name);
         // A friend is online when nowSid is non-empty. Child 0 is the online marker and child 1
         // the offline one.
-        bool line = !string.IsNullOrEmpty(friendData.nowSid);
-        lineState.GetChild(0).SetActive(line);
-        lineState.GetChild(1).SetActive(!line);
+        bool online = !string.IsNullOrEmpty(friendData.nowSid);
+        lineState.GetChild(0).SetActive(online);
+        lineState.GetChild(1).SetActive(!online);
         level.SetText("Lv" + friendData.level);
     }
     // Use this for initialization

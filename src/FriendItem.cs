@@ -43,9 +43,9 @@ public class FriendItem : MonoBehaviour {
     {
         fName.SetText(friendData.name);
         selected.SetActive(isSelectItem);
-        bool line = !string.IsNullOrEmpty(friendData.nowSid);
-        lineState.GetChild(0).SetActive(line);
-        lineState.GetChild(1).SetActive(!line);
+        bool online = !string.IsNullOrEmpty(friendData.nowSid);
+        lineState.GetChild(0).SetActive(online);
+        lineState.GetChild(1).SetActive(!online);
         level.SetText(friendData.level.ToString());
 
         headPic.GetOrAdd<HeadPicShow_C>().ShowHeadPic(friendData, null);
