@@ -47,8 +47,8 @@ public class FindFriendUI : UIBase
     void SetFriendItem(GameObject arg1, object arg2)
     {
         protocol.v2.FriendData friendData = (protocol.v2.FriendData)arg2;
-        FindFriendItem findData = arg1.GetOrAdd<FindFriendItem>();
-        findData.InitItem(friendData);
+        FindFriendItem findItem = arg1.GetOrAdd<FindFriendItem>();
+        findItem.InitItem(friendData);
 
         // Reset runs before += so an item object that is bound again keeps a single click handler.
         arg1.GetOrAdd<uEventListener>().Reset().PointerClicked += OnClickItem;
@@ -58,9 +58,9 @@ public class FindFriendUI : UIBase
     {
         // pointerPress is the clicked list item, and its FindFriendItem holds the data bound in
         // SetFriendItem.
-        FindFriendItem findData = obj.pointerPress.GetOrAdd<FindFriendItem>();
-        FriendInformationUI.ShowUI(findData.friendData);
-        GameBackend.RequestGetFriendDatax(findData.friendData.uid);
+        FindFriendItem findItem = obj.pointerPress.GetOrAdd<FindFriendItem>();
+        FriendInformationUI.ShowUI(findItem.friendData);
+        GameBackend.RequestGetFriendDatax(findItem.friendData.uid);
     }
 
     void OnFindFriend()
