@@ -60,18 +60,18 @@ public class BagDataManager
     {
         // Changes are applied in the order the server sends them. Expired items are left in the
         // bag here.
-        foreach (PackageItemChangeData temp in _notify.item)
+        foreach (PackageItemChangeData item in _notify.item)
         {
-            switch (temp.changeType)
+            switch (item.changeType)
             {
                 case PackageChangeType.GAIN:
-                    AddProp(temp);
+                    AddProp(item);
                     break;
                 case PackageChangeType.MODIFY:
-                    UpdateProp(temp);
+                    UpdateProp(item);
                     break;
                 case PackageChangeType.CONSUME:
-                    RemoveProp(temp);
+                    RemoveProp(item);
                     break;
                 case PackageChangeType.EXPIRED:
                     break;
@@ -133,8 +133,8 @@ public class BagDataManager
 
     private void UpdateBagAndPlayerData(PackageItemChangeData packageItem)
     {
-        Prop_data temp = findConfigItemById(packageItem.configItemId);
-        string type = temp.type;
+        Prop_data prop = findConfigItemById(packageItem.configItemId);
+        string type = prop.type;
         // Only these card types are recorded in usedItem, keyed by config item id, with the use
         // time in epoch milliseconds as UsePropStateData stores it.
         if (type.Equals("双倍经验卡") || type.Equals("经验保护卡"))
