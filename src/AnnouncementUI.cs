@@ -19,7 +19,7 @@ public class AnnouncementUI : UIBase
     IEnumerator InitWebview()
     {
         webViewObject = (new GameObject("WebViewObject")).AddComponent<WebViewObject>();
-        webViewObject.Init(CallFromJson);
+        webViewObject.Init(CallFromJS);
 #if UNITY_EDITOR_WIN || UNITY_STANDALONE_WIN
         RectTransform rectTrans = GetComponent<RectTransform>();
         Vector2 screenPos = RectTransformUtility.WorldToScreenPoint(GUIManager.Instance.UICamera, transform.position);
@@ -55,7 +55,7 @@ public class AnnouncementUI : UIBase
         }
     }
 
-    void CallFromJson(string msg)
+    void CallFromJS(string msg)
     {
         string[] strArr = msg.Split('#');
         if (strArr.Length > 0)
