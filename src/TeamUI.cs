@@ -213,10 +213,10 @@ public class TeamUI : UIBase
             }
         }
     }
-    void OnSpeakState(Transform obj, bool _bool)
+    void OnSpeakState(Transform item, bool show)
     {
-        Transform speakstate = obj.Find("speakstate");
-        TransformExtension.SetActive(speakstate, _bool);
+        Transform speakstate = item.Find("speakstate");
+        TransformExtension.SetActive(speakstate, show);
     }
     /// <summary>
     /// FreeSpeechStart is sent and the talk indicator shown at once. The mic itself comes up later,
