@@ -112,7 +112,7 @@ public class InformFriendUI :UIBase
 
     void OnBtn_OK()
     {
-        string str = Input_Reason.GetComponent<InputField>().text;
+        string reason = Input_Reason.GetComponent<InputField>().text;
         // Reporting yourself is refused before anything else is checked.
         if (mUid == DataPool.Instance.LocalUID)
         {
@@ -137,7 +137,7 @@ public class InformFriendUI :UIBase
         }
         
         // The panel stays open after sending. The report is recorded only when InformSucceed runs.
-        GameBackend.OnInformFriendRequest(mUid, mReasonID,str);
+        GameBackend.OnInformFriendRequest(mUid, mReasonID,reason);
     }
 
     void OnClose()
