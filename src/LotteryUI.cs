@@ -29,7 +29,7 @@ public class LotteryUI : UIBase
     private Text _freeCount;
     private Text _time;
     private Text textBtnOne;                                   // 抽奖玩法 字
-    private Image imageDiamon_5zuan;                         // 抽奖玩法 钻石
+    private Image imageDiamond_5zuan;                         // 抽奖玩法 钻石
 
     private Transform _tanChuang;
     private Button _again;
@@ -92,8 +92,8 @@ public class LotteryUI : UIBase
         _time = _trans.Find("time").GetComponent<Text>();
         textBtnOne = _trans.Find("startOne/freeText").GetOrAdd<Text>();
         textBtnOne.gameObject.SetActive(false);                                      //  初始  文字是隐藏的
-        imageDiamon_5zuan = _trans.Find("startOne/diamon").GetOrAdd<Image>();
-        imageDiamon_5zuan.gameObject.SetActive(false);
+        imageDiamond_5zuan = _trans.Find("startOne/diamon").GetOrAdd<Image>();
+        imageDiamond_5zuan.gameObject.SetActive(false);
 
         _tanChuang = _trans.Find("tanChuang");
         tweenScale = GetComponent<uTweenScale>();
@@ -259,12 +259,12 @@ public class LotteryUI : UIBase
         {
             textBtnOne.gameObject.SetActive(true);
             textBtnOne.text = "免费";
-            imageDiamon_5zuan.gameObject.SetActive(false);
+            imageDiamond_5zuan.gameObject.SetActive(false);
         }
         else
         {
             textBtnOne.gameObject.SetActive(false);
-            imageDiamon_5zuan.gameObject.SetActive(true);
+            imageDiamond_5zuan.gameObject.SetActive(true);
         }
         _freeCount.text = freeTimes.ToString();
     }
