@@ -34,7 +34,7 @@ public class GongGaoUI : UIBase
     {
         // The key is today's date in the current culture's short format, so the flag only covers
         // today. On a new day the key is missing, GetInt returns 0, and the toggle starts off.
-        string key = System.DateTime.Now.ToShortDateString().ToString();
+        string key = System.DateTime.Now.ToShortDateString();
         int hit = PlayerPrefs.GetInt(key);
         Debug.Log(hit);
         if (hit == 0)
@@ -83,7 +83,7 @@ public class GongGaoUI : UIBase
     void OnToggleHit(bool isOn)
     {
         // Must build the same key as ToggleHitIsOn, or the saved choice is never read back.
-        string key = System.DateTime.Now.ToShortDateString().ToString();
+        string key = System.DateTime.Now.ToShortDateString();
         Debug.LogError(key);
         if (isOn)
         {
