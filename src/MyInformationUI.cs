@@ -39,7 +39,7 @@ public class MyInformationUI : UIBase
     /// Set only by ShowUI's creation delegate. While false the head picture gets no click handler,
     /// so the avatar cannot be changed.
     /// </summary>
-    private bool isCanChangeInfor = false;
+    private bool canChangeInfo = false;
     /// <summary>
     /// Album size cap. The empty "add" slot is appended only while there are fewer photos than
     /// this.
@@ -133,7 +133,7 @@ public class MyInformationUI : UIBase
         Btn_ChangeName.GetOrAdd<Button>().onClick.AddListener(OnBtn_ChangeName);
         // OnRemoveListener checks the same flag, so it must hold the same value at removal as when
         // the listener was added.
-        if (isCanChangeInfor)
+        if (canChangeInfo)
         {
             headPic.GetOrAdd<Button>().onClick.AddListener(OnBtn_ChangeHeadPic);
 
@@ -161,7 +161,7 @@ public class MyInformationUI : UIBase
         base.OnRemoveListener();
         closeBtn.GetOrAdd<Button>().onClick.RemoveListener(OnCloseUI);
         Btn_ChangeName.GetOrAdd<Button>().onClick.RemoveListener(OnBtn_ChangeName);
-        if (isCanChangeInfor)
+        if (canChangeInfo)
         {
             headPic.GetOrAdd<Button>().onClick.RemoveListener(OnBtn_ChangeHeadPic);
         }
@@ -445,11 +445,11 @@ public class MyInformationUI : UIBase
     /// Pass true to let the player change the avatar. The default, false, opens a read-only head
     /// picture.
     /// </summary>
-    public static void ShowUI(bool isCanChangeInfor = false)
+    public static void ShowUI(bool canChangeInfo = false)
     {
         CALVADOR.GUIManager.Instance.ShowChildUI<MyInformationUI>("MyInformationUI", delegate (MyInformationUI script)
         {
-            script.isCanChangeInfor = isCanChangeInfor;
+            script.canChangeInfo = canChangeInfo;
         });
     }
 }
