@@ -44,14 +44,14 @@ public class SettingUI : UIBase
         Toggle_HideIdentity.GetOrAdd<Toggle>().isOn = SettingManager.IsHideIdentity;
     }
 
-    private void OnToggle_MusicValueChanged(bool arg0)
+    private void OnToggle_MusicValueChanged(bool isOn)
     {
         // Skips the write when the toggle already matches the setting. The stored value is
         // inverted: 0 means music on, 1 means off.
-        if (arg0 != SettingManager.IsOnGameMusic)
+        if (isOn != SettingManager.IsOnGameMusic)
         {
-            SettingManager.IsOnGameMusic = arg0;
-            if (arg0)
+            SettingManager.IsOnGameMusic = isOn;
+            if (isOn)
             {// isOn 播放
                 PlayerPrefs.SetInt("BGSoundOnOff", 0);
             }
@@ -62,13 +62,13 @@ public class SettingUI : UIBase
         }
     }
 
-    private void OnToggle_AudioValueChanged(bool arg0)
+    private void OnToggle_AudioValueChanged(bool isOn)
     {
         // Same inverted storage as the music key: 0 means sound on, 1 means off.
-        if (arg0 != SettingManager.IsOnOperationAudio)
+        if (isOn != SettingManager.IsOnOperationAudio)
         {
-            SettingManager.IsOnOperationAudio = arg0;
-            if (arg0)
+            SettingManager.IsOnOperationAudio = isOn;
+            if (isOn)
             {
                 PlayerPrefs.SetInt("SoundOnOff", 0);
             }
@@ -82,12 +82,12 @@ public class SettingUI : UIBase
     public Action<bool> gameMusicChangeAction;
     public Action<bool> operationAudioChangeAction;
     public Action HideIdentityAction;
-    private void OnToggle_HideIdentityValueChanged(bool arg0)
+    private void OnToggle_HideIdentityValueChanged(bool isOn)
     {
         // Unlike the sound keys, HideID stores 1 for on. There is no equality guard, so every
         // change writes the key and raises HideIdentityAction.
-        SettingManager.IsHideIdentity = arg0;
-        if (arg0)
+        SettingManager.IsHideIdentity = isOn;
+        if (isOn)
         {
             PlayerPrefs.SetInt("HideID", 1);
         }
