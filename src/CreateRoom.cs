@@ -67,7 +67,7 @@ public class CreateRoom : UIBase
     /// </summary>
     private void But_Create12()
     {
-        DataPool.Instance.PlayerMode = CreateTeamType.zishiqtiyayangrongModelaguigaer3;
+        DataPool.Instance.PlayerMode = CreateTeamType.ShiErRenMode;
         // 请求创建队伍
         GameBackend.RequestCreateTeam(DataPool.Instance.PlayerMode);
     }

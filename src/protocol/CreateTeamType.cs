@@ -21,5 +21,5 @@ public enum CreateTeamType
     Twelve = 12,
     TwelvePlayer = 12,
     RoomType_Twelve = 12,
-    zishiqtiyayangrongModelaguigaer3 = 12,
+    ShiErRenMode = 12,
 }
