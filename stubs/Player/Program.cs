@@ -14,7 +14,7 @@ static class Program
         var host = new Host(data);
         if (!host.Start())
         {
-            Console.Error.WriteLine("Launcher does not compile yet.");
+            Console.Error.WriteLine("Assembly-CSharp has no Launcher.");
             return 1;
         }
         var lines = new ConcurrentQueue<string>();
