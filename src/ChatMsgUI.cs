@@ -31,17 +31,17 @@ public class ChatMsgUI : ChatUIBase
     {
 
         // The backlog is drawn before the event is subscribed, and new messages then arrive
-        // through OnReciveWorldMsg.
+        // through OnReceiveWorldMsg.
         UpdateUI();
         Btn_back.GetOrAdd<uEventListener>().PointerClicked += OnBtn_back;
-        ChatMode.OnWorldMessageNotifyEvent += OnReciveWorldMsg;
+        ChatMode.OnWorldMessageNotifyEvent += OnReceiveWorldMsg;
     }
 
     protected override void OnRemoveListener()
     {
 
         Btn_back.GetOrAdd<uEventListener>().PointerClicked -= OnBtn_back;
-        ChatMode.OnWorldMessageNotifyEvent -= OnReciveWorldMsg;
+        ChatMode.OnWorldMessageNotifyEvent -= OnReceiveWorldMsg;
     }
 
     void OnBtn_back(PointerEventData obj)
@@ -55,11 +55,11 @@ public class ChatMsgUI : ChatUIBase
         for (int index = chatIndex; index < ChatMode.roomChatInfoList.Count; index++)
         {
             i++;
-            OnReciveWorldMsg(ChatMode.roomChatInfoList[index]);
+            OnReceiveWorldMsg(ChatMode.roomChatInfoList[index]);
         }
     }
 
-    void OnReciveWorldMsg(ChatInformation obj)
+    void OnReceiveWorldMsg(ChatInformation obj)
     {
         print("OnReciveWorldMsg");
         // Only System and Room text messages are drawn here; voice messages and other channels are

@@ -9,7 +9,7 @@ using DG.Tweening;
 public class ChatImageClickInfo
 {
     public ChatImageType chatImageType;
-    public object parament;
+    public object parameter;
 }
 
 public class ChatUIBase : UIBase

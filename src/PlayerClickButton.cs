@@ -654,7 +654,7 @@ public class PlayerClickButton : MonoBehaviour
         PlayerClickButtonEvent -= OnOtherButtonClick;
         GameBackend.beginGameNotifyEvent -= OnBeginGameNotifyEvent;
         GameBackend.endGameNotifyEvent -= OnEndGameNotifyEvent;
-        ChatMode.OnWorldMessageNotifyEvent -= OnReciveWorldMsg;
+        ChatMode.OnWorldMessageNotifyEvent -= OnReceiveWorldMsg;
         GameBackend.playerExecAnswerEvent -= AddSpeakTime;
     }
     void Start()
@@ -666,10 +666,10 @@ public class PlayerClickButton : MonoBehaviour
         PlayerClickButtonEvent += OnOtherButtonClick;
         GameBackend.beginGameNotifyEvent += OnBeginGameNotifyEvent;
         GameBackend.endGameNotifyEvent += OnEndGameNotifyEvent;
-        ChatMode.OnWorldMessageNotifyEvent += OnReciveWorldMsg;
+        ChatMode.OnWorldMessageNotifyEvent += OnReceiveWorldMsg;
         GameBackend.playerExecAnswerEvent += AddSpeakTime;
     }
-    void OnReciveWorldMsg(ChatInformation obj)
+    void OnReceiveWorldMsg(ChatInformation obj)
     {
         if (obj.chatExpand.uid != uid)//不是这个人发的消息去掉，
             return;
