@@ -51,10 +51,8 @@ public class ChatMsgUI : ChatUIBase
 
     void UpdateUI()
     {
-        int i = 0;
         for (int index = chatIndex; index < ChatMode.roomChatInfoList.Count; index++)
         {
-            i++;
             OnReceiveWorldMsg(ChatMode.roomChatInfoList[index]);
         }
     }

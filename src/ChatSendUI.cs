@@ -135,7 +135,6 @@ public class ChatSendUI : UIBase
         {
 
 
-            string json = string.Empty;
             JSONClass expandModel = new JSONClass();
             expandModel["chatChannel"].AsInt = (int)chatChannel;
             expandModel["uid"].AsInt = DataPool.Instance.localPlayer.uid;
@@ -148,8 +147,7 @@ public class ChatSendUI : UIBase
             expandModel["sex"].AsInt = DataPool.Instance.localPlayer.sex;
             expandModel["chatGameTag"].AsInt = 0;
 
-            json = expandModel.ToString();
-            return json;
+            return expandModel.ToString();
 
         }
     }

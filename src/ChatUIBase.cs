@@ -168,8 +168,7 @@ public class ChatUIBase : UIBase
     {
         get
         {
-            int id = -1;
-            return id;
+            return -1;
         }
     }
 
