@@ -52,11 +52,11 @@ public class DeathInformationUI : RoomTipUI
         }
     }
 
-    public static void ShowUI(List<RemotePlayerInfo> playerIfos, List<int> numbers)
+    public static void ShowUI(List<RemotePlayerInfo> playerInfos, List<int> numbers)
     {
         GUIManager.Instance.ShowChildUI<DeathInformationUI>("DeathInformationUI", (DeathInformationUI script) =>
         {
-            script.playerInfos = playerIfos;
+            script.playerInfos = playerInfos;
             script.numbers = numbers;
         });
     }

@@ -26,7 +26,7 @@ public class ExecAnswerUI : RoomTipUI
     /// </summary>
     private PlayerExecType type;
     private int number;
-    private float destoryTime = 3f;
+    private float destroyTime = 3f;
     private protocol.v2.PlayerExecAnswer result;
     private Transform exeImage;
     private AtlasCollection atlas;
@@ -40,7 +40,7 @@ public class ExecAnswerUI : RoomTipUI
         exeImage = transform.Find("Image/ExeImage");
         // Destruction is scheduled from Awake, so the panel disappears 3 seconds after it is
         // created, whether or not InitUI has run.
-        Object.Destroy(gameObject,destoryTime);
+        Object.Destroy(gameObject,destroyTime);
     }
 
     /// <summary>

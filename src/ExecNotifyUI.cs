@@ -27,7 +27,7 @@ public class ExecNotifyUI : RoomTipUI
     /// </summary>
     private PlayerExecType type;
     private int number;
-    private float destoryTime = 3f;
+    private float destroyTime = 3f;
     private protocol.v2.PlayerExecNotify notify;
     private Transform exeImage;
     private AtlasCollection atlas;
@@ -40,7 +40,7 @@ public class ExecNotifyUI : RoomTipUI
         exeImage = transform.Find("Image/ExeImage");
         atlas=transform.GetOrAdd<AtlasCollection>();
         // Same lifetime rule as ExecAnswerUI: the panel is destroyed 3 seconds after Awake.
-        Object.Destroy(gameObject, destoryTime);
+        Object.Destroy(gameObject, destroyTime);
     }
 
     protected override void InitUI()

@@ -302,7 +302,7 @@ public class GameAudioPlayer
     }
     #endregion
     #region 背景音乐
-    public static void PlayMuisc(string audioUrl)
+    public static void PlayMusic(string audioUrl)
     {
         if (AudioManager.CanPlayMusic())
         {

@@ -14,7 +14,7 @@ public class RoomMessageBox : RoomTipUI
     Transform ExeImage;
     string titleStr;
     string content;
-    float destoryTime = 3.0f;
+    float destroyTime = 3.0f;
     void Awake()
     {
         atlas = transform.GetOrAdd<AtlasCollection>();
@@ -23,7 +23,7 @@ public class RoomMessageBox : RoomTipUI
         text = transform.Find("Image/Text");
         ExeImage = transform.Find("Image/ExeImage");
         // The box destroys itself 3 seconds after Awake, however it was opened.
-        Destroy(gameObject, destoryTime);
+        Destroy(gameObject, destroyTime);
     }
     protected override void InitUI()
     {
