@@ -51,15 +51,15 @@ public class ExecAnswerUI : RoomTipUI
     {
         base.InitUI();
         headPic.GetOrAdd<HeadPicShow_C>().ShowHeadPic(info);
-        if(result.type == 5)
+        if(result.type == (int)PlayerExecType.LangRenShaRen)
         {
            
         }
-        else if(result.type == 15)
+        else if(result.type == (int)PlayerExecType.DangXuanJingZhang)
         {
            
         }
-        else if(result.type == 3)//验人
+        else if(result.type == (int)PlayerExecType.YuYanJiaYanRen)//验人
         {
             exeImage.SetActive(true);
             GameAudioPlayer.PlayTrigger();

@@ -53,14 +53,14 @@ public class ExecNotifyUI : RoomTipUI
 		}
         // number is the shooter's seat. notify.uid is the player taken away, and that uid must be
         // a key in room.uidAndSeatNumDic or the lookup throws.
-        if(notify.type == 12)//开枪带人
+        if(notify.type == (int)PlayerExecType.LieRenDaiRen)//开枪带人
         {
             exeImage.SetActive(false);
             title.SetText(L10N.Localize("发动技能"));
             string t = string.Format(L10N.Localize("{0}号玩家开枪带走{1}号"),number,room.uidAndSeatNumDic[notify.uid]);
             text.SetText(t);
         }
-        else if(notify.type == 15)//投票警长
+        else if(notify.type == (int)PlayerExecType.DangXuanJingZhang)//投票警长
         {
             GameAudioPlayer.PlayGetPolice();
             title.SetText(L10N.Localize("委任状"));
@@ -85,7 +85,7 @@ public class ExecNotifyUI : RoomTipUI
                 text.SetText(t);
             }
         }
-        else if(notify.type == 11)//撕掉警徽,移交警徽
+        else if(notify.type == (int)PlayerExecType.YiJiaoJingHui)//撕掉警徽,移交警徽
         {
             // A nonzero uid means the badge was handed to that player. 0 means the badge was torn
             // and no sheriff remains.
@@ -108,7 +108,7 @@ public class ExecNotifyUI : RoomTipUI
                 text.SetText(t);
             }
         }
-        else if(notify.type == 16)//翻牌白痴
+        else if(notify.type == (int)PlayerExecType.BaiChiShenFenXianShi)//翻牌白痴
         {
             exeImage.SetActive(false);
             title.SetText(L10N.Localize("发动技能"));

@@ -73,7 +73,7 @@ public class RoomClickButton : MonoBehaviour
             // makes Find return null.
             Comp_role.Find(string.Format("Img_role_{0}", baseRoomInfo.jobs[i].key)).SetActive(true);
 
-            if (baseRoomInfo.jobs[i].key == 1)
+            if (baseRoomInfo.jobs[i].key == (int)Job.WEREWOLF)
             {
                 // Role key 1 gets a werewolf count of 3 in a nine room and 4 in any other room
                 // size.

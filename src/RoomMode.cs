@@ -63,7 +63,7 @@ public class RoomMode : GameMode
 
         // An operProcess of 0 leaves the flags unchanged. Any other value marks a game in
         // progress.
-        if (obj.data.operProcess != 0)
+        if (obj.data.operProcess != (int)OperProcessType.None)
         {
             isEndGame = false;
             isPlayGameIng = true;
@@ -77,7 +77,7 @@ public class RoomMode : GameMode
 
     private void OnPlayerExecNotifyEvent(protocol.v2.PlayerExecNotify obj)
     {
-        if (obj.type == 16)//摆尾
+        if (obj.type == (int)PlayerExecType.BaiChiShenFenXianShi)//摆尾
         {
             GameAudioPlayer.PlayTrigger();
             baiChiUid = obj.oper;

@@ -138,7 +138,7 @@ public class SettlementUI : RoomTipUI
 
             // A deadReason of 0 hides the badge. Any other value shows the sprite for that
             // DeadReason.
-            if (mplayer.deadReason == 0)
+            if (mplayer.deadReason == (int)DeadReason.Live)
             {
                 player.transform.Find("Img_deadReason").SetActive(false);
             }
