@@ -66,12 +66,10 @@ public class ExecAnswerUI : RoomTipUI
             // ender is expected to look like "x:n". Only n == 1 counts as good, and any other
             // integer shows wolf. A value with no ':' throws IndexOutOfRangeException, and a
             // non-numeric n throws FormatException.
-            string[] ms = result.ender.Split(':');
-            int m = int.Parse(ms[1]);                   
-            bool human = (m == 1);
+            string[] parts = result.ender.Split(':');
+            bool human = (int.Parse(parts[1]) == 1);
             title.SetText(L10N.Localize("验人信息"));
-            string b = string.Format(L10N.Localize("{0}号玩家是{1}"), number, human ? L10N.Localize("好人") : L10N.Localize("狼人"));
-            text.SetText(b);
+            text.SetText(string.Format(L10N.Localize("{0}号玩家是{1}"), number, human ? L10N.Localize("好人") : L10N.Localize("狼人")));
             if (human)
             {
                 atlas.ChangeSprite(exeImage.GetOrAdd<Image>(), "16haoren");

@@ -57,8 +57,7 @@ public class ExecNotifyUI : RoomTipUI
         {
             exeImage.SetActive(false);
             title.SetText(L10N.Localize("发动技能"));
-            string t = string.Format(L10N.Localize("{0}号玩家开枪带走{1}号"),number,room.uidAndSeatNumDic[notify.uid]);
-            text.SetText(t);
+            text.SetText(string.Format(L10N.Localize("{0}号玩家开枪带走{1}号"),number,room.uidAndSeatNumDic[notify.uid]));
         }
         else if(notify.type == (int)PlayerExecType.DangXuanJingZhang)//投票警长
         {
@@ -73,16 +72,14 @@ public class ExecNotifyUI : RoomTipUI
                 // on.
                 DataPool.Instance.CheriffUID = notify.uid;
                 transform.Find("Image/Polic").SetActive(true);
-                string t = string.Format(L10N.Localize("{0}号玩家被任命为警长"),number);
-                text.SetText(t);
+                text.SetText(string.Format(L10N.Localize("{0}号玩家被任命为警长"),number));
             }
             else
             {
                 exeImage.SetActive(true);
                 DataPool.Instance.CheriffUID = 0;
                 atlas.ChangeSprite(exeImage.GetOrAdd<Image>(),"jinghui");
-                string t = L10N.Localize("无人当选警长");
-                text.SetText(t);
+                text.SetText(L10N.Localize("无人当选警长"));
             }
         }
         else if(notify.type == (int)PlayerExecType.YiJiaoJingHui)//撕掉警徽,移交警徽
@@ -95,8 +92,7 @@ public class ExecNotifyUI : RoomTipUI
                 exeImage.SetActive(false);
                 DataPool.Instance.CheriffUID = notify.uid;
                 transform.Find("Image/Polic").SetActive(true);
-                string t = string.Format(L10N.Localize("{0}号玩家被任命为警长"),number);
-                text.SetText(t);
+                text.SetText(string.Format(L10N.Localize("{0}号玩家被任命为警长"),number));
             }
             else
             {
@@ -104,16 +100,14 @@ public class ExecNotifyUI : RoomTipUI
                  exeImage.SetActive(true);
                 DataPool.Instance.CheriffUID = 0;
                  atlas.ChangeSprite(exeImage.GetOrAdd<Image>(),"jinghui");
-                string t = L10N.Localize("警徽已经撕毁\n无人当选警长");
-                text.SetText(t);
+                text.SetText(L10N.Localize("警徽已经撕毁\n无人当选警长"));
             }
         }
         else if(notify.type == (int)PlayerExecType.BaiChiShenFenXianShi)//翻牌白痴
         {
             exeImage.SetActive(false);
             title.SetText(L10N.Localize("发动技能"));
-            string t = string.Format(L10N.Localize("{0}号白痴被翻牌"),number);
-            text.SetText(t);
+            text.SetText(string.Format(L10N.Localize("{0}号白痴被翻牌"),number));
         }
     }
 
