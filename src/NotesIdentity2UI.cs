@@ -92,12 +92,11 @@ public class NotesIdentity2UI : UIBase {
         // 0.7778, then 77.78, which truncates to "77%".
         int loseNum = info.totalTimes-info.totalWinTimes;
 
-        float tempNum = (float)winNum / (float)Mathf.Max(info.totalTimes, 1);
+        float winRate = (float)winNum / Mathf.Max(info.totalTimes, 1);
 
-        float result = (float)Math.Round(tempNum * 100, 2);
-        int num1 = (int)result;
+        float result = (float)Math.Round(winRate * 100, 2);
 
-        string num = num1+"%";
+        string num = (int)result + "%";
 
         Text_win.SetText(winNum.ToString());
 
