@@ -20,7 +20,7 @@ public class PlayerClickButton : MonoBehaviour
     private Transform Lbl_name;//name
     private Transform Comp_IsSelf;//is that me
     private Transform Lbl_vip;//vip
-    private Transform Comp_reday;//ready
+    private Transform Comp_ready;//ready
     private Transform Img_selected;//seleted
     private Transform Img_death;//death
     private Transform Comp_policeBadge;//badge
@@ -39,7 +39,7 @@ public class PlayerClickButton : MonoBehaviour
     private Image Ima_RoomHouse;
     private Transform Comp_exitPolice;
     private bool isPolicSelect = false;
-    private Transform Ima_Spreak;//发言倒计时
+    private Transform Ima_Speak;//发言倒计时
     /// <summary>
     /// This static event is shared by every seat. Raising it clears the highlight on every enabled
     /// seat, because each one subscribes OnOtherButtonClick in OnEnable.
@@ -66,7 +66,7 @@ public class PlayerClickButton : MonoBehaviour
         Comp_PolicPos = transform.Find("Comp_PolicPos");
         Lbl_name = transform.Find("Comp_name/Lbl_name");
         Lbl_vip = transform.Find("Comp_vip/Lbl_vip");
-        Comp_reday = transform.Find("Comp_reday");
+        Comp_ready = transform.Find("Comp_reday");
         Img_selected = transform.Find("Img_selected");
         Ima_hei = transform.Find("Comp_ImgHeadPic/Ima_hei");
         Comp_IsSelf = transform.Find("Comp_IsSelf");
@@ -95,7 +95,7 @@ public class PlayerClickButton : MonoBehaviour
         isPolicSelect = false;
         mIsRoomMaster = false;
         mIsOnline = false;
-        Ima_Spreak = transform.Find("Ima_Speak");
+        Ima_Speak = transform.Find("Ima_Speak");
     }
     void OnOtherButtonClick()
     {
@@ -172,7 +172,7 @@ public class PlayerClickButton : MonoBehaviour
     /// for the room master before the game starts. A note picked here changes only showJob, never
     /// realJob.
     /// </summary>
-    void SetMenum()
+    void SetMenu()
     {
         //清除其他任何玩家选中
         if (PlayerClickButtonEvent != null)
@@ -202,7 +202,7 @@ public class PlayerClickButton : MonoBehaviour
             roomUI.currentOperProcess != OperProcessType.JingZhangPkTouPiao && roomUI.currentOperProcess != OperProcessType.JingZhangTouPiao
             && !IsMyOperProcess() && IsHavePlayer())
         {
-            SetMenum();
+            SetMenu();
         }
         // Dead seats ignore taps, except during the sheriff power step.
         if (roomUI.currentOperProcess != OperProcessType.CheriffPower && Img_death.gameObject.activeSelf)
@@ -352,7 +352,7 @@ public class PlayerClickButton : MonoBehaviour
     /// </summary>
     public void SetRemotePlayerInfo(IntIntME sitMap)
     {
-        int UID = (int)sitMap.key;
+        int UID = sitMap.key;
         mIsOnline = true;
         // Reseating the same uid refreshes nothing except the online flag set above.
         if (uid == UID)
@@ -453,7 +453,7 @@ public class PlayerClickButton : MonoBehaviour
         Lbl_name.SetText(string.Empty);
         mReady = 0;
         mIsOnline = false;
-        Comp_reday.SetActive(false);
+        Comp_ready.SetActive(false);
         Comp_Offline.SetActive(false);
         Img_trumpet.SetActive(false);
         SetRoomMaster(false);
@@ -469,11 +469,11 @@ public class PlayerClickButton : MonoBehaviour
         mReady = _ready;
         if (_ready == 0)
         {
-            Comp_reday.SetActive(false);
+            Comp_ready.SetActive(false);
         }
         else
         {
-            Comp_reday.SetActive(true);
+            Comp_ready.SetActive(true);
         }
     }
 
@@ -723,7 +723,7 @@ public class PlayerClickButton : MonoBehaviour
     /// </summary>
     void OnBeginGameNotifyEvent(BeginGameNotify obj)
     {
-        Comp_reday.SetActive(false);
+        Comp_ready.SetActive(false);
         Img_job.transform.parent.SetActive(true);
     }
 
@@ -746,14 +746,14 @@ public class PlayerClickButton : MonoBehaviour
     {
         SpeakEndTime = _countdown;
         //开始倒计时
-        Ima_Spreak.SetActive(true);
+        Ima_Speak.SetActive(true);
         StopCoroutine("TimeSpeak");
         StartCoroutine("TimeSpeak");
     }
     public void OnEndSpeak()
     {
-        Ima_Spreak.SetActive(false);
-        Ima_Spreak.GetOrAdd<Image>().fillAmount = 1.0f;
+        Ima_Speak.SetActive(false);
+        Ima_Speak.GetOrAdd<Image>().fillAmount = 1.0f;
     }
     public void OnCountdown(int _time)
     {
@@ -772,7 +772,7 @@ public class PlayerClickButton : MonoBehaviour
             // The count drops 0.12 per 0.1 s wait. With SpeakTime 60 and 30 left, the fill is 0.5;
             // a 60 count runs out in about 50 s. fillAmount clamps the final negative value to 0.
             SpeakEndTime -= 0.12f;
-            Ima_Spreak.GetOrAdd<Image>().fillAmount = SpeakEndTime / SpeakTime;
+            Ima_Speak.GetOrAdd<Image>().fillAmount = SpeakEndTime / SpeakTime;
             yield return new WaitForSeconds(0.1f);
         }
     }
