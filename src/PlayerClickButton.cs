@@ -570,14 +570,14 @@ public class PlayerClickButton : MonoBehaviour
     /// </summary>
     public void SetDeathState(int _death)//0-online,1-Death,2-kill
     {
-        if (_death == 0)
+        if (_death == (int)DeathState.Alive)
         {
             isDeath = false;
 
             Img_death.SetActive(false);
             Ima_hei.SetActive(false);
         }
-        else if (_death == 1)
+        else if (_death == (int)DeathState.Dead)
         {
             isDeath = true;
             if(isMySelf)
@@ -600,25 +600,25 @@ public class PlayerClickButton : MonoBehaviour
     public void SetPoliceImage(int _type)
     {
         policeType = (PolicType)_type;
-        if (_type == 0)
+        if (_type == (int)PolicType.Jingzhang)
         {
             Comp_policeBadge.SetActive(true);
             Comp_shangJing.SetActive(false);
             Comp_exitPolice.SetActive(false);
         }
-        else if (_type == 1)
+        else if (_type == (int)PolicType.ShangJing)
         {
             Comp_policeBadge.SetActive(false);
             Comp_shangJing.SetActive(true);
             Comp_exitPolice.SetActive(false);
         }
-        else if (_type == 2)
+        else if (_type == (int)PolicType.None)
         {
             Comp_policeBadge.SetActive(false);
             Comp_shangJing.SetActive(false);
             Comp_exitPolice.SetActive(false);
         }
-        else if (_type == 3)
+        else if (_type == (int)PolicType.TuiSHui)
         {
             Comp_policeBadge.SetActive(false);
             Comp_shangJing.SetActive(false);
