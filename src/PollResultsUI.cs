@@ -72,11 +72,11 @@ public class PollResultsUI : RoomTipUI
     /// Each entry is key = voter uid, value = target uid. These are grouped as target -&gt; voters,
     /// e.g. [(A,X),(B,X),(C,Y)] becomes {X:[A,B], Y:[C]}.
     /// </summary>
-    public void SetData(List<protocol.v2.IntIntME> dic,RoomUI _roomUI)
+    public void SetData(List<protocol.v2.IntIntME> votes,RoomUI _roomUI)
     {
         roomUI = _roomUI;
         Dictionary<int,List<int>> voteDic = new Dictionary<int, List<int>>();
-        foreach(var item in dic)
+        foreach(var item in votes)
         {
             if(voteDic.ContainsKey(item.value))
             {
@@ -84,9 +84,9 @@ public class PollResultsUI : RoomTipUI
             }
             else
             {
-                var tempList = new List<int>();
-                tempList.Add(item.key);
-                voteDic.Add(item.value,tempList);
+                var voters = new List<int>();
+                voters.Add(item.key);
+                voteDic.Add(item.value,voters);
             }
         }
         UpdateUI(voteDic);
@@ -94,7 +94,7 @@ public class PollResultsUI : RoomTipUI
 
     private void UpdateUI(Dictionary<int,List<int>> voteDic)
     {   
-        List<int> voteDidList = new List<int>();
+        List<int> votedList = new List<int>();
         string message = string.Empty;
         int i = 0;
         // One row per target. Every target and voter uid must exist in remotePlayerInfoList and
@@ -104,7 +104,6 @@ public class PollResultsUI : RoomTipUI
             var comp_item = StaticFuntion.CreatePrefabSetZero(Comp_item.gameObject,Comp_grid);
             comp_item.SetActive(true);          
             var comp_target = StaticFuntion.CreatePrefabSetZero(Comp_role.gameObject,comp_item.transform.Find("item/Target"));
-            var info = roomUI.remotePlayerInfoList[item.Key];
             SetCompRole(comp_target.transform,roomUI.remotePlayerInfoList[item.Key],roomUI.uidAndSeatNumDic[item.Key]);
             i  = 0;
             message = string.Empty;
@@ -112,9 +111,9 @@ public class PollResultsUI : RoomTipUI
             // and 5 give "3、5".
             foreach(var id in item.Value)
             {
-                if(!voteDidList.Contains(id))
+                if(!votedList.Contains(id))
                 {
-                     voteDidList.Add(id);
+                     votedList.Add(id);
                 }
                 var comp_voter = StaticFuntion.CreatePrefabSetZero(Comp_role.gameObject,comp_item.FindChild("item/Voters").transform);
                 SetCompRole(comp_voter.transform,roomUI.remotePlayerInfoList[id],roomUI.uidAndSeatNumDic[id]);
@@ -134,9 +133,9 @@ public class PollResultsUI : RoomTipUI
         }
         // Having fewer distinct voters than seated players means someone abstained, so one extra
         // abstain row is built.
-        if(voteDidList.Count < roomUI.uidAndSeatNumDic.Count)
+        if(votedList.Count < roomUI.uidAndSeatNumDic.Count)
         {
-            bool temp = true;
+            bool firstAbstainer = true;
             GameObject comp_item = null;
             message = string.Empty;
             foreach(var item in roomUI.uidAndSeatNumDic)
@@ -144,12 +143,12 @@ public class PollResultsUI : RoomTipUI
                 // Abstainers are players who did not vote, are alive, are not baiChiUid and are
                 // not in mShangJingNumbers. playerClickButtonList and mShangJingNumbers are looked
                 // up by seat number, not uid.
-                if(!voteDidList.Contains(item.Key) && !roomUI.playerClickButtonList[item.Value].isDeath && 
+                if(!votedList.Contains(item.Key) && !roomUI.playerClickButtonList[item.Value].isDeath && 
                 mode.baiChiUid != item.Key && !roomUI.mShangJingNumbers.Contains(item.Value))
                 {
                     // Only the first qualifying player creates the row. Its target slot shows
                     // QiPiap instead of a portrait.
-                    if(temp)
+                    if(firstAbstainer)
                     {
                         comp_item = StaticFuntion.CreatePrefabSetZero(Comp_item.gameObject,Comp_grid);
                         comp_item.SetActive(true);
@@ -157,7 +156,7 @@ public class PollResultsUI : RoomTipUI
                         comp_target.transform.Find(("Comp_ImgHeadPic")).SetActive(false);
                         comp_target.transform.Find(("QiPiap")).SetActive(true);
                         comp_target.transform.Find(("Ima_round")).SetActive(false);
-                        temp = false;
+                        firstAbstainer = false;
                     }
                     if(comp_item != null)
                     {
@@ -201,10 +200,10 @@ public class PollResultsUI : RoomTipUI
 
 
 
-    public static void ShowUI(List<protocol.v2.IntIntME> dic,RoomUI _roomUi)
+    public static void ShowUI(List<protocol.v2.IntIntME> votes,RoomUI _roomUi)
     {
 		GUIManager.Instance.LoadChildUI<PollResultsUI>("PollResultsUI", script => {
-			script.SetData(dic, _roomUi);
+			script.SetData(votes, _roomUi);
 		});
     }
 
