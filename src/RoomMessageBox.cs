@@ -32,7 +32,6 @@ public class RoomMessageBox : RoomTipUI
         // blank.
         if (roomUI.uidAndSeatNumDic.ContainsKey(uid))
         {
-            var number = roomUI.uidAndSeatNumDic[uid];
             var info = roomUI.remotePlayerInfoList[uid];
             headPic.GetOrAdd<HeadPicShow_C>().ShowHeadPic(info);
         }

@@ -16,14 +16,14 @@ public class RoomMessageBoxTipUI : RoomTipUI
 
     private TipType type;
 
-    private Transform Btn_cancle;
+    private Transform Btn_cancel;
     private Transform Btn_ok;
 
     /// <summary>
     /// Static, so it is shared by every box. It decides whether the current box is visible and
     /// keeps its value after that box is gone.
     /// </summary>
-    private static bool isNeedAcitve = true;
+    private static bool isNeedActive = true;
 
     /// <summary>
     /// 提示结果委托
@@ -48,7 +48,7 @@ public class RoomMessageBoxTipUI : RoomTipUI
     private void Awake()
     {
         messageBox = this;
-        Btn_cancle = transform.Find("Btns/Btn_cancle");
+        Btn_cancel = transform.Find("Btns/Btn_cancle");
         Btn_ok = transform.Find("Btns/Btn_ok");
         contentTrans = transform.Find("Image/contentTrans");
     }
@@ -57,7 +57,7 @@ public class RoomMessageBoxTipUI : RoomTipUI
     {
         base.InitUI();
         // Applies the shared flag at init. MsgBox and Prompt set it to true beforehand.
-        gameObject.SetActive(IsNeedAcitve);
+        gameObject.SetActive(IsNeedActive);
     }
 
     private void SetUI()
@@ -69,11 +69,11 @@ public class RoomMessageBoxTipUI : RoomTipUI
         switch (type)
         {
             case TipType.MsgBox:
-                Btn_cancle.SetActive(true);
+                Btn_cancel.SetActive(true);
                 Btn_ok.SetActive(true);
                 break;
             case TipType.Prompt:
-                Btn_cancle.SetActive(false);
+                Btn_cancel.SetActive(false);
                 Btn_ok.SetActive(false);
                 break;
         }
@@ -82,32 +82,32 @@ public class RoomMessageBoxTipUI : RoomTipUI
     protected override void OnAddListener()
     {
         base.OnAddListener();
-        Btn_cancle.GetOrAdd<Button>().onClick.AddListener(OnBtn_cancle);
+        Btn_cancel.GetOrAdd<Button>().onClick.AddListener(OnBtn_cancel);
         Btn_ok.GetOrAdd<Button>().onClick.AddListener(OnBtn_ok);
     }
 
     protected override void OnRemoveListener()
     {
         base.OnRemoveListener();
-        Btn_cancle.GetOrAdd<Button>().onClick.RemoveListener(OnBtn_cancle);
+        Btn_cancel.GetOrAdd<Button>().onClick.RemoveListener(OnBtn_cancel);
         Btn_ok.GetOrAdd<Button>().onClick.RemoveListener(OnBtn_ok);
     }
 
-    public static bool IsNeedAcitve
+    public static bool IsNeedActive
     {
         get
         {
-            return isNeedAcitve;
+            return isNeedActive;
         }
 
         set
         {
-            isNeedAcitve = value;
+            isNeedActive = value;
             // messageBox is the last box that woke. Unity's null check is false once it is
             // destroyed, so no stale object is touched.
             if(messageBox!=null)
             {
-                messageBox.gameObject.SetActive(IsNeedAcitve);
+                messageBox.gameObject.SetActive(IsNeedActive);
             }
         }
     }
@@ -116,26 +116,26 @@ public class RoomMessageBoxTipUI : RoomTipUI
     {
         // Hides rather than destroys, then reports true. The callback runs after the box is
         // already hidden.
-        IsNeedAcitve = false;
+        IsNeedActive = false;
         if (resultAcition != null)
         {
             resultAcition(true);
         }
     }
 
-    private void OnBtn_cancle()
+    private void OnBtn_cancel()
     {
-        IsNeedAcitve = false;
+        IsNeedActive = false;
         if (resultAcition != null)
         {
             resultAcition(false);
         }
     }
 
-    public static void MsgBox(string content, bool islookOrDo, Action<bool> resultAction, Action<RoomMessageBoxTipUI> onfinsh = null)
+    public static void MsgBox(string content, bool islookOrDo, Action<bool> resultAction, Action<RoomMessageBoxTipUI> onFinish = null)
     {
         // Reset before showing so that a box hidden by an earlier answer becomes visible again.
-        IsNeedAcitve = true;
+        IsNeedActive = true;
         GUIManager.Instance.ShowChildUI<RoomMessageBoxTipUI>("RoomMessageBoxTipUI", script =>
         {
             script.contentStr = content;
@@ -145,27 +145,27 @@ public class RoomMessageBoxTipUI : RoomTipUI
             // Text and buttons are set here because InitUI only applies visibility.
             script.SetUI();
 
-            if (onfinsh != null)
+            if (onFinish != null)
             {
-                onfinsh(script);
+                onFinish(script);
             }
         });
     }
     /// <summary>
     /// Sets no resultAcition, because a Prompt has no buttons to answer with.
     /// </summary>
-    public static void Prompt(string content,  Action<RoomMessageBoxTipUI> onfinsh = null)
+    public static void Prompt(string content,  Action<RoomMessageBoxTipUI> onFinish = null)
     {
-        IsNeedAcitve = true;
+        IsNeedActive = true;
         GUIManager.Instance.ShowChildUI<RoomMessageBoxTipUI>("RoomMessageBoxTipUI", script =>
         {
             script.contentStr = content;
             script.type = TipType.Prompt;
             script.SetUI();
 
-            if (onfinsh != null)
+            if (onFinish != null)
             {
-                onfinsh(script);
+                onFinish(script);
             }
         });
     }

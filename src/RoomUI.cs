@@ -1400,7 +1400,7 @@ public class RoomUI : UIBase
                         OnButtonClickEvent = (objs) =>
                         {
                             GameBackend.PlayerExecRequest(PlayerExecType.NvWuDuRen, objs);
-                            RoomMessageBoxTipUI.IsNeedAcitve = false;
+                            RoomMessageBoxTipUI.IsNeedActive = false;
                             SetCancelButton(false);
                         };
                     }
@@ -1911,7 +1911,7 @@ public class RoomUI : UIBase
         OnButtonClickEvent = (objs) =>
         {
             GameBackend.PlayerExecRequest(PlayerExecType.NvWuDuRen, objs);
-            RoomMessageBoxTipUI.IsNeedAcitve = false;
+            RoomMessageBoxTipUI.IsNeedActive = false;
             SetCancelButton(false);
 
         };
@@ -2366,7 +2366,7 @@ public class RoomUI : UIBase
             if (myJob == Job.SORCERESS)
             {
                 GameBackend.PlayerExecRequest(PlayerExecType.NvWuDuRen, -1);
-                RoomMessageBoxTipUI.IsNeedAcitve = false;
+                RoomMessageBoxTipUI.IsNeedActive = false;
                 SetCancelButton(false);
             }
         }
