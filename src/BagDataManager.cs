@@ -98,7 +98,7 @@ public class BagDataManager
         mBagData.Sort(new mBagPropData());
         if (RoomUIExtraTimer.isTime)
         {
-            RoomUIExtraTimer.Instance.IntUI();
+            RoomUIExtraTimer.Instance.InitUI();
         }
         BagRetsetData();
     }
@@ -126,7 +126,7 @@ public class BagDataManager
         mBagData.Sort(new mBagPropData());
         if (RoomUIExtraTimer.isTime)
         {
-            RoomUIExtraTimer.Instance.IntUI();
+            RoomUIExtraTimer.Instance.InitUI();
         }
          BagRetsetData(); 
     }

@@ -21,13 +21,13 @@ public class RoomUIExtraTimer : MonoBehaviour
         Ima_JiaShiKa = transform.Find("Ima_JiaShiKa");
         Text_CardCount = transform.Find("Ima_JiaShiKa/Text_CardCount");
         Ima_zuanshi = transform.Find("Image");
-        IntUI();
+        InitUI();
     }
 
     /// <summary>
     /// 初始化
     /// </summary>
-    public void IntUI()
+    public void InitUI()
     {
         // Stops at the first matching bag entry; the total count is summed separately in UpdateUI.
         foreach (var item in BagDataManager.Instance.mBagData)

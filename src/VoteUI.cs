@@ -45,11 +45,11 @@ public class VoteUI : RoomTipUI
         Btn_Abstained.SetActive(true);
         MessageBox.Prompt(L10N.Localize("请选择你认可的警长"), 3);
         // From here on, each tap the room reports sends a sheriff vote for the number it passes.
-        roomUI.OnButtonClickEvent = OnChoesPlayer;
+        roomUI.OnButtonClickEvent = OnChoosePlayer;
     }
-    public void OnChoesPlayer(int objs)
+    public void OnChoosePlayer(int uid)
     {
-        GameBackend.PlayerExecRequest(PlayerExecType.JingZhangTouPiao, objs);
+        GameBackend.PlayerExecRequest(PlayerExecType.JingZhangTouPiao, uid);
     }
 
     protected override void OnAddListener()
@@ -67,7 +67,7 @@ public class VoteUI : RoomTipUI
 
         Btn_Vote.GetOrAdd<Button>().onClick.RemoveListener(OnBtn_VoteClick);
         // A prompt that goes by its timer stops the room's taps from sending sheriff votes too.
-        if (roomUI.OnButtonClickEvent == (System.Action<int>)OnChoesPlayer)
+        if (roomUI.OnButtonClickEvent == (System.Action<int>)OnChoosePlayer)
         {
             roomUI.OnButtonClickEvent = null;
         }
