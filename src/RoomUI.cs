@@ -923,7 +923,7 @@ public class RoomUI : UIBase
                 ShowRecognizeWerewolf();
                 OnSpeak(uid, countdown);
             }
-            else if (type == SpeakType.DiscussIYan.GetHashCode())
+            else if (type == SpeakType.LiuYiYan.GetHashCode())
             {
                 AddMessage(string.Format(L10N.Localize("<color=#FEB300FF>{0}号</color>玩家留遗言"), uidAndSeatNumDic[uid].ToString()));
                 SetContentLabel(string.Format(L10N.Localize("<color=#FEB300FF>{0}号</color>玩家 请留遗言"), uidAndSeatNumDic[uid].ToString()));

@@ -4,6 +4,6 @@
 public enum SpeakType
 {
     ShangJingPkFaYan = 10,
-    DiscussIYan = 13,
+    LiuYiYan = 13,
     FangZhuPkFaYan = 16,
 }
