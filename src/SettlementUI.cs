@@ -74,10 +74,10 @@ public class SettlementUI : RoomTipUI
 
         Transform Comp_playerItem = transform.Find("Comp_playerItem");
 
-        Transform cson = transform.Find("werewolfCamp");
-        Transform cgood = transform.Find("goodPersonCamp");
-        Transform playerListson = cson.Find("Comp_playerList");
-        Transform playerListgood = cgood.Find("Comp_playerList");
+        Transform werewolfCamp = transform.Find("werewolfCamp");
+        Transform goodPersonCamp = transform.Find("goodPersonCamp");
+        Transform werewolfList = werewolfCamp.Find("Comp_playerList");
+        Transform goodPersonList = goodPersonCamp.Find("Comp_playerList");
 
         // A win value of 0 means the good camp won. Any other value is treated as a wolf win.
         if (endGameNotify.win == 0)
@@ -92,45 +92,45 @@ public class SettlementUI : RoomTipUI
         }
         for (int i = 0; i < endGameNotify.players.Count; i++)
         {
-            GamePlayer mplayer = endGameNotify.players[i];
+            GamePlayer gamePlayer = endGameNotify.players[i];
             GameObject player = null;
             // Rows are placed by outcome, not by role. Winners go under the winning camp's list
             // and everyone else under the other. For example, with win 0 the winPlayers go to
             // goodPersonCamp and the rest to werewolfCamp.
-            if (endGameNotify.winPlayers.Contains(mplayer.uid))
+            if (endGameNotify.winPlayers.Contains(gamePlayer.uid))
             {
                 if (endGameNotify.win == 0)
                 {
-                    player = StaticFuntion.CreatePrefab(Comp_playerItem.gameObject, playerListgood);
+                    player = StaticFuntion.CreatePrefab(Comp_playerItem.gameObject, goodPersonList);
                 }
                 else
                 {
-                    player = StaticFuntion.CreatePrefab(Comp_playerItem.gameObject, playerListson);
+                    player = StaticFuntion.CreatePrefab(Comp_playerItem.gameObject, werewolfList);
                 }
             }
             else
             {
                 if (endGameNotify.win == 0)
                 {
-                    player = StaticFuntion.CreatePrefab(Comp_playerItem.gameObject, playerListson);
+                    player = StaticFuntion.CreatePrefab(Comp_playerItem.gameObject, werewolfList);
                 }
                 else
                 {
-                    player = StaticFuntion.CreatePrefab(Comp_playerItem.gameObject, playerListgood);
+                    player = StaticFuntion.CreatePrefab(Comp_playerItem.gameObject, goodPersonList);
                 }
             }
 
             // The small job icon's sprite name is the job sprite name prefixed with "xiao".
-            roomUI.atlasCollection.ChangeSprite(player.transform.Find("Img_job").GetOrAdd<Image>(), "xiao" + GameData.Instance.GetJobSprite((Job)mplayer.job));
+            roomUI.atlasCollection.ChangeSprite(player.transform.Find("Img_job").GetOrAdd<Image>(), "xiao" + GameData.Instance.GetJobSprite((Job)gamePlayer.job));
             // If the uid has no seat entry, the row keeps the template's seat text.
-            if(roomUI.uidAndSeatNumDic.ContainsKey(mplayer.uid))
-                (player.transform.Find("Lbl_num")).SetText(string.Format("{0}", roomUI.uidAndSeatNumDic[mplayer.uid]));
+            if(roomUI.uidAndSeatNumDic.ContainsKey(gamePlayer.uid))
+                (player.transform.Find("Lbl_num")).SetText(string.Format("{0}", roomUI.uidAndSeatNumDic[gamePlayer.uid]));
 
             // Only players with known remote info get a name and avatar. Only they are added to
             // mItem, which is the list UID searches.
-            if (roomUI.remotePlayerInfoList.ContainsKey(mplayer.uid))
+            if (roomUI.remotePlayerInfoList.ContainsKey(gamePlayer.uid))
             {
-                RemotePlayerInfo playerInfo = roomUI.remotePlayerInfoList[mplayer.uid];
+                RemotePlayerInfo playerInfo = roomUI.remotePlayerInfoList[gamePlayer.uid];
                 mItem.Add(playerInfo);
                 (player.transform.Find("Lbl_Name")).SetText(playerInfo.name);
                 (player.transform.Find("Comp_ImgHeadPic/head")).GetOrAdd<HeadPicShow_C>().ShowHeadPic(playerInfo, null);
@@ -138,14 +138,14 @@ public class SettlementUI : RoomTipUI
 
             // A deadReason of 0 hides the badge. Any other value shows the sprite for that
             // DeadReason.
-            if (mplayer.deadReason == (int)DeadReason.Live)
+            if (gamePlayer.deadReason == (int)DeadReason.Live)
             {
                 player.transform.Find("Img_deadReason").SetActive(false);
             }
             else
             {
                 player.transform.Find("Img_deadReason").SetActive(true);
-                roomUI.atlasCollection.ChangeSprite(player.transform.Find("Img_deadReason/Img_deadReason").GetOrAdd<Image>(), GameData.Instance.GetDeadReasonSprite((DeadReason)mplayer.deadReason));
+                roomUI.atlasCollection.ChangeSprite(player.transform.Find("Img_deadReason/Img_deadReason").GetOrAdd<Image>(), GameData.Instance.GetDeadReasonSprite((DeadReason)gamePlayer.deadReason));
             }
             player.SetActive(true);
 
