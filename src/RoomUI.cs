@@ -18,7 +18,7 @@ public class RoomUI : UIBase
     private Transform itemPrefabRight;
     private Transform itemPrefabLeft;
     private Transform Tex_MasterNum;
-    private Transform Btn_settting;
+    private Transform Btn_setting;
     private Transform Comp_daytime;
     private Transform Comp_nightTime;
 
@@ -82,7 +82,7 @@ public class RoomUI : UIBase
 
     public bool isNoTime = false;
     public RoomInfo mRoomInfo;
-    bool isRedy = false;
+    bool isReady = false;
     bool isSit = false;
 
     private ChatSendUI chatSendUI;
@@ -150,11 +150,11 @@ public class RoomUI : UIBase
 
         atlasCollection = transform.GetOrAdd<AtlasCollection>();
 
-        Btn_settting = transform.Find("Setting");
+        Btn_setting = transform.Find("Setting");
 
         SettingUI = transform.Find("SettingUI");
         SettingUI.SetActive(false);
-        var messageHistory = transform.Find("MessageHistory").GetOrAdd<MessageHistory>();
+        transform.Find("MessageHistory").GetOrAdd<MessageHistory>();
 
         mode = GameMode.currentMode as RoomMode;
         isNoTime = false;
@@ -280,7 +280,7 @@ public class RoomUI : UIBase
         Btn_Abstained.GetOrAdd<uEventListener>().PointerClicked += OnBtn_AbstainedClick;
         Btn_EndSpeak.GetOrAdd<uEventListener>().PointerClicked += OnBtn_EndSpeakClick;
         Ima_gameCourse.GetOrAdd<uEventListener>().PointerClicked += OnIma_gameCourse;
-        Btn_settting.GetOrAdd<uEventListener>().PointerClicked += OnBtn_setttingClick;
+        Btn_setting.GetOrAdd<uEventListener>().PointerClicked += OnBtn_settingClick;
 
         GameBackend.getRoomInfoAnswerEvent += OnGetRoomInfoAnswerEvent;
         GameBackend.ExitAlgorithmNotifyAction += OnExitAlgorithmNotify;
@@ -397,7 +397,7 @@ public class RoomUI : UIBase
         Btn_tuiShui.GetOrAdd<uEventListener>().PointerClicked -= OnBtn_tuiShuiClick;
         Btn_Abstained.GetOrAdd<uEventListener>().PointerClicked -= OnBtn_AbstainedClick;
         Btn_EndSpeak.GetOrAdd<uEventListener>().PointerClicked -= OnBtn_EndSpeakClick;
-        Btn_settting.GetOrAdd<uEventListener>().PointerClicked -= OnBtn_setttingClick;
+        Btn_setting.GetOrAdd<uEventListener>().PointerClicked -= OnBtn_settingClick;
         GameBackend.getRoomInfoAnswerEvent -= OnGetRoomInfoAnswerEvent;
         GameBackend.ExitAlgorithmNotifyAction -= OnExitAlgorithmNotify;
         GameBackend.EnterAlgorithmNotifyAction -= OnEnterAlgorithmNotify;
@@ -689,7 +689,7 @@ public class RoomUI : UIBase
 
         if (obj.sitMap.Exists(info => info.key == obj.role.uid))
         {
-            SetPlyerInfo();
+            SetPlayerInfo();
 
         }
 
@@ -1060,11 +1060,11 @@ public class RoomUI : UIBase
             Btn_recognizeWerewolf.SetActive(false);
             AddMessage(string.Format(L10N.Localize("{0}号自爆"), uidAndSeatNumDic[obj.oper]));
 
-            List<RemotePlayerInfo> tempRemotePlayerInfoList = new List<RemotePlayerInfo>();
-            tempRemotePlayerInfoList.Add(remotePlayerInfoList[obj.oper]);
-            List<int> tempseatnum = new List<int>();
-            tempseatnum.Add(uidAndSeatNumDic[obj.oper]);
-            DeathInformationUI.ShowUI(tempRemotePlayerInfoList, tempseatnum);
+            List<RemotePlayerInfo> deadPlayers = new List<RemotePlayerInfo>();
+            deadPlayers.Add(remotePlayerInfoList[obj.oper]);
+            List<int> deadSeats = new List<int>();
+            deadSeats.Add(uidAndSeatNumDic[obj.oper]);
+            DeathInformationUI.ShowUI(deadPlayers, deadSeats);
 
             OnButtonClickEvent = null;
             GetPlayerInfoBox(obj.uid).SetDeathState(PlayerClickButton.DeathState.Dead.GetHashCode());
@@ -1367,21 +1367,21 @@ public class RoomUI : UIBase
                 {
                     int num = GetSeatNumByUid(objs);
                     playerClickButtonList[num].SetImageSelected(false);
-                    int tempobjs = objs;
+                    int upOrDown = objs;
                     // Only the upper neighbour maps to 0. Every other clicked seat, the lower
                     // neighbour included, sends 1.
                     if (num == numUp)
                     {
-                        tempobjs = 0;
+                        upOrDown = 0;
                     }
                     else
                     {
-                        tempobjs = 1;
+                        upOrDown = 1;
                     }
 
                     playerClickButtonList[numUp].CleanPolicUpandDown();
                     playerClickButtonList[numDown].CleanPolicUpandDown();
-                    GameBackend.PlayerExecRequest(PlayerExecType.PoliceDecisionTalk, tempobjs);
+                    GameBackend.PlayerExecRequest(PlayerExecType.PoliceDecisionTalk, upOrDown);
                 };
             }
         }
@@ -1509,8 +1509,8 @@ public class RoomUI : UIBase
         else if (obj.operProcess == OperProcessType.FangZhuJiNengShengXiao.GetHashCode()
             || obj.operProcess == OperProcessType.WanShangCaoZuoJiNengShengXiao.GetHashCode())
         {
-            List<RemotePlayerInfo> tempRemotePlayerInfoList = new List<RemotePlayerInfo>();
-            List<int> tempseatnum = new List<int>();
+            List<RemotePlayerInfo> deadPlayers = new List<RemotePlayerInfo>();
+            List<int> deadSeats = new List<int>();
 
             if (obj.data == null)
             {
@@ -1527,11 +1527,11 @@ public class RoomUI : UIBase
                 }
                 if (remotePlayerInfoList.ContainsKey(uid))
                 {
-                    tempRemotePlayerInfoList.Add(remotePlayerInfoList[uid]);
+                    deadPlayers.Add(remotePlayerInfoList[uid]);
                 }
                 if (uidAndSeatNumDic.ContainsKey(uid))
                 {
-                    tempseatnum.Add(uidAndSeatNumDic[uid]);
+                    deadSeats.Add(uidAndSeatNumDic[uid]);
                 }
             }
 
@@ -1541,7 +1541,7 @@ public class RoomUI : UIBase
                 // With no dead seat, a sound plays instead of the death panel; the night-result
                 // branch below delays it by 1 second. The death panel is shown only when no skill
                 // is pending (hasSkill 0).
-                if (tempseatnum.Count == 0)
+                if (deadSeats.Count == 0)
                 {
                     GameAudioPlayer.PlayChristmasSound();
                 }
@@ -1549,14 +1549,14 @@ public class RoomUI : UIBase
                 {
                     if (obj.data.hasSkill == 0)
                     {
-                        DeathInformationUI.ShowUI(tempRemotePlayerInfoList, tempseatnum);
+                        DeathInformationUI.ShowUI(deadPlayers, deadSeats);
                         GameAudioPlayer.PlayDeathSound();
                     }
                 }
             }
             else
             {
-                if (tempseatnum.Count == 0)
+                if (deadSeats.Count == 0)
                 {
                     StartCoroutine(PlayerSoundDelay(1f));
                 }
@@ -1564,7 +1564,7 @@ public class RoomUI : UIBase
                 {
                     if (obj.data.hasSkill == 0)
                     {
-                        DeathInformationUI.ShowUI(tempRemotePlayerInfoList, tempseatnum);
+                        DeathInformationUI.ShowUI(deadPlayers, deadSeats);
                         GameAudioPlayer.PlayDeathSound();
                     }
                 }
@@ -1574,13 +1574,13 @@ public class RoomUI : UIBase
 
             // Seats are joined with 、 and no trailing separator. For example, dead seats 3 and 8
             // give "3、8号死亡".
-            if (tempseatnum.Count > 0)
+            if (deadSeats.Count > 0)
             {
                 string numbers = string.Empty;
                 int index = 0;
-                foreach (var item in tempseatnum)
+                foreach (var item in deadSeats)
                 {
-                    if (index == tempseatnum.Count - 1)
+                    if (index == deadSeats.Count - 1)
                     {
                         numbers += item;
                     }
@@ -1763,7 +1763,7 @@ public class RoomUI : UIBase
         {
 
             AddMessageToNight = AddMessageNight;
-            AddMessage(AddMessageToNight.ToString());
+            AddMessage(AddMessageToNight);
         }
     }
     /// <summary>
@@ -2238,9 +2238,9 @@ public class RoomUI : UIBase
 
     void SetReadyButton(bool ready)
     {
-        // Being ready swaps the ready or start button for the cancel button. isRedy mirrors the
+        // Being ready swaps the ready or start button for the cancel button. isReady mirrors the
         // last state set.
-        isRedy = ready;
+        isReady = ready;
         SetReadyBtn(!ready);
         Btn_cancelReady.SetActive(ready);
     }
@@ -2265,7 +2265,7 @@ public class RoomUI : UIBase
 
     private void UpdateSitMap(List<IntIntME> sitMap, int operUid)
     {
-        SetPlyerInfo();
+        SetPlayerInfo();
     }
 
     void UpdateButton(ProcessData data)
@@ -2460,7 +2460,7 @@ public class RoomUI : UIBase
     public void InitData(RoomInfo _roomInfo)
     {
         mRoomInfo = _roomInfo;
-        Btn_settting.SetActive(true);
+        Btn_setting.SetActive(true);
         Tex_MasterNum.SetActive(true);
         Tex_MasterNum.SetText("房间号：" + mRoomInfo.baseInfo.roomId.ToString());
         SetUidAndSeatNumDic(mRoomInfo.sitMap);
@@ -2509,7 +2509,7 @@ public class RoomUI : UIBase
     void UpdateUI()
     {
         CreatePlayerUI();
-        SetPlyerInfo();
+        SetPlayerInfo();
     }
 
     void SetSitButton()
@@ -2564,7 +2564,7 @@ public class RoomUI : UIBase
         }
     }
 
-    void SetPlyerInfo()
+    void SetPlayerInfo()
     {
         foreach (var item in mRoomInfo.sitMap)
         {
@@ -2583,7 +2583,7 @@ public class RoomUI : UIBase
             }
         }
 
-        UpdateIDscard();
+        UpdateIDCards();
     }
     PlayerClickButton GetPlayerInfoBox(int uid)
     {
@@ -2678,7 +2678,7 @@ public class RoomUI : UIBase
         }
     }
 
-    private void OnBtn_setttingClick(PointerEventData obj)
+    private void OnBtn_settingClick(PointerEventData obj)
     {
         SettingUI.SetActive(true);
     }
@@ -2692,7 +2692,7 @@ public class RoomUI : UIBase
     {
         CALVADOR.GUIManager.Instance.LoadUI<RoomUI>("RoomUI");
     }
-    void UpdateIDscard()
+    void UpdateIDCards()
     {
         // A uid of -1 marks an empty seat, which gets no name and sex -1. A seated uid without a
         // profile keeps what was shown.
