@@ -27,7 +27,7 @@ public class QiangShenFenItem : MonoBehaviour {
     /// This item's position among the shown cards, sent as the SelectJob argument. It is -1 if the
     /// item is not found.
     /// </summary>
-    private int mJob; 
+    private int mPosition; 
 
     Transform Ima_StatusWin;
     Transform Ima_StatusLose;
@@ -58,16 +58,16 @@ public class QiangShenFenItem : MonoBehaviour {
         // JobProp.
         Ima_RobJobProp = transform.Find("Ima_RobJobProp");
         Text_PropCount = Ima_RobJobProp.Find("Text_PropCount");
-        transform.GetOrAdd<uEventListener>().PointerClicked += Onclick;
+        transform.GetOrAdd<uEventListener>().PointerClicked += OnClick;
 
         // The prop icon atlas comes from the parent, so the item must already be parented when
         // Awake runs.
         PropRobJob = transform.parent.GetOrAdd<AtlasCollection>();
     }
 
-    public void OnIDCard(int _IdNum, string _IdName, int _cost, int _job) {
+    public void OnIDCard(int _IdNum, string _IdName, int _cost, int _position) {
 
-        mJob = _job;
+        mPosition = _position;
         JobName = _IdName;
 
         gameObject.SetActive(true);
@@ -128,15 +128,15 @@ public class QiangShenFenItem : MonoBehaviour {
     /// 刷新抢身份卡道具
     /// </summary>
     public void RobJobProp() {
-        // A prop matches when its config item's name equals the job name plus the suffix in _c.
+        // A prop matches when its config item's name equals the job name plus the suffix in propName.
         // The first match in the bag wins.
-        string _c = this.JobName + "抢身份卡";
+        string propName = this.JobName + "抢身份卡";
 
         Prop_data data = null;
         protocol.v2.PackageItemChangeData CardData = null;
         foreach (var item in BagDataManager.Instance.mBagData) {
             var d = BagDataManager.Instance.findConfigItemById(item.configItemId);
-            if(d.name.Equals(_c))
+            if(d.name.Equals(propName))
             {
                 CardData = item;
                 data = d;
@@ -174,26 +174,26 @@ public class QiangShenFenItem : MonoBehaviour {
     /// 抢身份
     /// </summary>
     /// <param name="obj"></param>
-    private void Onclick(UnityEngine.EventSystems.PointerEventData obj) {
+    private void OnClick(UnityEngine.EventSystems.PointerEventData obj) {
         Debug.Log(JobName);
-        Debug.Log(mJob);
-        // Sends the item's position (mJob), not the index field from the job card.
-        GameBackend.PlayerExecRequest(PlayerExecType.SelectJob, mJob);
+        Debug.Log(mPosition);
+        // Sends the item's position (mPosition), not the index field from the job card.
+        GameBackend.PlayerExecRequest(PlayerExecType.SelectJob, mPosition);
 
     }
 
     /// <summary>
     /// 身份是否被抢
     /// </summary>
-    /// <param name="_bool"></param>
-    public void OnRobJob(bool _bool) {
+    /// <param name="won"></param>
+    public void OnRobJob(bool won) {
         Debug.Log(JobName);
 
         // Win and bright show when self is true; lose and dark show otherwise.
-        Ima_StatusLose.SetActive(!_bool);
-        Ima_StatusWin.SetActive(_bool);
-        Ima_CardBright.SetActive(_bool);
-        Ima_CardDark.SetActive(!_bool);
+        Ima_StatusLose.SetActive(!won);
+        Ima_StatusWin.SetActive(won);
+        Ima_CardBright.SetActive(won);
+        Ima_CardDark.SetActive(!won);
 
         // Owned cards are recounted only when some were held, so the shown count matches the bag
         // after the result.
@@ -278,7 +278,7 @@ public class QiangShenFenUI : UIBase {
                 break;
             }
 
-            OnCreatIdCard(i);
+            OnCreateIdCard(i);
         }
     }
 
@@ -286,7 +286,7 @@ public class QiangShenFenUI : UIBase {
     /// 创建抢身份组件
     /// </summary>
     /// <param name="_CardNum"></param>
-    private void OnCreatIdCard(int _CardNum) {
+    private void OnCreateIdCard(int _CardNum) {
 
         Transform m_card = null;
 
@@ -299,25 +299,25 @@ public class QiangShenFenUI : UIBase {
         {
             m_card=Comp_QiangShenFen.GetChild(_CardNum);
         }
-        // Added before OnCreatCard, which looks this transform up in mIdCard to find its position.
+        // Added before OnCreateCard, which looks this transform up in mIdCard to find its position.
         mIdCard.Add(m_card);
 
-        OnCreatCard(m_card,_CardNum);
+        OnCreateCard(m_card,_CardNum);
     }
 
     /// <summary>
     /// 创建所有身份卡
     /// </summary>
-    private void OnCreatCard(Transform _tran,int _CardNum) {
+    private void OnCreateCard(Transform _tran,int _CardNum) {
 
         int IdNum = mInitRobJobNotify.jobCards[_CardNum].index;
         // The display name comes from the Job enum description, and it drives both the sprite and
         // the prop lookup.
         string IdName = EnumExtension.GetDescription((Job)(mInitRobJobNotify.jobCards[_CardNum].job));
         QiangShenFenItem m_Qian= _tran.GetOrAdd<QiangShenFenItem>();
-        int _job = -1;
+        int _position = -1;
 
-        // _job ends as _tran's position in mIdCard among the first four. Because InitUI adds cards
+        // _position ends as _tran's position in mIdCard among the first four. Because InitUI adds cards
         // in order, it equals _CardNum.
         for (int i = 0; i < mIdCard.Count; i++)
         {
@@ -327,10 +327,10 @@ public class QiangShenFenUI : UIBase {
             }
             if (_tran==mIdCard[i])
             {
-                _job = i;
+                _position = i;
             }
         }
-        m_Qian.OnIDCard(IdNum, IdName, mInitRobJobNotify.jobCards[_CardNum].cost,_job);
+        m_Qian.OnIDCard(IdNum, IdName, mInitRobJobNotify.jobCards[_CardNum].cost,_position);
     }
 
     public void OnClose() {
