@@ -21,13 +21,13 @@ public class ThiefSelectJobUI : UIBase
         Img_job2 = transform.Find("Img_job2");
     }
 
-    public void SetData(string objs, RoomUI roomUI)
+    public void SetData(string jobs, RoomUI roomUI)
     {
         // Expects at least two comma-separated integers that are Job values. Fewer parts throw
         // IndexOutOfRangeException and non-numeric parts throw FormatException.
-        string[] s = objs.Split(',');
-        firstJob = int.Parse(s[0]);
-        secondJob = int.Parse(s[1]);
+        string[] parts = jobs.Split(',');
+        firstJob = int.Parse(parts[0]);
+        secondJob = int.Parse(parts[1]);
         roomUI.atlasCollection.ChangeSprite(Img_job1.GetComponent<Image>(), GameData.Instance.GetJobSprite((Job)firstJob));
         roomUI.atlasCollection.ChangeSprite(Img_job2.GetComponent<Image>(), GameData.Instance.GetJobSprite((Job)secondJob));
     }
