@@ -256,10 +256,10 @@ public class RoomUI : UIBase
         }
     }
 
-    private void OnTouXianglistView(float _LeftlistView, float _RightlistView)
+    private void OnTouXianglistView(float _leftSpacing, float _rightSpacing)
     {
-        Comp_gridLeft.GetOrAdd<UnityEngine.UI.GridLayoutGroup>().spacing = new Vector2(26, _LeftlistView);
-        Comp_gridRight.GetOrAdd<UnityEngine.UI.GridLayoutGroup>().spacing = new Vector2(26, _RightlistView);
+        Comp_gridLeft.GetOrAdd<UnityEngine.UI.GridLayoutGroup>().spacing = new Vector2(26, _leftSpacing);
+        Comp_gridRight.GetOrAdd<UnityEngine.UI.GridLayoutGroup>().spacing = new Vector2(26, _rightSpacing);
     }
 
     protected override void OnAddListener()
@@ -597,7 +597,7 @@ public class RoomUI : UIBase
     {
         // Ends one player's turn. For the local player it also drops the mic, speech controls and
         // extra-time card. currentSpeakUid returns to 0.
-        var _playerBox = OnStartSpeak(uid);
+        var _playerBox = FindPlayerBox(uid);
         _playerBox.OnEndSpeak();
 
         if (DataPool.Instance.IsSelf(uid))
@@ -730,7 +730,6 @@ public class RoomUI : UIBase
     {
         Btn_GiveUpElection.SetActive(false);
         Btn_Campaign.SetActive(false);
-        System.Text.StringBuilder builder = new System.Text.StringBuilder();
         List<int> list = new List<int>();
         mShangJingNumbers.Clear();
         for (int i = 0; i < obj.standList.Count; i++)
@@ -863,7 +862,7 @@ public class RoomUI : UIBase
         ClearCheriffSelectFlag();
     }
 
-    PlayerClickButton OnStartSpeak(int _uid)
+    PlayerClickButton FindPlayerBox(int _uid)
     {
         foreach (var item in playerClickButtonList)
         {
@@ -878,7 +877,7 @@ public class RoomUI : UIBase
     private void OnSpeak(int _uid, int _countdown)
     {
 
-        PlayerClickButton _playerBox = OnStartSpeak(_uid);
+        PlayerClickButton _playerBox = FindPlayerBox(_uid);
 
         if (_playerBox != null)
         {
