@@ -2520,7 +2520,7 @@ public class RoomUI : UIBase
             // A units digit of 1 marks the player as ready. For example, 71 is seat 7, ready, and
             // 120 is seat 12, not ready. isSit records whether the local uid appears in sitMap at
             // all, and an unseated player always shows as not ready.
-            SetReadyButton(sitMap.value % 10 == 1 ? true : false);
+            SetReadyButton(sitMap.value % 10 == 1);
         }
         else
         {

@@ -22,7 +22,7 @@ public class VoiceItem : MonoBehaviour
         chatPanel = _chatPanel;
 
         //trumpet
-        item.Find("Img_laba").SetActive(chatInfo.chatExpand.chatChannel == ChatChannel.WorldTrumpet ? true : false);
+        item.Find("Img_laba").SetActive(chatInfo.chatExpand.chatChannel == ChatChannel.WorldTrumpet);
 
         Transform voiceBtn = item.Find("chatItemVoice");
         voiceBtn.SetActive(true);
