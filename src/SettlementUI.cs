@@ -19,7 +19,7 @@ public class SettlementUI : RoomTipUI
 
 
     RoomUI roomUI;
-    List<RemotePlayerInfo> mItem = new List<RemotePlayerInfo>();
+    List<RemotePlayerInfo> mPlayerInfos = new List<RemotePlayerInfo>();
 
     void Awake()
     {
@@ -127,11 +127,11 @@ public class SettlementUI : RoomTipUI
                 (player.transform.Find("Lbl_num")).SetText(string.Format("{0}", roomUI.uidAndSeatNumDic[gamePlayer.uid]));
 
             // Only players with known remote info get a name and avatar. Only they are added to
-            // mItem, which is the list UID searches.
+            // mPlayerInfos, which is the list UID searches.
             if (roomUI.remotePlayerInfoList.ContainsKey(gamePlayer.uid))
             {
                 RemotePlayerInfo playerInfo = roomUI.remotePlayerInfoList[gamePlayer.uid];
-                mItem.Add(playerInfo);
+                mPlayerInfos.Add(playerInfo);
                 (player.transform.Find("Lbl_Name")).SetText(playerInfo.name);
                 (player.transform.Find("Comp_ImgHeadPic/head")).GetOrAdd<HeadPicShow_C>().ShowHeadPic(playerInfo, null);
             }
@@ -181,18 +181,18 @@ public class SettlementUI : RoomTipUI
     }
 
     /// <summary>
-    /// Maps a clicked button to a uid through its row's Lbl_Name text. The first mItem entry with
+    /// Maps a clicked button to a uid through its row's Lbl_Name text. The first mPlayerInfos entry with
     /// that name wins, and -1 is returned when none match.
     /// </summary>
     int UID(GameObject _obj)
     {
         string name = _obj.transform.parent.Find("Lbl_Name").GetComponent<Text>().text;
 
-        for (int i = 0; i < mItem.Count; i++)
+        for (int i = 0; i < mPlayerInfos.Count; i++)
         {
-            if (mItem[i].name == name)
+            if (mPlayerInfos[i].name == name)
             {
-                return mItem[i].uid;
+                return mPlayerInfos[i].uid;
             }
         }
         return -1;
