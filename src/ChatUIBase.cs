@@ -9,7 +9,7 @@ using DG.Tweening;
 public class ChatImageClickInfo
 {
     public ChatImageType chatImageType;
-    public object parament;
+    public object parameter;
 }
 
 public class ChatUIBase : UIBase
@@ -168,8 +168,7 @@ public class ChatUIBase : UIBase
     {
         get
         {
-            int id = -1;
-            return id;
+            return -1;
         }
     }
 

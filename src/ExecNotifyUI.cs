@@ -27,7 +27,7 @@ public class ExecNotifyUI : RoomTipUI
     /// </summary>
     private PlayerExecType type;
     private int number;
-    private float destoryTime = 3f;
+    private float destroyTime = 3f;
     private protocol.v2.PlayerExecNotify notify;
     private Transform exeImage;
     private AtlasCollection atlas;
@@ -40,7 +40,7 @@ public class ExecNotifyUI : RoomTipUI
         exeImage = transform.Find("Image/ExeImage");
         atlas=transform.GetOrAdd<AtlasCollection>();
         // Same lifetime rule as ExecAnswerUI: the panel is destroyed 3 seconds after Awake.
-        Object.Destroy(gameObject, destoryTime);
+        Object.Destroy(gameObject, destroyTime);
     }
 
     protected override void InitUI()
@@ -53,14 +53,13 @@ public class ExecNotifyUI : RoomTipUI
 		}
         // number is the shooter's seat. notify.uid is the player taken away, and that uid must be
         // a key in room.uidAndSeatNumDic or the lookup throws.
-        if(notify.type == 12)//开枪带人
+        if(notify.type == (int)PlayerExecType.LieRenDaiRen)//开枪带人
         {
             exeImage.SetActive(false);
             title.SetText(L10N.Localize("发动技能"));
-            string t = string.Format(L10N.Localize("{0}号玩家开枪带走{1}号"),number,room.uidAndSeatNumDic[notify.uid]);
-            text.SetText(t);
+            text.SetText(string.Format(L10N.Localize("{0}号玩家开枪带走{1}号"),number,room.uidAndSeatNumDic[notify.uid]));
         }
-        else if(notify.type == 15)//投票警长
+        else if(notify.type == (int)PlayerExecType.DangXuanJingZhang)//投票警长
         {
             GameAudioPlayer.PlayGetPolice();
             title.SetText(L10N.Localize("委任状"));
@@ -73,19 +72,17 @@ public class ExecNotifyUI : RoomTipUI
                 // on.
                 DataPool.Instance.CheriffUID = notify.uid;
                 transform.Find("Image/Polic").SetActive(true);
-                string t = string.Format(L10N.Localize("{0}号玩家被任命为警长"),number);
-                text.SetText(t);
+                text.SetText(string.Format(L10N.Localize("{0}号玩家被任命为警长"),number));
             }
             else
             {
                 exeImage.SetActive(true);
                 DataPool.Instance.CheriffUID = 0;
                 atlas.ChangeSprite(exeImage.GetOrAdd<Image>(),"jinghui");
-                string t = L10N.Localize("无人当选警长");
-                text.SetText(t);
+                text.SetText(L10N.Localize("无人当选警长"));
             }
         }
-        else if(notify.type == 11)//撕掉警徽,移交警徽
+        else if(notify.type == (int)PlayerExecType.YiJiaoJingHui)//撕掉警徽,移交警徽
         {
             // A nonzero uid means the badge was handed to that player. 0 means the badge was torn
             // and no sheriff remains.
@@ -95,8 +92,7 @@ public class ExecNotifyUI : RoomTipUI
                 exeImage.SetActive(false);
                 DataPool.Instance.CheriffUID = notify.uid;
                 transform.Find("Image/Polic").SetActive(true);
-                string t = string.Format(L10N.Localize("{0}号玩家被任命为警长"),number);
-                text.SetText(t);
+                text.SetText(string.Format(L10N.Localize("{0}号玩家被任命为警长"),number));
             }
             else
             {
@@ -104,16 +100,14 @@ public class ExecNotifyUI : RoomTipUI
                  exeImage.SetActive(true);
                 DataPool.Instance.CheriffUID = 0;
                  atlas.ChangeSprite(exeImage.GetOrAdd<Image>(),"jinghui");
-                string t = L10N.Localize("警徽已经撕毁\n无人当选警长");
-                text.SetText(t);
+                text.SetText(L10N.Localize("警徽已经撕毁\n无人当选警长"));
             }
         }
-        else if(notify.type == 16)//翻牌白痴
+        else if(notify.type == (int)PlayerExecType.BaiChiShenFenXianShi)//翻牌白痴
         {
             exeImage.SetActive(false);
             title.SetText(L10N.Localize("发动技能"));
-            string t = string.Format(L10N.Localize("{0}号白痴被翻牌"),number);
-            text.SetText(t);
+            text.SetText(string.Format(L10N.Localize("{0}号白痴被翻牌"),number));
         }
     }
 
