@@ -17,19 +17,19 @@ public class CameraClamp : MonoBehaviour
         gameObject.transform.position = pos;
     }
 
-    public void Clamp(Vector3 pos,out Vector3 tagertPos)
+    public void Clamp(Vector3 pos,out Vector3 targetPos)
     {
-        tagertPos = Vector3.zero;
+        targetPos = Vector3.zero;
 
-        tagertPos.x = pos.x;
-        tagertPos.y = pos.y;
-        tagertPos.z = pos.z;
+        targetPos.x = pos.x;
+        targetPos.y = pos.y;
+        targetPos.z = pos.z;
 
         // Only X and Z are limited, and Y passes through unchanged. Assumes MinX ≤ MaxX and MinZ ≤
         // MaxZ.
-        if (tagertPos.x > MaxX) tagertPos.x = MaxX;
-        else if (tagertPos.x < MinX) tagertPos.x = MinX;
-        if (tagertPos.z > MaxZ) tagertPos.z = MaxZ; 
-        else if (tagertPos.z < MinZ) tagertPos.z = MinZ;
+        if (targetPos.x > MaxX) targetPos.x = MaxX;
+        else if (targetPos.x < MinX) targetPos.x = MinX;
+        if (targetPos.z > MaxZ) targetPos.z = MaxZ; 
+        else if (targetPos.z < MinZ) targetPos.z = MinZ;
     }
 }
