@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class UIClickPlaySound : MonoBehaviour
 {
-    private string defaultSoundClipPaht = "Sounds/Audio/UI/ClickBackButton";
+    private string defaultSoundClipPath = "Sounds/Audio/UI/ClickBackButton";
     [HideInInspector]
     public string SoundClipPath;
     public AudioType type;
@@ -27,7 +27,7 @@ public class UIClickPlaySound : MonoBehaviour
             ue.PointerClicked += UEventPlaySound;
         }
     }
-    void UEventPlaySound(UnityEngine.EventSystems.PointerEventData pdata)
+    void UEventPlaySound(UnityEngine.EventSystems.PointerEventData eventData)
     {
         // The setting is checked here and again inside PlaySound.
         if (AudioManager.CanPlay(type))
@@ -47,7 +47,7 @@ public class UIClickPlaySound : MonoBehaviour
             else
             {
                 // An empty SoundClipPath falls back to the default click.
-                AudioManager.Play(defaultSoundClipPaht, true);
+                AudioManager.Play(defaultSoundClipPath, true);
             }
         }
     }
