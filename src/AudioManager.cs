@@ -13,7 +13,7 @@ public class AudioManager : MonoBehaviour {
     /// <summary>
     /// 统一控制音量大小
     /// </summary>
-    public static float mAdioVolume = 0.6f;
+    public static float mAudioVolume = 0.6f;
 
     // Use this for initialization
     private void Awake () {
@@ -55,7 +55,7 @@ public class AudioManager : MonoBehaviour {
         // A global volume of exactly zero skips playback and returns null, so callers must check
         // the result. The player object is parented to the emitter, so destroying the emitter
         // early cuts the sound off.
-        if (mAdioVolume == 0)
+        if (mAudioVolume == 0)
         {
             return null;
         }
@@ -89,7 +89,7 @@ public class AudioManager : MonoBehaviour {
     public void Play(AudioClip clip, bool delay = false)
     {
         // At zero global volume nothing is created.
-        if (mAdioVolume == 0)
+        if (mAudioVolume == 0)
         {
             return;
         }
@@ -100,7 +100,7 @@ public class AudioManager : MonoBehaviour {
         //设置音源 去播放 这个指定的音频剪辑 
         source.clip = clip;
         //设置音量
-        source.volume = mAdioVolume;
+        source.volume = mAudioVolume;
         //设置源为2D音
         source.spatialBlend = 0;
         //播放音频
@@ -136,7 +136,7 @@ public class AudioManager : MonoBehaviour {
     {
         // Returns null at zero global volume. The returned object destroys itself after the clip
         // length, so a held reference later compares equal to null.
-        if (mAdioVolume == 0)
+        if (mAudioVolume == 0)
         {
             return null;
         }
@@ -147,7 +147,7 @@ public class AudioManager : MonoBehaviour {
         //设置音源 去播放 这个指定的音频剪辑 
         source.clip = clip;
         //设置音量
-        source.volume = mAdioVolume;
+        source.volume = mAudioVolume;
         //设置源为2D音
         source.spatialBlend = 0;
         //播放音频
@@ -159,7 +159,7 @@ public class AudioManager : MonoBehaviour {
     public AudioSource Play(AudioClip clip, Vector3 point)
     {
         // Uses the global volume as the volume argument.
-        return Play(clip, point, mAdioVolume, 1f);
+        return Play(clip, point, mAudioVolume, 1f);
     }
     public AudioSource Play(AudioClip clip, Vector3 point, float volume)
     {
@@ -175,7 +175,7 @@ public class AudioManager : MonoBehaviour {
     /// <returns></returns>
     public AudioSource Play(AudioClip clip, Vector3 point, float volume, float pitch)
     {
-        if (mAdioVolume == 0)
+        if (mAudioVolume == 0)
         {
             return null;
         }
@@ -246,7 +246,7 @@ public class AudioManager : MonoBehaviour {
         //设置音源 去播放 这个指定的音频剪辑 
         source.clip = clip;
         //设置音量
-        source.volume = mAdioVolume;
+        source.volume = mAudioVolume;
         //播放音频
         source.Play();      
         return go;
