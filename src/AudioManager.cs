@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class AudioManager : MonoBehaviour {
     /// <summary>
-    /// Lazily created single instance. GetIntance creates it on first use and returns the same one
+    /// Lazily created single instance. GetInstance creates it on first use and returns the same one
     /// afterwards.
     /// </summary>
     private static AudioManager mThis;
@@ -22,7 +22,7 @@ public class AudioManager : MonoBehaviour {
     /// The holder object is not kept across scene loads. Once a load destroys it, Unity's null
     /// check reports it as null and a new holder is made on the next call.
     /// </summary>
-    public static AudioManager GetIntance()
+    public static AudioManager GetInstance()
     {
         if (mThis == null)
         {
@@ -277,7 +277,7 @@ public class AudioManager : MonoBehaviour {
 
         AudioClip clip = Resources.Load<AudioClip>(audioUrl);
         if (clip)
-            GetIntance().Play(clip, Vector3.zero);
+            GetInstance().Play(clip, Vector3.zero);
     }
 
     public static void Play(string audioUrl,bool delay) {
@@ -288,7 +288,7 @@ public class AudioManager : MonoBehaviour {
         AudioClip clip = Resources.Load<AudioClip>(audioUrl);
         if(clip) {
             // Passes the delay flag on, so the player object lingers one extra second.
-            GetIntance().Play(clip, delay);
+            GetInstance().Play(clip, delay);
         }
     }
 

@@ -284,7 +284,7 @@ public class GameAudioPlayer
             // once.
             if (AudioManager.CanPlayGameAudio())
             {
-                AudioManager.GetIntance().Play(clips[0], true);
+                AudioManager.GetInstance().Play(clips[0], true);
             }
             else
             {
