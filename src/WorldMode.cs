@@ -111,9 +111,9 @@ public class WorldMode : GameMode
         // Reconnects to the stored game server and logs into the world again only if the connect
         // succeeds.
         GameBackend.networkLayer.Close();
-        GameBackend.networkLayer.Connect(DataPool.Instance.GameServerInfo.serverIP, DataPool.Instance.GameServerInfo.serverPort, (bool succuss)=>
+        GameBackend.networkLayer.Connect(DataPool.Instance.GameServerInfo.serverIP, DataPool.Instance.GameServerInfo.serverPort, (bool success)=>
         {
-            if (succuss)
+            if (success)
                 GameBackend.RequestLoginWorld();
         });
     }
