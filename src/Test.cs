@@ -125,9 +125,9 @@ public class Test : MonoBehaviour {
         Comp_daytime.SetAsLastSibling();
     }
     float lastTime;
-    float curtTime;
+    float curTime;
     void OnWillRenderObject()
     {
-        curtTime = Time.time;
+        curTime = Time.time;
     }
 }
