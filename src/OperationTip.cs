@@ -15,7 +15,7 @@ public class OperationTip : MonoBehaviour
     /// Values are compared with the notify's operProcess. None matches any notify.
     /// </summary>
     private List<OperProcessType> disableConditions = new List<OperProcessType>();
-    private List<OperProcessType> enaleConditions = new List<OperProcessType>();
+    private List<OperProcessType> enableConditions = new List<OperProcessType>();
     private Func<bool> DisableReturn;
     private Func<bool> EnableReturn;
 
@@ -36,12 +36,12 @@ public class OperationTip : MonoBehaviour
     {
         get
         {
-            return enaleConditions;
+            return enableConditions;
         }
 
         set
         {
-            enaleConditions = value;
+            enableConditions = value;
         }
     }
 
@@ -89,7 +89,7 @@ public class OperationTip : MonoBehaviour
             // must not be null while the list has entries.
             foreach (var item in DisableConditions)
             {
-                if (IsTestConditonDisable(item, obj))
+                if (IsTestConditionDisable(item, obj))
                 {
                     break;
                 }
@@ -137,7 +137,7 @@ public class OperationTip : MonoBehaviour
         return false;
     }
 
-    private bool IsTestConditonDisable(OperProcessType disableCondition, protocol.v2.ExecGameNotify obj)
+    private bool IsTestConditionDisable(OperProcessType disableCondition, protocol.v2.ExecGameNotify obj)
     {
         if (disableCondition == OperProcessType.None || obj.data.operProcess == (int)disableCondition)
         {
