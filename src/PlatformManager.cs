@@ -18,7 +18,7 @@ public class PlatformManager
 
     public static MultiPlatformType type = MultiPlatformType.None;
 
-    public static Dictionary<string, bool> patformInits = new Dictionary<string, bool>();
+    public static Dictionary<string, bool> platformInits = new Dictionary<string, bool>();
 
     public static void SetPlatform(CALVADOR.IPlatform platform)
     {
@@ -29,14 +29,14 @@ public class PlatformManager
     /// <summary>
     /// An unseen platform name is recorded as not initialised before the lookup.
     /// </summary>
-    public static bool IsPlaformInit(string platformName)
+    public static bool IsPlatformInit(string platformName)
     {
-        if (!patformInits.ContainsKey(platformName))
+        if (!platformInits.ContainsKey(platformName))
         {
-            patformInits[platformName] = false;
+            platformInits[platformName] = false;
         }
 
-        return patformInits[platformName];
+        return platformInits[platformName];
     }
 
     /// <summary>

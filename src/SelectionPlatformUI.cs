@@ -54,7 +54,7 @@ public class SelectionPlatformUI : UIBase
         PlatformManager.SetPlatformByName();
         PlatformManager.Current.Init(delegate(bool result)
         {
-            PlatformManager.patformInits[PlatformManager.PlatformName] = result;
+            PlatformManager.platformInits[PlatformManager.PlatformName] = result;
             if (result)
             {
                 ((LogonMode)GameMode.currentMode).ReAuthenticate();
