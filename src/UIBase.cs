@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class UIBase : MonoBehaviour
 {
-    public virtual UIType GetUIType { get { return UIType.NORMAl; } }
+    public virtual UIType GetUIType { get { return UIType.NORMAL; } }
 
     protected void Start()
     {

@@ -1,8 +1,8 @@
 /// <summary>
-/// The values are implicit: NORMAl is 0 and the default, TOP is 1.
+/// The values are implicit: NORMAL is 0 and the default, TOP is 1.
 /// </summary>
 public enum UIType
 {
-    NORMAl,
+    NORMAL,
     TOP
 }
