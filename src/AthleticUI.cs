@@ -51,7 +51,7 @@ public class AthleticUI : UIBase
             tran.Find("Text").SetText(_introduction.Content);
             tran.Find("Title/Text_Name").SetText(_introduction.CardName);
             tran.SetParent(cotent);
-            tran.Rest();
+            tran.Reset();
             
         }
 

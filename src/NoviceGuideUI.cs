@@ -74,7 +74,7 @@ public class NoviceGuideUI : UIBase
             tran.Find("Text").SetText(_introduction.Content);
             tran.Find("Title/Text_Name").SetText(_introduction.CardName);
             tran.SetParent(cotent);
-            tran.Rest();
+            tran.Reset();
 
         }
         base.InitUI();

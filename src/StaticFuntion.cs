@@ -16,7 +16,7 @@ public static class StaticFuntion
     public static GameObject CreatePrefabSetZero(GameObject template, Transform parent)
     {
         GameObject go = CreatePrefab(template, parent);
-        go.transform.Rest();
+        go.transform.Reset();
         return go;
     }
 }

@@ -53,7 +53,7 @@ public static class TransformExtension
     /// <summary>
     /// Resets the local position and scale, e.g. after SetParent.
     /// </summary>
-    public static void Rest(this Transform t)
+    public static void Reset(this Transform t)
     {
         t.localPosition = Vector3.zero;
         t.localScale = Vector3.one;
