@@ -101,7 +101,7 @@ public class LogonMode : GameMode
     {
         LoginByPlatformUI.ShowUI(false);
 
-        PlatformManager.Current.Logout(delegate(bool isSucess)
+        PlatformManager.Current.Logout(delegate(bool isSuccess)
         {
         });
 
@@ -224,17 +224,17 @@ public class LogonMode : GameMode
 
     #endregion
     #region 连接具体world服务器
-    public void OnConnectWorldServer(protocol.v2.ServerInfo severInfo)
+    public void OnConnectWorldServer(protocol.v2.ServerInfo serverInfo)
     {
         NetworkLayer.Instance.networkErrorCallback = delegate (string err) { };
         NetworkLayer.Instance.Close();
         // The reconnect handler is installed only after a successful connect. A failed connect
         // keeps the no-op handler, so nothing retries.
-        NetworkLayer.Instance.Connect(severInfo.serverIP, severInfo.serverPort, (bool result) => {
+        NetworkLayer.Instance.Connect(serverInfo.serverIP, serverInfo.serverPort, (bool result) => {
             if (result)
             {
-                NetworkLayer.Instance.networkErrorCallback = delegate (string erro) {
-                    OnNeedReconnect(erro);
+                NetworkLayer.Instance.networkErrorCallback = delegate (string error) {
+                    OnNeedReconnect(error);
                 };
                 GameBackend.RequestLoginWorld();
             }
@@ -250,8 +250,8 @@ public class LogonMode : GameMode
         {
             LoadingIndicator.Hide(false);
             NetworkLayer.Instance.Close();
-            NetworkLayer.Instance.networkErrorCallback = delegate (string erro) {
-                OnNeedReconnect(erro);
+            NetworkLayer.Instance.networkErrorCallback = delegate (string error) {
+                OnNeedReconnect(error);
             };
             NetworkLayer.Instance.Close();
             NetworkLayer.Instance.Reconnect((bool success) =>
