@@ -120,7 +120,7 @@ static public class GameBackend
 
         networkLayer.AddHandler<AlertNotify>(CommandID.ALERT_NOTIFY, OnServerAlertNotify);
 
-        networkLayer.AddHandler<WelcomeNotify>(CommandID.WELCOME_NOTICE, OnWelcomNotify);
+        networkLayer.AddHandler<WelcomeNotify>(CommandID.WELCOME_NOTICE, OnWelcomeNotify);
 
         networkLayer.AddHandler<LoginAnswer>(CommandID.LOGIN_ANSWER, OnLoginResponse);
 
@@ -418,7 +418,7 @@ static public class GameBackend
     #endregion
 
     #region Welcom
-    private static void OnWelcomNotify(WelcomeNotify notify)
+    private static void OnWelcomeNotify(WelcomeNotify notify)
     {
         if (welcomeEvent != null)
         {

@@ -36,7 +36,7 @@ public class LogonMode : GameMode
     {
         GameBackend.loginEvent += OnLoginAnswer;
         GameBackend.recommandServerRecieved += OnConnectWorldServer;
-        GameBackend.welcomeEvent += OnWelcomNotify;
+        GameBackend.welcomeEvent += OnWelcomeNotify;
         GameBackend.CreateNewCharacterEvent += OnCreateNewCharacter;
     }
 
@@ -44,7 +44,7 @@ public class LogonMode : GameMode
     {
         GameBackend.loginEvent -= OnLoginAnswer;
         GameBackend.recommandServerRecieved -= OnConnectWorldServer;
-        GameBackend.welcomeEvent -= OnWelcomNotify;
+        GameBackend.welcomeEvent -= OnWelcomeNotify;
         GameBackend.CreateNewCharacterEvent -= OnCreateNewCharacter;
         IsReAuthenticating = false;
     }
@@ -134,7 +134,7 @@ public class LogonMode : GameMode
         IsReAuthenticating = false;
     }
 
-    void OnWelcomNotify()
+    void OnWelcomeNotify()
     {
         PlatformManager.Current.GameServerValidation();
     }
