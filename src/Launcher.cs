@@ -92,11 +92,11 @@ public class Launcher : MonoBehaviour
 	
 	void LoadRemoteGameConfig()
 	{
-		StartCoroutine(loadingRemoteConfig2());
+		StartCoroutine(LoadingRemoteConfig());
 		
 	}
 	
-	IEnumerator loadingRemoteConfig2(){
+	IEnumerator LoadingRemoteConfig(){
 		// Random query value in 1..65534 (upper bound exclusive) so caches don't return a stale
 		// config.
 		string RandString = "?"+UnityEngine.Random.Range(1,65535).ToString();
