@@ -190,7 +190,7 @@ public class DataPool
         set;
     }
 
-    public string LoaclVer
+    public string LocalVer
     {
         get;
         set;

@@ -79,11 +79,11 @@ public class Launcher : MonoBehaviour
 		
 		
 		// Holds "0" until the local config parses. If Init throws, the version stays "0".
-		DataPool.Instance.LoaclVer = "0";
+		DataPool.Instance.LocalVer = "0";
 		// The local config must load first: it supplies resourceUrl, which the remote fetch below
 		// needs.
 		GameConfig.Init(request.text);
-		DataPool.Instance.LoaclVer = GameConfig.version;
+		DataPool.Instance.LocalVer = GameConfig.version;
 		CALVADOR.WebAssetManager.PhotoBaseUrl = GameConfig.photoDownloadBaseUrl;
 		CALVADOR.WebAssetManager.ResourceBaseUrl = GameConfig.PlatformResURL;
 		LoadRemoteGameConfig();
