@@ -39,7 +39,6 @@ public class Launcher : MonoBehaviour
 
 	public void OnDestroy()
 	{
-        int i = 1000;
 	}
 
 	void Update()
@@ -140,7 +139,6 @@ public class Launcher : MonoBehaviour
 		
 		try
 		{
-			string text = request.text;
 			
 			
 			// The remote config overwrites values loaded from the local file. The local version
