@@ -62,22 +62,22 @@ public class DataPool
     public int GetModePlayerCnt()
     {
         // Seat count for the team mode: 6, 9 or 12. Any other mode gives 0.
-        int reslut = 0;
+        int result = 0;
         switch (PlayerMode)
         {
             case CreateTeamType.PRIMARY:
-                reslut = 6;
+                result = 6;
                 break;
             case CreateTeamType.MIDDLE:
-                reslut = 9;
+                result = 9;
                 break;
             case CreateTeamType.HIGH:
-                reslut = 12;
+                result = 12;
                 break;
             default:
                 break;
         }
-        return reslut;
+        return result;
     }
 
     public int LocalUID
