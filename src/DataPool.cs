@@ -333,9 +333,7 @@ public class DataPool
         
          // PlayerPrefs.GetInt returns 0 for a missing key. On first run, music, guidance and
          // operation sound are on.
-         int temp = PlayerPrefs.GetInt("BGSoundOnOff");
-        
-         if (temp == 0)
+         if (PlayerPrefs.GetInt("BGSoundOnOff") == 0)
          {
              SettingManager.IsOnGameMusic = true;
          }
@@ -343,8 +341,7 @@ public class DataPool
          {
              SettingManager.IsOnGameMusic = false;
          }
-        int temp3 = PlayerPrefs.GetInt("isGuidanceOnOff");
-        if (temp3 == 0)
+        if (PlayerPrefs.GetInt("isGuidanceOnOff") == 0)
         {
             isGuidance = true;
         }
@@ -354,9 +351,7 @@ public class DataPool
         }
         
 
-        int temp2 = PlayerPrefs.GetInt("SoundOnOff");
-
-        if (temp2 == 0)
+        if (PlayerPrefs.GetInt("SoundOnOff") == 0)
         {
             SettingManager.IsOnOperationAudio = true;
         }
@@ -366,8 +361,7 @@ public class DataPool
         }
 
         // The stored value is read the other way round here: 0 means identity is shown.
-        int temp4 = PlayerPrefs.GetInt("HideID");
-        if (temp4 == 0)
+        if (PlayerPrefs.GetInt("HideID") == 0)
         {
             SettingManager.IsHideIdentity = false;
         }
