@@ -72,7 +72,7 @@ public class FindFriendUI : UIBase
     protected override void OnAddListener()
     {
         base.OnAddListener();
-        GameBackend.findFrienByNameDataActoin += OnGetFriendsList;
+        GameBackend.findFriendByNameDataAction += OnGetFriendsList;
         findBtn.GetOrAdd<Button>().onClick.AddListener(OnFindFriend);
         closeBtn.GetOrAdd<Button>().onClick.AddListener(OnClose);
     }
@@ -85,7 +85,7 @@ public class FindFriendUI : UIBase
     protected override void OnRemoveListener()
     {
         base.OnRemoveListener();
-        GameBackend.findFrienByNameDataActoin -= OnGetFriendsList;
+        GameBackend.findFriendByNameDataAction -= OnGetFriendsList;
         findBtn.GetOrAdd<Button>().onClick.RemoveListener(OnFindFriend);
         closeBtn.GetOrAdd<Button>().onClick.RemoveListener(OnClose);
     }

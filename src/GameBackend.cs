@@ -83,7 +83,7 @@ static public class GameBackend
     public static Action GetFriendsAction;
     public static Action<FriendData> FriendAddEvent;
     public static Action UpdateFriendListEvent;
-    public static Action<List<FriendData>> findFrienByNameDataActoin;
+    public static Action<List<FriendData>> findFriendByNameDataAction;
     public static Action<FriendInfoData> GetFriendDataAnswerAction;
     public static Action<FollowFriendAnswer> FollowFriendAnswerAction;
     public static Action<List<FriendData>> GetApplyFriendsAction;
@@ -1339,8 +1339,8 @@ static public class GameBackend
     }
     public static void OnFindFriendByNameAnswer(FindFriendByNameAnswer answer)
     {
-        if (findFrienByNameDataActoin != null)
-            findFrienByNameDataActoin(answer.friends);
+        if (findFriendByNameDataAction != null)
+            findFriendByNameDataAction(answer.friends);
     }
     public static void RequestGetFriendDatax(int id)
     {
