@@ -60,7 +60,7 @@ public class FindFriendUI : UIBase
         // SetFriendItem.
         FindFriendItem findData = obj.pointerPress.GetOrAdd<FindFriendItem>();
         FriendInformationUI.ShowUI(findData.friendData);
-        GameBackend.RequestGetFriendDatax(findData.friendData.uid);
+        GameBackend.RequestGetFriendData(findData.friendData.uid);
     }
 
     void OnFindFriend()

@@ -35,7 +35,7 @@ public class FriendInformationUI : RoleInformationUI
         base.InitUI();
         // Age, album and record arrive later through OnGetFriendDataAnswer. SetUI uses only
         // friendData.
-        GameBackend.RequestGetFriendDatax(friendData.uid);
+        GameBackend.RequestGetFriendData(friendData.uid);
     }
 
     /// <summary>

@@ -1342,7 +1342,7 @@ static public class GameBackend
         if (findFriendByNameDataAction != null)
             findFriendByNameDataAction(answer.friends);
     }
-    public static void RequestGetFriendDatax(int id)
+    public static void RequestGetFriendData(int id)
     {
         GetFriendDataRequest request = new GetFriendDataRequest();
         request.id = id;

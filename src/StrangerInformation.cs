@@ -25,7 +25,7 @@ public class StrangerInformation : RoleInformationUI
     {
         deleteFriendBtn.SetActive(isMyFriend);
         AddFriendBtn.SetActive(!isMyFriend);
-        GameBackend.RequestGetFriendDatax(uid);
+        GameBackend.RequestGetFriendData(uid);
     }
 
     void OnAddFriend()
