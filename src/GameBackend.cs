@@ -484,7 +484,7 @@ static public class GameBackend
 
     private static void OnServerListResponse(ServerListAnswer response)
     {
-        // The cached list is what TryEnterRoom, TryFllowPerson and TryJoinTeam search when the
+        // The cached list is what TryEnterRoom, TryFollowPerson and TryJoinTeam search when the
         // server prefix differs.
         DataPool.Instance.ServerList = response.serverList;// serverList;
 
@@ -1354,7 +1354,7 @@ static public class GameBackend
             GetFriendDataAnswerAction(answer.fdata);
     }
 
-    public static void TryFllowPerson(string serverId, int uid)
+    public static void TryFollowPerson(string serverId, int uid)
     {
         if (serverId != DataPool.Instance.GameServerInfo.serverId)
         {

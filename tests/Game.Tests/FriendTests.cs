@@ -220,17 +220,17 @@ public class FriendTests : IDisposable
         b.Do("click UIRoot/MainUI/Comp_BottonUI/Btn_CreateTeam");
         b.Do("click UIRoot/MainUI/Create_Room/Ima_beijing/Btn_6renju");
         b.WaitFor("乙的房间");
-        GameBackend.TryFllowPerson("11", Uid("乙"));
+        GameBackend.TryFollowPerson("11", Uid("乙"));
         WaitFor(Member + "1: [button] 甲");
         Assert.Equal("11", DataPool.Instance.GameServerInfo.serverId);
         play.Click(Team + "Comp_topUI/Btn_Exit");
         WaitFor("Btn_Friends");
-        GameBackend.TryFllowPerson("11", Uid("乙"));
+        GameBackend.TryFollowPerson("11", Uid("乙"));
         WaitFor(Member + "1: [button] 甲");
         b.Do("click UIRoot/TeamUI/Comp_topUI/Btn_Exit");
         play.Click(Team + "Comp_topUI/Btn_Exit");
         WaitFor("Btn_Friends");
-        GameBackend.TryFllowPerson("11", Uid("乙"));
+        GameBackend.TryFollowPerson("11", Uid("乙"));
         WaitFor("跟随失败");
     }
 }
