@@ -91,7 +91,7 @@ static public class GameBackend
     public static Action<changeHeadUrlAnswer> ChangeHeadAction;
     public static Action<List<PayTimesAnswerItem>> PayTimeAnswer;
     public static Action<CreateTeamAnswer> createTeamAnswerAction;
-    public static Action<InviteJoinTeamNotify> InviteJoinTeamNotifyAciton;
+    public static Action<InviteJoinTeamNotify> InviteJoinTeamNotifyAction;
     public static Action<HandleInviteJoinTeamNotify> HandleInviteJoinTeamNotifyAction;
     public static Action<StartGameCdNotify> ReadyGameCDNotifyEvent;
     public static Action<JoinTeamAnswer> JoinTeamAnswerAction;
@@ -1473,7 +1473,7 @@ static public class GameBackend
     }
     static void OnInviteJoinTeamNotify(InviteJoinTeamNotify obj)
     {
-        // The dialog and InviteJoinTeamNotifyAciton both fire. The dialog's choice maps to ender 0
+        // The dialog and InviteJoinTeamNotifyAction both fire. The dialog's choice maps to ender 0
         // for accept and 1 for decline.
         MessageBox.MsgBox(
             string.Format(L10N.Localize("<color=#D1FF00>{0}</color>邀请你进入房间，是否进入？"), obj.player.name),
@@ -1490,8 +1490,8 @@ static public class GameBackend
                     HandleInviteJoinTeamRequest(1, obj.teamId);
                 }
             }));
-        if (InviteJoinTeamNotifyAciton != null)
-            InviteJoinTeamNotifyAciton(obj);
+        if (InviteJoinTeamNotifyAction != null)
+            InviteJoinTeamNotifyAction(obj);
     }
     public static void HandleInviteJoinTeamRequest(int ender, int teamId)
     {
