@@ -56,7 +56,7 @@ static public class GameBackend
     public static event Action welcomeEvent;
 
     #region Action Event
-    public static event Action<ServerInfo> recommandServerRecieved;
+    public static event Action<ServerInfo> recommendServerReceived;
     public static event Action<List<ServerInfo>> serverListEvent;
 
     public static Action<EnterRoomAnswer> enterRoomAnswerEvent;
@@ -429,7 +429,7 @@ static public class GameBackend
 
 
     #region 角色登陆
-    public static void RequestRecommandServer()
+    public static void RequestRecommendServer()
     {
         networkLayer.Send(CommandID.SERVERNOMINATE_REQUEST);
     }
@@ -471,9 +471,9 @@ static public class GameBackend
         // it.
         DataPool.Instance.GameServerInfo = obj.server;
 
-        if (recommandServerRecieved != null)
+        if (recommendServerReceived != null)
         {
-            recommandServerRecieved(obj.server);
+            recommendServerReceived(obj.server);
         }
     }
 

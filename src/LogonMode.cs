@@ -35,7 +35,7 @@ public class LogonMode : GameMode
     public override void OnEnable()
     {
         GameBackend.loginEvent += OnLoginAnswer;
-        GameBackend.recommandServerRecieved += OnConnectWorldServer;
+        GameBackend.recommendServerReceived += OnConnectWorldServer;
         GameBackend.welcomeEvent += OnWelcomeNotify;
         GameBackend.CreateNewCharacterEvent += OnCreateNewCharacter;
     }
@@ -43,7 +43,7 @@ public class LogonMode : GameMode
     public override void OnDisable()
     {
         GameBackend.loginEvent -= OnLoginAnswer;
-        GameBackend.recommandServerRecieved -= OnConnectWorldServer;
+        GameBackend.recommendServerReceived -= OnConnectWorldServer;
         GameBackend.welcomeEvent -= OnWelcomeNotify;
         GameBackend.CreateNewCharacterEvent -= OnCreateNewCharacter;
         IsReAuthenticating = false;
@@ -214,7 +214,7 @@ public class LogonMode : GameMode
         {
             if(DataPool.Instance.ServerList==null)
                 GameBackend.RequestServerList();
-            GameBackend.RequestRecommandServer();
+            GameBackend.RequestRecommendServer();
         }
         else
         {
