@@ -20,7 +20,7 @@ static public class GameBackend
     public static Action CreateNewCharacterEvent;
     public static GameObject waitingPanel;
     public delegate void MyAction();
-    public static MyAction atriChange;
+    public static MyAction attribChange;
     /// <summary>
     /// This is the game user and login server id joined as "user*#serverId", then URL-escaped so
     /// that '*' and '#' survive in a URL.
@@ -797,7 +797,7 @@ static public class GameBackend
 
     /// <summary>
     /// data arrives as a long and is cast to int. C# casts are unchecked by default, so values
-    /// above int.MaxValue wrap. Only money raises atriChange, and unknown attribute types are
+    /// above int.MaxValue wrap. Only money raises attribChange, and unknown attribute types are
     /// ignored.
     /// </summary>
     private static void ModifyLocalPlayerAttrib(AttribType type, long data)
@@ -812,8 +812,8 @@ static public class GameBackend
 				break;
 			case AttribType.ATTRIB_MONEY:
 				DataPool.Instance.localPlayer.money = (int)data;
-				if (atriChange != null)
-					atriChange();
+				if (attribChange != null)
+					attribChange();
 				break;
 			case AttribType.ATTRIB_CIVILIAN_FAIL_TIMES:
 				DataPool.Instance.localPlayer.civilianFailTimes = (int)data;

@@ -165,7 +165,7 @@ public class MainUI : UIBase
     }
 
     /// <summary>
-    /// This is static so it can subscribe to GameBackend.atriChange. It refreshes only the diamond
+    /// This is static so it can subscribe to GameBackend.attribChange. It refreshes only the diamond
     /// count, not the rest of the screen.
     /// </summary>
     public static void OnMoneyUpdate()
@@ -196,7 +196,7 @@ public class MainUI : UIBase
         Btn_GreenHand.GetOrAdd<uEventListener>().PointerClicked += OnBtn_GreenHandClick;
         Btn_6renju.GetOrAdd<uEventListener>().PointerClicked += OnBtn_GreenHandClick6;
         Btn_9renju.GetOrAdd<uEventListener>().PointerClicked += OnBtn_GreenHandClick9;
-        GameBackend.atriChange += OnMoneyUpdate;
+        GameBackend.attribChange += OnMoneyUpdate;
         Btn_Setting.GetOrAdd<Button>().onClick.AddListener(OnBtn_Setting);
         Btn_JoinRoom.Find("Btn_Join").GetOrAdd<Button>().onClick.AddListener(OnBtn_JoinTeamClick);
         lotteryBtn.GetOrAdd<Button>().onClick.AddListener(lotteryOnClick);
@@ -264,7 +264,7 @@ public class MainUI : UIBase
         GameBackend.changeNameAction -= OnChangeName;
         GameBackend.ChangeHeadAction -= OnChangeHeadAction;
         Ima_Lock.GetOrAdd<uEventListener>().PointerClicked -= OnIma_Lock;
-        GameBackend.atriChange -= OnMoneyUpdate;
+        GameBackend.attribChange -= OnMoneyUpdate;
         Btn_Notice.GetOrAdd<Button>().onClick.RemoveListener(OnNotice);
     }
 

@@ -21,7 +21,7 @@ public class FrameworkTests
         string screen = host.Do("screen");
         Assert.DoesNotContain("ConfirmJobUI", screen);
         Assert.Single(screen.Split('\n'), line => line.StartsWith("UIRoot/MainUI/Comp_topUI/Lbl_name: 甲"));
-        Assert.Single(GameBackend.atriChange.GetInvocationList());
+        Assert.Single(GameBackend.attribChange.GetInvocationList());
     }
 
     // A room screen closed before its room info arrives stops waiting for it, so the next room's table still builds.
