@@ -372,8 +372,8 @@ static public class GameBackend
         // it directly. For example, 0 daily + 1 share + 0 invite = 1 opens it. The automatic
         // request from check-in passes false, so it pops up only when draws remain. The answer is
         // forwarded to the UI in either case.
-        int _f = _answer.dailyFreeTimes + _answer.shareRewardTimes + _answer.inviteRewardTimes;
-        if (_f > 0 || DataPool.Instance.mIsMainRequestLottery)
+        int drawsLeft = _answer.dailyFreeTimes + _answer.shareRewardTimes + _answer.inviteRewardTimes;
+        if (drawsLeft > 0 || DataPool.Instance.mIsMainRequestLottery)
         {
             CALVADOR.GUIManager.Instance.ShowChildUI<LotteryUI>("LotteryUI");
         }
@@ -445,11 +445,11 @@ static public class GameBackend
     #endregion
 
     #region 踢人
-    public static void RequestKickPlayer(int _masterID, int _udid)
+    public static void RequestKickPlayer(int _masterID, int _killedID)
     {
         RoomMasterKillPlayerRequest request = new RoomMasterKillPlayerRequest();
         request.masterPid = _masterID;
-        request.killedPid = _udid;
+        request.killedPid = _killedID;
         networkLayer.Send<RoomMasterKillPlayerRequest>(CommandID.ROOM_MASTER_KILL_PLAYER_REQUEST, request);
     }
     #endregion
@@ -530,11 +530,11 @@ static public class GameBackend
         DataPool.Instance.Session = response.sessionId;
         gameUser = response.gameUser;
 
-        bool sigin = false;
+        bool signedIn = false;
 
         if (response.state == 0)
         {
-            sigin = true;
+            signedIn = true;
         }
         else if (response.state == 1)
         {
@@ -561,7 +561,7 @@ static public class GameBackend
         // loginEvent always fires, carrying true only for state 0.
         if (loginEvent != null)
         {
-            loginEvent(sigin);
+            loginEvent(signedIn);
         }
 
     }
@@ -887,15 +887,15 @@ static public class GameBackend
 		// 12345 gives "12". A different server switches GameServerInfo and logs out of the world
 		// instead of sending the enter request; the login there reports the room again as
 		// curRoomId, and WorldMode enters it then.
-		string serVerId = strRoomID.Substring(0, 2);
-		if (serVerId == DataPool.Instance.GameServerInfo.serverId)
+		string serverId = strRoomID.Substring(0, 2);
+		if (serverId == DataPool.Instance.GameServerInfo.serverId)
 		{
 			//同服
 			RequestEnterRoom(roomID);
 		}
 		else
 		{
-			ServerInfo serverInfo = DataPool.Instance.ServerList.Find(it => { return it.serverId == serVerId; });
+			ServerInfo serverInfo = DataPool.Instance.ServerList.Find(it => { return it.serverId == serverId; });
 			if (serverInfo != null)
 			{
 				DataPool.Instance.GameServerInfo = serverInfo;
@@ -1188,9 +1188,9 @@ static public class GameBackend
 
     public static void RequestSaveClientSettings(string clientSettings)
     {
-        ClientSettingSaveRequest reqeust = new ClientSettingSaveRequest();
-        reqeust.clientSetting = clientSettings;
-        networkLayer.Send<ClientSettingSaveRequest>(CommandID.CLIENT_SETTING_SAVE_REQUEST, reqeust);
+        ClientSettingSaveRequest request = new ClientSettingSaveRequest();
+        request.clientSetting = clientSettings;
+        networkLayer.Send<ClientSettingSaveRequest>(CommandID.CLIENT_SETTING_SAVE_REQUEST, request);
     }
     public static void RequestGetFriends()
     {
@@ -1297,19 +1297,19 @@ static public class GameBackend
         request.uid = uid;
         networkLayer.Send<DeleteFriendRequest>(CommandID.DELETE_FRIEND_REQUEST, request);
     }
-    static void OnDeleteFriendAnswer(DeleteFriendAnswer sf)
+    static void OnDeleteFriendAnswer(DeleteFriendAnswer answer)
     {
-        UnityEngine.Debug.Log("delete friend " + sf.uid);
+        UnityEngine.Debug.Log("delete friend " + answer.uid);
         UnityEngine.Debug.Log("zongshu:=" + DataPool.Instance.friendList.Count);
-        if (sf.state == 0)
+        if (answer.state == 0)
         {
-            var index = DataPool.Instance.friendList.FindIndex(fr => fr.uid == sf.uid);
+            var index = DataPool.Instance.friendList.FindIndex(fr => fr.uid == answer.uid);
             // An unknown uid returns silently, with neither the list event nor a prompt.
             if (index == -1) return;
-            var adel = DataPool.Instance.friendList[index];
-            if (DataPool.Instance.friendList.Contains(adel))
+            var deleted = DataPool.Instance.friendList[index];
+            if (DataPool.Instance.friendList.Contains(deleted))
             {
-                DataPool.Instance.friendList.Remove(adel);
+                DataPool.Instance.friendList.Remove(deleted);
             }
             if (UpdateFriendListEvent != null)
                 UpdateFriendListEvent();
@@ -1322,13 +1322,13 @@ static public class GameBackend
     }
     static void OnDeleteFriendNotify(DeleteFriendNotify obj)
     {
-        var de = DataPool.Instance.friendList.Find(it =>
+        var deleted = DataPool.Instance.friendList.Find(it =>
         {
             return it.uid == obj.uid;
         });
-        if (de != null)
+        if (deleted != null)
         {
-            DataPool.Instance.friendList.Remove(de);
+            DataPool.Instance.friendList.Remove(deleted);
         }
     }
     public static void RequestFindFriendByName(string name)
@@ -1517,9 +1517,9 @@ static public class GameBackend
 		}
 		// Team ids carry the server id in their first two characters, the same rule as room ids.
 		// For example, team 3107 belongs to server "31".
-		string serVerId = str.Substring(0, 2);
+		string serverId = str.Substring(0, 2);
 
-		if (serVerId == DataPool.Instance.GameServerInfo.serverId)
+		if (serverId == DataPool.Instance.GameServerInfo.serverId)
 		{
 			//同服
 			RequestJoinTeam(teamId);
@@ -1537,7 +1537,7 @@ static public class GameBackend
 				}
 				return;
 			}
-			ServerInfo serverInfo = DataPool.Instance.ServerList.Find(it => { return it.serverId == serVerId; });
+			ServerInfo serverInfo = DataPool.Instance.ServerList.Find(it => { return it.serverId == serverId; });
 			if (serverInfo != null)
 			{
 				DataPool.Instance.GameServerInfo = serverInfo;
@@ -1756,9 +1756,9 @@ static public class GameBackend
         ItemUseInfRequest _request = new ItemUseInfRequest();
         networkLayer.Send<ItemUseInfRequest>(CommandID.ITEM_USE_INF_REQUEST, _request,(int)CommandID.ITEM_USE_INF_ANSWER);
     }
-    private static void OnItemUseInfAnswer(ItemUseInfAnswer _abswer)
+    private static void OnItemUseInfAnswer(ItemUseInfAnswer _answer)
     {
-        BagDataManager.Instance.UsePropStateData(_abswer);
+        BagDataManager.Instance.UsePropStateData(_answer);
     }
     #endregion
     #region 请求背包
@@ -1790,10 +1790,10 @@ static public class GameBackend
 
 
     }
-    public static void OnGongGaoAnswer(AnnouncementAnswer _abswer)
+    public static void OnGongGaoAnswer(AnnouncementAnswer _answer)
     {
-        DataPool.Instance.Notice = _abswer;
-        if (_abswer.title != string.Empty && _abswer.content != string.Empty)
+        DataPool.Instance.Notice = _answer;
+        if (_answer.title != string.Empty && _answer.content != string.Empty)
         {
             // The key is today's short date in the current culture. A stored value of 0, or no
             // value, means the announcement has not been marked for today, so it is shown. A
