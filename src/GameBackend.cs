@@ -980,9 +980,8 @@ static public class GameBackend
     public static void ChangeReadyRequest(bool _readyState)
     {
         // The ready flag goes over the wire as 1 for ready and 0 for not ready.
-        int _state = _readyState ? 1 : 0;
         ChangeReadyRequest request = new ChangeReadyRequest();
-        request.readyState = _state;
+        request.readyState = _readyState ? 1 : 0;
         networkLayer.Send<ChangeReadyRequest>(CommandID.CHANGE_READY_REQUEST, request);
     }
 
@@ -1798,7 +1797,7 @@ static public class GameBackend
             // The key is today's short date in the current culture. A stored value of 0, or no
             // value, means the announcement has not been marked for today, so it is shown. A
             // non-zero value skips straight to check-in info.
-            int today = PlayerPrefs.GetInt(System.DateTime.Now.ToShortDateString().ToString());
+            int today = PlayerPrefs.GetInt(System.DateTime.Now.ToShortDateString());
             if (today == 0)
             {
                 GongGaoUI.ShowUI();
