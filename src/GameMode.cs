@@ -67,7 +67,7 @@ public abstract class GameMode : MonoBehaviour
 		// 添加指定的游戏模式
 		var mode = host.AddComponent<T>();	
 
-		currentMode = mode as GameMode;
+		currentMode = mode;
 		return mode;
 	}
 
