@@ -140,7 +140,7 @@ public class DataPool
 
     public List<FriendData> applyFriendList = new List<FriendData>();
     public List<FriendData> friendList = new List<FriendData>();
-    public List<FriendData> recieveInviteList = new List<FriendData>();
+    public List<FriendData> receiveInviteList = new List<FriendData>();
 
     public Dictionary<RankeType, List<RankItem>> rankItems = new Dictionary<RankeType, List<RankItem>>();
 
