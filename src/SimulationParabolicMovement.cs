@@ -12,9 +12,6 @@ public class SimulationParabolicMovement : MonoBehaviour {
     
 	void Start ()
     {
-        Hashtable h = new Hashtable();
-        h.Add(this.GetHashCode(), this);
-   
         canvas = transform.GetComponentInParent<Canvas>();
         // targetPos is scaled per axis by the canvas scale and offset from the canvas position.
         // For example, scale 0.01 and (100, 50, 0) give the canvas position plus (1, 0.5, 0).
