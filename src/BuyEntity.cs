@@ -110,7 +110,7 @@ public class BuyEntity : UIBase
             {
                 if(QQ.Length>=5)
                 {
-                    GameBackend.OnApplyGetItemRequest(Item_ID, Name, Mobile, QQ);
+                    GameBackend.RequestApplyGetItem(Item_ID, Name, Mobile, QQ);
                     Prize.SetActive(false);
                     Title.SetText("获奖提示");
                     But_OK.Find("Text").SetText("确定");

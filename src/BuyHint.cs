@@ -76,7 +76,7 @@ public class BuyHint : UIBase
         }
         else
         {
-            GameBackend.OnUsePackageItemRequest(mUseItemId, 1);
+            GameBackend.RequestUsePackageItem(mUseItemId, 1);
         }
         OnClose();
     }

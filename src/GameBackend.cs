@@ -716,8 +716,8 @@ static public class GameBackend
 
         DataPool.Instance.localPlayer = response.player;
 
-        OnPackageRequest();
-        OnItemUseInfRequest();
+        RequestPackage();
+        RequestItemUseInf();
 
         RequestShopCount();
         DataPool.Instance.clientSetting = SimpleJSON.JSON.Parse(response.clientSetting);
@@ -725,7 +725,7 @@ static public class GameBackend
         RequestGetFriends();
         if (DataPool.Instance.isIosCheck == false)
         {
-            OnGongGaoRequest();
+            RequestGongGao();
         }
         // This resets the friend and apply lists to empty. The friend list requested above is
         // filled later by OnGetFriendsAnswer, which replaces the list object rather than adding to
@@ -1662,7 +1662,7 @@ static public class GameBackend
     }
     #endregion
     #region 告发好友
-    public static void OnInformFriendRequest(int _uid, int _reasonID, string _reason)
+    public static void RequestInformFriend(int _uid, int _reasonID, string _reason)
     {
         InformFriendRequest _request = new InformFriendRequest();
         _request.playerID = _uid;
@@ -1712,7 +1712,7 @@ static public class GameBackend
     #endregion
 
     #region  请求道具使用 
-    public static void OnUsePackageItemRequest(int _id, int _num)
+    public static void RequestUsePackageItem(int _id, int _num)
     {
         UsePackageItemRequest _request = new UsePackageItemRequest();
         _request.id = _id;
@@ -1750,7 +1750,7 @@ static public class GameBackend
 
     #endregion
     #region 背包负面道具状态请求
-    public static void OnItemUseInfRequest()
+    public static void RequestItemUseInf()
     {
         ItemUseInfRequest _request = new ItemUseInfRequest();
         networkLayer.Send<ItemUseInfRequest>(CommandID.ITEM_USE_INF_REQUEST, _request,(int)CommandID.ITEM_USE_INF_ANSWER);
@@ -1761,7 +1761,7 @@ static public class GameBackend
     }
     #endregion
     #region 请求背包
-    public static void OnPackageRequest()
+    public static void RequestPackage()
     {
         PackageRequest _request = new PackageRequest();
         networkLayer.Send<PackageRequest>(CommandID.PACKAGE_REQUEST,_request,(int)CommandID.PACKAGE_ANSWER);
@@ -1781,7 +1781,7 @@ static public class GameBackend
     }
     #endregion
     #region 请求公告
-    public static void OnGongGaoRequest()
+    public static void RequestGongGao()
     {
         AnnouncementRequest _request = new AnnouncementRequest();
         networkLayer.Send<AnnouncementRequest>(CommandID.ANNOUNCEMENT_REQUEST, _request,(int)CommandID.ANNOUNCEMENT_ANSWER);
@@ -1855,7 +1855,7 @@ static public class GameBackend
     ///<summary>
     ///请求实物领取
     ///</summary>
-    public static void OnApplyGetItemRequest(int _id, string _name, string _mobile, string _QQ)
+    public static void RequestApplyGetItem(int _id, string _name, string _mobile, string _QQ)
     {
         ApplyGetItemRequest _request = new ApplyGetItemRequest();
         _request.packId = _id;

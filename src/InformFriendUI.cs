@@ -137,7 +137,7 @@ public class InformFriendUI :UIBase
         }
         
         // The panel stays open after sending. The report is recorded only when InformSucceed runs.
-        GameBackend.OnInformFriendRequest(mUid, mReasonID,str);
+        GameBackend.RequestInformFriend(mUid, mReasonID,str);
     }
 
     void OnClose()
