@@ -6,14 +6,14 @@ using UnityEngine;
 /// </summary>
 public class AudioManager : MonoBehaviour {
     /// <summary>
-    /// Lazily created single instance. GetIntance creates it on first use and returns the same one
+    /// Lazily created single instance. GetInstance creates it on first use and returns the same one
     /// afterwards.
     /// </summary>
     private static AudioManager mThis;
     /// <summary>
     /// 统一控制音量大小
     /// </summary>
-    public static float mAdioVolume = 0.6f;
+    public static float mAudioVolume = 0.6f;
 
     // Use this for initialization
     private void Awake () {
@@ -22,7 +22,7 @@ public class AudioManager : MonoBehaviour {
     /// The holder object is not kept across scene loads. Once a load destroys it, Unity's null
     /// check reports it as null and a new holder is made on the next call.
     /// </summary>
-    public static AudioManager GetIntance()
+    public static AudioManager GetInstance()
     {
         if (mThis == null)
         {
@@ -55,7 +55,7 @@ public class AudioManager : MonoBehaviour {
         // A global volume of exactly zero skips playback and returns null, so callers must check
         // the result. The player object is parented to the emitter, so destroying the emitter
         // early cuts the sound off.
-        if (mAdioVolume == 0)
+        if (mAudioVolume == 0)
         {
             return null;
         }
@@ -89,7 +89,7 @@ public class AudioManager : MonoBehaviour {
     public void Play(AudioClip clip, bool delay = false)
     {
         // At zero global volume nothing is created.
-        if (mAdioVolume == 0)
+        if (mAudioVolume == 0)
         {
             return;
         }
@@ -100,7 +100,7 @@ public class AudioManager : MonoBehaviour {
         //设置音源 去播放 这个指定的音频剪辑 
         source.clip = clip;
         //设置音量
-        source.volume = mAdioVolume;
+        source.volume = mAudioVolume;
         //设置源为2D音
         source.spatialBlend = 0;
         //播放音频
@@ -136,7 +136,7 @@ public class AudioManager : MonoBehaviour {
     {
         // Returns null at zero global volume. The returned object destroys itself after the clip
         // length, so a held reference later compares equal to null.
-        if (mAdioVolume == 0)
+        if (mAudioVolume == 0)
         {
             return null;
         }
@@ -147,7 +147,7 @@ public class AudioManager : MonoBehaviour {
         //设置音源 去播放 这个指定的音频剪辑 
         source.clip = clip;
         //设置音量
-        source.volume = mAdioVolume;
+        source.volume = mAudioVolume;
         //设置源为2D音
         source.spatialBlend = 0;
         //播放音频
@@ -159,7 +159,7 @@ public class AudioManager : MonoBehaviour {
     public AudioSource Play(AudioClip clip, Vector3 point)
     {
         // Uses the global volume as the volume argument.
-        return Play(clip, point, mAdioVolume, 1f);
+        return Play(clip, point, mAudioVolume, 1f);
     }
     public AudioSource Play(AudioClip clip, Vector3 point, float volume)
     {
@@ -175,7 +175,7 @@ public class AudioManager : MonoBehaviour {
     /// <returns></returns>
     public AudioSource Play(AudioClip clip, Vector3 point, float volume, float pitch)
     {
-        if (mAdioVolume == 0)
+        if (mAudioVolume == 0)
         {
             return null;
         }
@@ -246,7 +246,7 @@ public class AudioManager : MonoBehaviour {
         //设置音源 去播放 这个指定的音频剪辑 
         source.clip = clip;
         //设置音量
-        source.volume = mAdioVolume;
+        source.volume = mAudioVolume;
         //播放音频
         source.Play();      
         return go;
@@ -277,7 +277,7 @@ public class AudioManager : MonoBehaviour {
 
         AudioClip clip = Resources.Load<AudioClip>(audioUrl);
         if (clip)
-            GetIntance().Play(clip, Vector3.zero);
+            GetInstance().Play(clip, Vector3.zero);
     }
 
     public static void Play(string audioUrl,bool delay) {
@@ -288,7 +288,7 @@ public class AudioManager : MonoBehaviour {
         AudioClip clip = Resources.Load<AudioClip>(audioUrl);
         if(clip) {
             // Passes the delay flag on, so the player object lingers one extra second.
-            GetIntance().Play(clip, delay);
+            GetInstance().Play(clip, delay);
         }
     }
 

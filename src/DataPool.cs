@@ -62,22 +62,22 @@ public class DataPool
     public int GetModePlayerCnt()
     {
         // Seat count for the team mode: 6, 9 or 12. Any other mode gives 0.
-        int reslut = 0;
+        int result = 0;
         switch (PlayerMode)
         {
             case CreateTeamType.PRIMARY:
-                reslut = 6;
+                result = 6;
                 break;
             case CreateTeamType.MIDDLE:
-                reslut = 9;
+                result = 9;
                 break;
             case CreateTeamType.HIGH:
-                reslut = 12;
+                result = 12;
                 break;
             default:
                 break;
         }
-        return reslut;
+        return result;
     }
 
     public int LocalUID
@@ -140,7 +140,7 @@ public class DataPool
 
     public List<FriendData> applyFriendList = new List<FriendData>();
     public List<FriendData> friendList = new List<FriendData>();
-    public List<FriendData> recieveInviteList = new List<FriendData>();
+    public List<FriendData> receiveInviteList = new List<FriendData>();
 
     public Dictionary<RankeType, List<RankItem>> rankItems = new Dictionary<RankeType, List<RankItem>>();
 
@@ -190,7 +190,7 @@ public class DataPool
         set;
     }
 
-    public string LoaclVer
+    public string LocalVer
     {
         get;
         set;
@@ -333,9 +333,7 @@ public class DataPool
         
          // PlayerPrefs.GetInt returns 0 for a missing key. On first run, music, guidance and
          // operation sound are on.
-         int temp = PlayerPrefs.GetInt("BGSoundOnOff");
-        
-         if (temp == 0)
+         if (PlayerPrefs.GetInt("BGSoundOnOff") == 0)
          {
              SettingManager.IsOnGameMusic = true;
          }
@@ -343,8 +341,7 @@ public class DataPool
          {
              SettingManager.IsOnGameMusic = false;
          }
-        int temp3 = PlayerPrefs.GetInt("isGuidanceOnOff");
-        if (temp3 == 0)
+        if (PlayerPrefs.GetInt("isGuidanceOnOff") == 0)
         {
             isGuidance = true;
         }
@@ -354,9 +351,7 @@ public class DataPool
         }
         
 
-        int temp2 = PlayerPrefs.GetInt("SoundOnOff");
-
-        if (temp2 == 0)
+        if (PlayerPrefs.GetInt("SoundOnOff") == 0)
         {
             SettingManager.IsOnOperationAudio = true;
         }
@@ -366,8 +361,7 @@ public class DataPool
         }
 
         // The stored value is read the other way round here: 0 means identity is shown.
-        int temp4 = PlayerPrefs.GetInt("HideID");
-        if (temp4 == 0)
+        if (PlayerPrefs.GetInt("HideID") == 0)
         {
             SettingManager.IsHideIdentity = false;
         }

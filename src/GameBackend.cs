@@ -20,7 +20,7 @@ static public class GameBackend
     public static Action CreateNewCharacterEvent;
     public static GameObject waitingPanel;
     public delegate void MyAction();
-    public static MyAction atriChange;
+    public static MyAction attribChange;
     /// <summary>
     /// This is the game user and login server id joined as "user*#serverId", then URL-escaped so
     /// that '*' and '#' survive in a URL.
@@ -56,7 +56,7 @@ static public class GameBackend
     public static event Action welcomeEvent;
 
     #region Action Event
-    public static event Action<ServerInfo> recommandServerRecieved;
+    public static event Action<ServerInfo> recommendServerReceived;
     public static event Action<List<ServerInfo>> serverListEvent;
 
     public static Action<EnterRoomAnswer> enterRoomAnswerEvent;
@@ -83,7 +83,7 @@ static public class GameBackend
     public static Action GetFriendsAction;
     public static Action<FriendData> FriendAddEvent;
     public static Action UpdateFriendListEvent;
-    public static Action<List<FriendData>> findFrienByNameDataActoin;
+    public static Action<List<FriendData>> findFriendByNameDataAction;
     public static Action<FriendInfoData> GetFriendDataAnswerAction;
     public static Action<FollowFriendAnswer> FollowFriendAnswerAction;
     public static Action<List<FriendData>> GetApplyFriendsAction;
@@ -91,7 +91,7 @@ static public class GameBackend
     public static Action<changeHeadUrlAnswer> ChangeHeadAction;
     public static Action<List<PayTimesAnswerItem>> PayTimeAnswer;
     public static Action<CreateTeamAnswer> createTeamAnswerAction;
-    public static Action<InviteJoinTeamNotify> InviteJoinTeamNotifyAciton;
+    public static Action<InviteJoinTeamNotify> InviteJoinTeamNotifyAction;
     public static Action<HandleInviteJoinTeamNotify> HandleInviteJoinTeamNotifyAction;
     public static Action<StartGameCdNotify> ReadyGameCDNotifyEvent;
     public static Action<JoinTeamAnswer> JoinTeamAnswerAction;
@@ -120,7 +120,7 @@ static public class GameBackend
 
         networkLayer.AddHandler<AlertNotify>(CommandID.ALERT_NOTIFY, OnServerAlertNotify);
 
-        networkLayer.AddHandler<WelcomeNotify>(CommandID.WELCOME_NOTICE, OnWelcomNotify);
+        networkLayer.AddHandler<WelcomeNotify>(CommandID.WELCOME_NOTICE, OnWelcomeNotify);
 
         networkLayer.AddHandler<LoginAnswer>(CommandID.LOGIN_ANSWER, OnLoginResponse);
 
@@ -372,8 +372,8 @@ static public class GameBackend
         // it directly. For example, 0 daily + 1 share + 0 invite = 1 opens it. The automatic
         // request from check-in passes false, so it pops up only when draws remain. The answer is
         // forwarded to the UI in either case.
-        int _f = _answer.dailyFreeTimes + _answer.shareRewardTimes + _answer.inviteRewardTimes;
-        if (_f > 0 || DataPool.Instance.mIsMainRequestLottery)
+        int drawsLeft = _answer.dailyFreeTimes + _answer.shareRewardTimes + _answer.inviteRewardTimes;
+        if (drawsLeft > 0 || DataPool.Instance.mIsMainRequestLottery)
         {
             CALVADOR.GUIManager.Instance.ShowChildUI<LotteryUI>("LotteryUI");
         }
@@ -418,7 +418,7 @@ static public class GameBackend
     #endregion
 
     #region Welcom
-    private static void OnWelcomNotify(WelcomeNotify notify)
+    private static void OnWelcomeNotify(WelcomeNotify notify)
     {
         if (welcomeEvent != null)
         {
@@ -429,7 +429,7 @@ static public class GameBackend
 
 
     #region 角色登陆
-    public static void RequestRecommandServer()
+    public static void RequestRecommendServer()
     {
         networkLayer.Send(CommandID.SERVERNOMINATE_REQUEST);
     }
@@ -445,11 +445,11 @@ static public class GameBackend
     #endregion
 
     #region 踢人
-    public static void RequestKickPlayer(int _masterID, int _udid)
+    public static void RequestKickPlayer(int _masterID, int _killedID)
     {
         RoomMasterKillPlayerRequest request = new RoomMasterKillPlayerRequest();
         request.masterPid = _masterID;
-        request.killedPid = _udid;
+        request.killedPid = _killedID;
         networkLayer.Send<RoomMasterKillPlayerRequest>(CommandID.ROOM_MASTER_KILL_PLAYER_REQUEST, request);
     }
     #endregion
@@ -471,9 +471,9 @@ static public class GameBackend
         // it.
         DataPool.Instance.GameServerInfo = obj.server;
 
-        if (recommandServerRecieved != null)
+        if (recommendServerReceived != null)
         {
-            recommandServerRecieved(obj.server);
+            recommendServerReceived(obj.server);
         }
     }
 
@@ -484,7 +484,7 @@ static public class GameBackend
 
     private static void OnServerListResponse(ServerListAnswer response)
     {
-        // The cached list is what TryEnterRoom, TryFllowPerson and TryJoinTeam search when the
+        // The cached list is what TryEnterRoom, TryFollowPerson and TryJoinTeam search when the
         // server prefix differs.
         DataPool.Instance.ServerList = response.serverList;// serverList;
 
@@ -530,11 +530,11 @@ static public class GameBackend
         DataPool.Instance.Session = response.sessionId;
         gameUser = response.gameUser;
 
-        bool sigin = false;
+        bool signedIn = false;
 
         if (response.state == 0)
         {
-            sigin = true;
+            signedIn = true;
         }
         else if (response.state == 1)
         {
@@ -561,7 +561,7 @@ static public class GameBackend
         // loginEvent always fires, carrying true only for state 0.
         if (loginEvent != null)
         {
-            loginEvent(sigin);
+            loginEvent(signedIn);
         }
 
     }
@@ -716,8 +716,8 @@ static public class GameBackend
 
         DataPool.Instance.localPlayer = response.player;
 
-        OnPackageRequest();
-        OnItemUseInfRequest();
+        RequestPackage();
+        RequestItemUseInf();
 
         RequestShopCount();
         DataPool.Instance.clientSetting = SimpleJSON.JSON.Parse(response.clientSetting);
@@ -725,7 +725,7 @@ static public class GameBackend
         RequestGetFriends();
         if (DataPool.Instance.isIosCheck == false)
         {
-            OnGongGaoRequest();
+            RequestGongGao();
         }
         // This resets the friend and apply lists to empty. The friend list requested above is
         // filled later by OnGetFriendsAnswer, which replaces the list object rather than adding to
@@ -797,7 +797,7 @@ static public class GameBackend
 
     /// <summary>
     /// data arrives as a long and is cast to int. C# casts are unchecked by default, so values
-    /// above int.MaxValue wrap. Only money raises atriChange, and unknown attribute types are
+    /// above int.MaxValue wrap. Only money raises attribChange, and unknown attribute types are
     /// ignored.
     /// </summary>
     private static void ModifyLocalPlayerAttrib(AttribType type, long data)
@@ -812,8 +812,8 @@ static public class GameBackend
 				break;
 			case AttribType.ATTRIB_MONEY:
 				DataPool.Instance.localPlayer.money = (int)data;
-				if (atriChange != null)
-					atriChange();
+				if (attribChange != null)
+					attribChange();
 				break;
 			case AttribType.ATTRIB_CIVILIAN_FAIL_TIMES:
 				DataPool.Instance.localPlayer.civilianFailTimes = (int)data;
@@ -887,15 +887,15 @@ static public class GameBackend
 		// 12345 gives "12". A different server switches GameServerInfo and logs out of the world
 		// instead of sending the enter request; the login there reports the room again as
 		// curRoomId, and WorldMode enters it then.
-		string serVerId = strRoomID.Substring(0, 2);
-		if (serVerId == DataPool.Instance.GameServerInfo.serverId)
+		string serverId = strRoomID.Substring(0, 2);
+		if (serverId == DataPool.Instance.GameServerInfo.serverId)
 		{
 			//同服
 			RequestEnterRoom(roomID);
 		}
 		else
 		{
-			ServerInfo serverInfo = DataPool.Instance.ServerList.Find(it => { return it.serverId == serVerId; });
+			ServerInfo serverInfo = DataPool.Instance.ServerList.Find(it => { return it.serverId == serverId; });
 			if (serverInfo != null)
 			{
 				DataPool.Instance.GameServerInfo = serverInfo;
@@ -980,9 +980,8 @@ static public class GameBackend
     public static void ChangeReadyRequest(bool _readyState)
     {
         // The ready flag goes over the wire as 1 for ready and 0 for not ready.
-        int _state = _readyState ? 1 : 0;
         ChangeReadyRequest request = new ChangeReadyRequest();
-        request.readyState = _state;
+        request.readyState = _readyState ? 1 : 0;
         networkLayer.Send<ChangeReadyRequest>(CommandID.CHANGE_READY_REQUEST, request);
     }
 
@@ -1188,9 +1187,9 @@ static public class GameBackend
 
     public static void RequestSaveClientSettings(string clientSettings)
     {
-        ClientSettingSaveRequest reqeust = new ClientSettingSaveRequest();
-        reqeust.clientSetting = clientSettings;
-        networkLayer.Send<ClientSettingSaveRequest>(CommandID.CLIENT_SETTING_SAVE_REQUEST, reqeust);
+        ClientSettingSaveRequest request = new ClientSettingSaveRequest();
+        request.clientSetting = clientSettings;
+        networkLayer.Send<ClientSettingSaveRequest>(CommandID.CLIENT_SETTING_SAVE_REQUEST, request);
     }
     public static void RequestGetFriends()
     {
@@ -1297,19 +1296,19 @@ static public class GameBackend
         request.uid = uid;
         networkLayer.Send<DeleteFriendRequest>(CommandID.DELETE_FRIEND_REQUEST, request);
     }
-    static void OnDeleteFriendAnswer(DeleteFriendAnswer sf)
+    static void OnDeleteFriendAnswer(DeleteFriendAnswer answer)
     {
-        UnityEngine.Debug.Log("delete friend " + sf.uid);
+        UnityEngine.Debug.Log("delete friend " + answer.uid);
         UnityEngine.Debug.Log("zongshu:=" + DataPool.Instance.friendList.Count);
-        if (sf.state == 0)
+        if (answer.state == 0)
         {
-            var index = DataPool.Instance.friendList.FindIndex(fr => fr.uid == sf.uid);
+            var index = DataPool.Instance.friendList.FindIndex(fr => fr.uid == answer.uid);
             // An unknown uid returns silently, with neither the list event nor a prompt.
             if (index == -1) return;
-            var adel = DataPool.Instance.friendList[index];
-            if (DataPool.Instance.friendList.Contains(adel))
+            var deleted = DataPool.Instance.friendList[index];
+            if (DataPool.Instance.friendList.Contains(deleted))
             {
-                DataPool.Instance.friendList.Remove(adel);
+                DataPool.Instance.friendList.Remove(deleted);
             }
             if (UpdateFriendListEvent != null)
                 UpdateFriendListEvent();
@@ -1322,13 +1321,13 @@ static public class GameBackend
     }
     static void OnDeleteFriendNotify(DeleteFriendNotify obj)
     {
-        var de = DataPool.Instance.friendList.Find(it =>
+        var deleted = DataPool.Instance.friendList.Find(it =>
         {
             return it.uid == obj.uid;
         });
-        if (de != null)
+        if (deleted != null)
         {
-            DataPool.Instance.friendList.Remove(de);
+            DataPool.Instance.friendList.Remove(deleted);
         }
     }
     public static void RequestFindFriendByName(string name)
@@ -1339,10 +1338,10 @@ static public class GameBackend
     }
     public static void OnFindFriendByNameAnswer(FindFriendByNameAnswer answer)
     {
-        if (findFrienByNameDataActoin != null)
-            findFrienByNameDataActoin(answer.friends);
+        if (findFriendByNameDataAction != null)
+            findFriendByNameDataAction(answer.friends);
     }
-    public static void RequestGetFriendDatax(int id)
+    public static void RequestGetFriendData(int id)
     {
         GetFriendDataRequest request = new GetFriendDataRequest();
         request.id = id;
@@ -1354,7 +1353,7 @@ static public class GameBackend
             GetFriendDataAnswerAction(answer.fdata);
     }
 
-    public static void TryFllowPerson(string serverId, int uid)
+    public static void TryFollowPerson(string serverId, int uid)
     {
         if (serverId != DataPool.Instance.GameServerInfo.serverId)
         {
@@ -1473,7 +1472,7 @@ static public class GameBackend
     }
     static void OnInviteJoinTeamNotify(InviteJoinTeamNotify obj)
     {
-        // The dialog and InviteJoinTeamNotifyAciton both fire. The dialog's choice maps to ender 0
+        // The dialog and InviteJoinTeamNotifyAction both fire. The dialog's choice maps to ender 0
         // for accept and 1 for decline.
         MessageBox.MsgBox(
             string.Format(L10N.Localize("<color=#D1FF00>{0}</color>邀请你进入房间，是否进入？"), obj.player.name),
@@ -1490,8 +1489,8 @@ static public class GameBackend
                     HandleInviteJoinTeamRequest(1, obj.teamId);
                 }
             }));
-        if (InviteJoinTeamNotifyAciton != null)
-            InviteJoinTeamNotifyAciton(obj);
+        if (InviteJoinTeamNotifyAction != null)
+            InviteJoinTeamNotifyAction(obj);
     }
     public static void HandleInviteJoinTeamRequest(int ender, int teamId)
     {
@@ -1517,9 +1516,9 @@ static public class GameBackend
 		}
 		// Team ids carry the server id in their first two characters, the same rule as room ids.
 		// For example, team 3107 belongs to server "31".
-		string serVerId = str.Substring(0, 2);
+		string serverId = str.Substring(0, 2);
 
-		if (serVerId == DataPool.Instance.GameServerInfo.serverId)
+		if (serverId == DataPool.Instance.GameServerInfo.serverId)
 		{
 			//同服
 			RequestJoinTeam(teamId);
@@ -1537,7 +1536,7 @@ static public class GameBackend
 				}
 				return;
 			}
-			ServerInfo serverInfo = DataPool.Instance.ServerList.Find(it => { return it.serverId == serVerId; });
+			ServerInfo serverInfo = DataPool.Instance.ServerList.Find(it => { return it.serverId == serverId; });
 			if (serverInfo != null)
 			{
 				DataPool.Instance.GameServerInfo = serverInfo;
@@ -1663,7 +1662,7 @@ static public class GameBackend
     }
     #endregion
     #region 告发好友
-    public static void OnInformFriendRequest(int _uid, int _reasonID, string _reason)
+    public static void RequestInformFriend(int _uid, int _reasonID, string _reason)
     {
         InformFriendRequest _request = new InformFriendRequest();
         _request.playerID = _uid;
@@ -1713,7 +1712,7 @@ static public class GameBackend
     #endregion
 
     #region  请求道具使用 
-    public static void OnUsePackageItemRequest(int _id, int _num)
+    public static void RequestUsePackageItem(int _id, int _num)
     {
         UsePackageItemRequest _request = new UsePackageItemRequest();
         _request.id = _id;
@@ -1751,18 +1750,18 @@ static public class GameBackend
 
     #endregion
     #region 背包负面道具状态请求
-    public static void OnItemUseInfRequest()
+    public static void RequestItemUseInf()
     {
         ItemUseInfRequest _request = new ItemUseInfRequest();
         networkLayer.Send<ItemUseInfRequest>(CommandID.ITEM_USE_INF_REQUEST, _request,(int)CommandID.ITEM_USE_INF_ANSWER);
     }
-    private static void OnItemUseInfAnswer(ItemUseInfAnswer _abswer)
+    private static void OnItemUseInfAnswer(ItemUseInfAnswer _answer)
     {
-        BagDataManager.Instance.UsePropStateData(_abswer);
+        BagDataManager.Instance.UsePropStateData(_answer);
     }
     #endregion
     #region 请求背包
-    public static void OnPackageRequest()
+    public static void RequestPackage()
     {
         PackageRequest _request = new PackageRequest();
         networkLayer.Send<PackageRequest>(CommandID.PACKAGE_REQUEST,_request,(int)CommandID.PACKAGE_ANSWER);
@@ -1782,7 +1781,7 @@ static public class GameBackend
     }
     #endregion
     #region 请求公告
-    public static void OnGongGaoRequest()
+    public static void RequestGongGao()
     {
         AnnouncementRequest _request = new AnnouncementRequest();
         networkLayer.Send<AnnouncementRequest>(CommandID.ANNOUNCEMENT_REQUEST, _request,(int)CommandID.ANNOUNCEMENT_ANSWER);
@@ -1790,15 +1789,15 @@ static public class GameBackend
 
 
     }
-    public static void OnGongGaoAnswer(AnnouncementAnswer _abswer)
+    public static void OnGongGaoAnswer(AnnouncementAnswer _answer)
     {
-        DataPool.Instance.Notice = _abswer;
-        if (_abswer.title != string.Empty && _abswer.content != string.Empty)
+        DataPool.Instance.Notice = _answer;
+        if (_answer.title != string.Empty && _answer.content != string.Empty)
         {
             // The key is today's short date in the current culture. A stored value of 0, or no
             // value, means the announcement has not been marked for today, so it is shown. A
             // non-zero value skips straight to check-in info.
-            int today = PlayerPrefs.GetInt(System.DateTime.Now.ToShortDateString().ToString());
+            int today = PlayerPrefs.GetInt(System.DateTime.Now.ToShortDateString());
             if (today == 0)
             {
                 GongGaoUI.ShowUI();
@@ -1856,7 +1855,7 @@ static public class GameBackend
     ///<summary>
     ///请求实物领取
     ///</summary>
-    public static void OnApplyGetItemRequest(int _id, string _name, string _mobile, string _QQ)
+    public static void RequestApplyGetItem(int _id, string _name, string _mobile, string _QQ)
     {
         ApplyGetItemRequest _request = new ApplyGetItemRequest();
         _request.packId = _id;
