@@ -26,7 +26,7 @@ public class ExecAnswerUI : RoomTipUI
     /// </summary>
     private PlayerExecType type;
     private int number;
-    private float destoryTime = 3f;
+    private float destroyTime = 3f;
     private protocol.v2.PlayerExecAnswer result;
     private Transform exeImage;
     private AtlasCollection atlas;
@@ -40,7 +40,7 @@ public class ExecAnswerUI : RoomTipUI
         exeImage = transform.Find("Image/ExeImage");
         // Destruction is scheduled from Awake, so the panel disappears 3 seconds after it is
         // created, whether or not InitUI has run.
-        Object.Destroy(gameObject,destoryTime);
+        Object.Destroy(gameObject,destroyTime);
     }
 
     /// <summary>
@@ -51,27 +51,25 @@ public class ExecAnswerUI : RoomTipUI
     {
         base.InitUI();
         headPic.GetOrAdd<HeadPicShow_C>().ShowHeadPic(info);
-        if(result.type == 5)
+        if(result.type == (int)PlayerExecType.LangRenShaRen)
         {
            
         }
-        else if(result.type == 15)
+        else if(result.type == (int)PlayerExecType.DangXuanJingZhang)
         {
            
         }
-        else if(result.type == 3)//验人
+        else if(result.type == (int)PlayerExecType.YuYanJiaYanRen)//验人
         {
             exeImage.SetActive(true);
             GameAudioPlayer.PlayTrigger();
             // ender is expected to look like "x:n". Only n == 1 counts as good, and any other
             // integer shows wolf. A value with no ':' throws IndexOutOfRangeException, and a
             // non-numeric n throws FormatException.
-            string[] ms = result.ender.Split(':');
-            int m = int.Parse(ms[1]);                   
-            bool human = (m == 1);
+            string[] parts = result.ender.Split(':');
+            bool human = (int.Parse(parts[1]) == 1);
             title.SetText(L10N.Localize("验人信息"));
-            string b = string.Format(L10N.Localize("{0}号玩家是{1}"), number, human ? L10N.Localize("好人") : L10N.Localize("狼人"));
-            text.SetText(b);
+            text.SetText(string.Format(L10N.Localize("{0}号玩家是{1}"), number, human ? L10N.Localize("好人") : L10N.Localize("狼人")));
             if (human)
             {
                 atlas.ChangeSprite(exeImage.GetOrAdd<Image>(), "16haoren");

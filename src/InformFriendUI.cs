@@ -137,7 +137,7 @@ public class InformFriendUI :UIBase
         }
         
         // The panel stays open after sending. The report is recorded only when InformSucceed runs.
-        GameBackend.OnInformFriendRequest(mUid, mReasonID,reason);
+        GameBackend.RequestInformFriend(mUid, mReasonID,reason);
     }
 
     void OnClose()

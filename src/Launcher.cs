@@ -39,7 +39,6 @@ public class Launcher : MonoBehaviour
 
 	public void OnDestroy()
 	{
-        int i = 1000;
 	}
 
 	void Update()
@@ -79,11 +78,11 @@ public class Launcher : MonoBehaviour
 		
 		
 		// Holds "0" until the local config parses. If Init throws, the version stays "0".
-		DataPool.Instance.LoaclVer = "0";
+		DataPool.Instance.LocalVer = "0";
 		// The local config must load first: it supplies resourceUrl, which the remote fetch below
 		// needs.
 		GameConfig.Init(request.text);
-		DataPool.Instance.LoaclVer = GameConfig.version;
+		DataPool.Instance.LocalVer = GameConfig.version;
 		CALVADOR.WebAssetManager.PhotoBaseUrl = GameConfig.photoDownloadBaseUrl;
 		CALVADOR.WebAssetManager.ResourceBaseUrl = GameConfig.PlatformResURL;
 		LoadRemoteGameConfig();
@@ -92,11 +91,11 @@ public class Launcher : MonoBehaviour
 	
 	void LoadRemoteGameConfig()
 	{
-		StartCoroutine(loadingRemoteConfig2());
+		StartCoroutine(LoadingRemoteConfig());
 		
 	}
 	
-	IEnumerator loadingRemoteConfig2(){
+	IEnumerator LoadingRemoteConfig(){
 		// Random query value in 1..65534 (upper bound exclusive) so caches don't return a stale
 		// config.
 		string RandString = "?"+UnityEngine.Random.Range(1,65535).ToString();
@@ -140,7 +139,6 @@ public class Launcher : MonoBehaviour
 		
 		try
 		{
-			string text = request.text;
 			
 			
 			// The remote config overwrites values loaded from the local file. The local version
