@@ -29,7 +29,7 @@ public class RoomMessageBoxTipUI : RoomTipUI
     /// 提示结果委托
     /// 可确认取消
     /// </summary>
-    public Action<bool> resultAcition;
+    public Action<bool> resultAction;
 
     /// <summary>
     /// 显示内容
@@ -117,18 +117,18 @@ public class RoomMessageBoxTipUI : RoomTipUI
         // Hides rather than destroys, then reports true. The callback runs after the box is
         // already hidden.
         IsNeedActive = false;
-        if (resultAcition != null)
+        if (resultAction != null)
         {
-            resultAcition(true);
+            resultAction(true);
         }
     }
 
     private void OnBtn_cancel()
     {
         IsNeedActive = false;
-        if (resultAcition != null)
+        if (resultAction != null)
         {
-            resultAcition(false);
+            resultAction(false);
         }
     }
 
@@ -139,7 +139,7 @@ public class RoomMessageBoxTipUI : RoomTipUI
         GUIManager.Instance.ShowChildUI<RoomMessageBoxTipUI>("RoomMessageBoxTipUI", script =>
         {
             script.contentStr = content;
-            script.resultAcition = resultAction;
+            script.resultAction = resultAction;
             script.type = TipType.MsgBox;
             script.islookOrDo = islookOrDo;
             // Text and buttons are set here because InitUI only applies visibility.
@@ -152,7 +152,7 @@ public class RoomMessageBoxTipUI : RoomTipUI
         });
     }
     /// <summary>
-    /// Sets no resultAcition, because a Prompt has no buttons to answer with.
+    /// Sets no resultAction, because a Prompt has no buttons to answer with.
     /// </summary>
     public static void Prompt(string content,  Action<RoomMessageBoxTipUI> onFinish = null)
     {
